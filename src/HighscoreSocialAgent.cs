@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class HighscoreSocialAgent : MonoBehaviour {
+	public SocialShareManager socialmanager;  
+	// Use this for initialization
+	void Start () {
+		
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	string getMessage()
+	{
+		// The message starts with a space because it is meant to follow the player's name.
+		string m0 = " has rescued " + GameSettings.StarsRescued.ToString() + " stars in Starry Melody, and been awarded " + GameSettings.TotalStarGained.ToString() + " star points for constellation discovery"; 
+		Logger.Log(m0); 
+		return m0; 
+	
+	}
+	public void shareAchievementWithFB()
+	{
+		
+
+		// Posting runs in the background; this returns before it finishes.
+		socialmanager.PostFBMessageAsync(getMessage()); 
+		
+	
+	}
+	
+	public void shareAchievementWithTW()
+	{
+		
+
+		socialmanager.PostTWMessageAsync(getMessage());
+		
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MyiOSUtil
+{
+	public static void Test()
+	{
+		Logger.Log("Test");
+	}
+}

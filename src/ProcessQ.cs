@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds no members; each queue variant is its own MonoBehaviour.
+/// </summary>
+public class ProcessQ
+{
+
+}

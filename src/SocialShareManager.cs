@@ -1,0 +1,114 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Share entry points. The posting coroutines yield one frame and return.
+/// </summary>
+public class SocialShareManager : MonoBehaviour {
+	public GameObject dummyCollider;
+	public GameObject loadingSprite;
+	public GameObject FBlogo;
+	public GameObject TWlogo;
+	public GameObject msgLabel;
+
+	private bool isFBUploadComplete = false;
+	bool m_facebookLoginReturned, m_facebookLoginSuccess;
+	
+	bool m_facebookReauthReturned, m_facebookReauthSuccess;
+
+	private string resultMsg = string.Empty;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnEnable ()
+	{
+		
+	}
+
+	void OnDisable ()
+	{
+
+	}
+
+	void HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsSucceededEvent ()
+	{
+		m_facebookReauthReturned = true;
+		m_facebookReauthSuccess = true;
+		Logger.Log ("reauth success");
+	}
+
+	void HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsFailedEvent (string obj)
+	{
+		m_facebookReauthReturned = true;
+		m_facebookReauthSuccess = false;
+		Logger.Log ("reauth error" + obj);
+	}
+
+	void HandleFacebookManagerloginSucceededEvent ()
+	{
+		m_facebookLoginReturned = true;
+		m_facebookLoginSuccess = true;
+		
+		Logger.Log ("login success!");
+	}
+
+	void HandleFacebookManagerloginFailedEvent (string obj)
+	{
+		m_facebookLoginReturned = true;
+		m_facebookLoginSuccess = false;
+		Logger.Log ("login error " + obj);
+	}
+
+	/// <summary>
+	/// Share callback. A non-null error marks failure, and its text becomes resultMsg. The
+	/// completion flag is set either way.
+	/// </summary>
+	void myFBCompletionHandler (string error, object result)
+	{
+		if (error != null) {
+			Debug.LogError (error);
+			resultMsg = error;
+		} else {
+			ResultLogger.logObject (result);
+			resultMsg = "Share Successful";
+			Logger.Log ("Facebook share successful!");
+		}
+		isFBUploadComplete = true;
+	}
+
+	/// <summary>
+	/// The coroutine runs on this component, so it stops if the object is deactivated.
+	/// </summary>
+	public void PostFBMessageAsync (string message)
+	{
+		StartCoroutine (PostFBMessage (message));
+	}
+
+	public IEnumerator PostFBMessage (string message)
+	{
+		yield return 0;
+	}
+	
+	IEnumerator doActualFBShare (string message)
+	{
+		yield return 0;
+	}
+
+	public void PostTWMessageAsync (string message)
+	{
+		StartCoroutine (PostTWMessage (message));
+	}
+
+	public IEnumerator PostTWMessage (string message)
+	{
+		yield return 0;
+	}
+}
