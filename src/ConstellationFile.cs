@@ -108,7 +108,7 @@ public class ConstellationFile
 	// gets a rectangle boundary containing all the vertexes in the star
 	public ConstBound2D getBound()
 	{
-		// Cached until ClearAll, so vertices added afterwards do not widen the stored bound.
+		// Cached until the vertex list changes.
 		if (m_bound == null)
 		{
 			m_bound = new ConstBound2D();
@@ -189,6 +189,7 @@ public class ConstellationFile
 			if (current.index == idx)
 			{
 				m_constVertexList.Remove(current);
+				m_bound = null;
 				result = true;
 				break;
 			}
@@ -224,6 +225,7 @@ public class ConstellationFile
 		constVertex2D.index = currVertexIndex;
 		currVertexIndex++;
 		m_constVertexList.Add(constVertex2D);
+		m_bound = null;
 		return constVertex2D.index;
 	}
 

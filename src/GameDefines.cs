@@ -17,6 +17,8 @@ public class GameDefines
     /// </summary>
     public const float deltax = 0.3f;  //小于0.34175证明有重叠
     public const float deltay = 0.2875f;
+    public const float perGridWidth = deltax;
+    public const float perGridHeight = deltay;
     /// <summary>
     /// Static rather than const, so it can be changed at runtime.
     /// </summary>

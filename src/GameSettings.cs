@@ -283,13 +283,14 @@ public static class GameSettings
 		}
 	}
 	/// <summary>
-	/// Changes memory only; the new flags are not written to PlayerPrefs here.
+	/// Does not flush, so the new flags are written on the next Flush or SaveAll.
 	/// </summary>
 	public static void SetTutorialAllEnable(bool on)
 	{
 		for(int i = 0; i<TUTORIAL_SLOT;++i)
 		{
 			s_enableTutorial[i] = on;
+			PlayerPrefs.SetBool(TUTORIAL_NAME+i.ToString(), on);
 		}
 	}
 	public static void SetCurrentHighScore(int highscore, int gamemode)

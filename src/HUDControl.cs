@@ -39,6 +39,7 @@ public class HUDControl : MonoBehaviour {
 
     public void SetConstellationLevelNum(int level)
     {
+        levelObj.GetComponent<RomanNum>().RomanVal = level;
     }
         
     
@@ -223,6 +224,7 @@ public class HUDControl : MonoBehaviour {
     
     public void UpdateLevel(int level)
     {
+        levelObj.GetComponent<RomanNum>().RomanVal = level;
     }
     public void UpdateStarPower(float scale)
     {

@@ -147,6 +147,7 @@ public class MenuHandler : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.8f);
 		
+		PreviewLabs.PlayerPrefs.Flush();
 		Application.LoadLevel(levelName);
 
 	}

@@ -24,17 +24,23 @@ public class ScreenshotLoader : MonoBehaviour
 
 	void Start ()
 	{
-		
+		newtex = new Texture2D (width, height);
 	}
 
 	void OnEnable ()
 	{
-		
+		FacebookManager.loginSucceededEvent += HandleFacebookManagerloginSucceededEvent;
+		FacebookManager.loginFailedEvent += HandleFacebookManagerloginFailedEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsSucceededEvent += HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsSucceededEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsFailedEvent += HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsFailedEvent;
 	}
 
 	void OnDisable ()
 	{
-		
+		FacebookManager.loginSucceededEvent -= HandleFacebookManagerloginSucceededEvent;
+		FacebookManager.loginFailedEvent -= HandleFacebookManagerloginFailedEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsSucceededEvent -= HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsSucceededEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsFailedEvent -= HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsFailedEvent;
 	}
 
 	bool m_facebookLoginReturned, m_facebookLoginSuccess;
@@ -82,12 +88,24 @@ public class ScreenshotLoader : MonoBehaviour
 
 	public IEnumerator ShareWithTwitter (string message, Action<string,object> completionHandler, Hashtable shareRv)
 	{
+		shareRv ["success"] = true;
+		TwitterManager.postStatusUpdate (message, newtex.EncodeToPNG (), completionHandler);
 		yield return 0;
 	}
 	
 	public IEnumerator ShareWithFacebook (string message, Action<string,object> completionHandler, Hashtable shareRv)
 	{
-		yield return 0;
+		m_facebookLoginReturned = m_facebookReauthReturned = m_facebookReauthSuccess = false;
+		FacebookManager.login ();
+		while (!m_facebookLoginReturned)
+			yield return 0;
+		if (m_facebookLoginSuccess)
+			FacebookManager.reauthorizeWithPublishPermissions ();
+		while (m_facebookLoginSuccess && !m_facebookReauthReturned)
+			yield return 0;
+		shareRv ["success"] = m_facebookReauthSuccess;
+		if (m_facebookReauthSuccess)
+			yield return StartCoroutine (doActualFBShare (message, completionHandler));
 	}
 
 	public static bool checkFBPermissions ()
@@ -103,6 +121,7 @@ public class ScreenshotLoader : MonoBehaviour
 
 	IEnumerator doActualFBShare (string message, Action<string,object> completionHandler)
 	{
+		FacebookManager.postMessage (message, newtex.EncodeToPNG (), completionHandler);
 		yield return 0;
 	}
 	

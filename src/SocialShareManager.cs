@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Share entry points. The posting coroutines yield one frame and return.
+/// Share entry points. The posting coroutines post the message with a full-screen capture.
 /// </summary>
 public class SocialShareManager : MonoBehaviour {
 	public GameObject dummyCollider;
@@ -30,12 +30,18 @@ public class SocialShareManager : MonoBehaviour {
 	
 	void OnEnable ()
 	{
-		
+		FacebookManager.loginSucceededEvent += HandleFacebookManagerloginSucceededEvent;
+		FacebookManager.loginFailedEvent += HandleFacebookManagerloginFailedEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsSucceededEvent += HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsSucceededEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsFailedEvent += HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsFailedEvent;
 	}
 
 	void OnDisable ()
 	{
-
+		FacebookManager.loginSucceededEvent -= HandleFacebookManagerloginSucceededEvent;
+		FacebookManager.loginFailedEvent -= HandleFacebookManagerloginFailedEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsSucceededEvent -= HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsSucceededEvent;
+		FacebookManager.facebookReauthorizationWithPublishPermissionsFailedEvent -= HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsFailedEvent;
 	}
 
 	void HandleFacebookManagerfacebookReauthorizationWithPublishPermissionsSucceededEvent ()
@@ -94,12 +100,33 @@ public class SocialShareManager : MonoBehaviour {
 
 	public IEnumerator PostFBMessage (string message)
 	{
-		yield return 0;
+		loadingSprite.active = true;
+		FBlogo.active = true;
+		dummyCollider.active = true;
+		m_facebookLoginReturned = m_facebookReauthReturned = m_facebookReauthSuccess = false;
+		FacebookManager.login ();
+		while (!m_facebookLoginReturned)
+			yield return 0;
+		if (m_facebookLoginSuccess)
+			FacebookManager.reauthorizeWithPublishPermissions ();
+		while (m_facebookLoginSuccess && !m_facebookReauthReturned)
+			yield return 0;
+		if (m_facebookReauthSuccess)
+			yield return StartCoroutine (doActualFBShare (message));
+		loadingSprite.active = false;
+		FBlogo.active = false;
+		dummyCollider.active = false;
 	}
 	
 	IEnumerator doActualFBShare (string message)
 	{
-		yield return 0;
+		isFBUploadComplete = false;
+		Hashtable image = new Hashtable ();
+		yield return StartCoroutine (GetComponent<ScreenShareAgent> ().captureFullScreen (image));
+		FacebookManager.postMessage (message, (byte[])image ["imagebytes"], myFBCompletionHandler);
+		while (!isFBUploadComplete)
+			yield return 0;
+		Logger.Log (resultMsg);
 	}
 
 	public void PostTWMessageAsync (string message)
@@ -109,6 +136,18 @@ public class SocialShareManager : MonoBehaviour {
 
 	public IEnumerator PostTWMessage (string message)
 	{
-		yield return 0;
+		loadingSprite.active = true;
+		TWlogo.active = true;
+		dummyCollider.active = true;
+		isFBUploadComplete = false;
+		Hashtable image = new Hashtable ();
+		yield return StartCoroutine (GetComponent<ScreenShareAgent> ().captureFullScreen (image));
+		TwitterManager.postStatusUpdate (message, (byte[])image ["imagebytes"], myFBCompletionHandler);
+		while (!isFBUploadComplete)
+			yield return 0;
+		Logger.Log (resultMsg);
+		loadingSprite.active = false;
+		TWlogo.active = false;
+		dummyCollider.active = false;
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GUITweenEx : MonoBehaviour
+public class GUITween : MonoBehaviour
 {
 	public Vector3 FromPos;
 	public Vector3 ToPos;
@@ -19,5 +19,10 @@ public class GUITweenEx : MonoBehaviour
 			iTween.MoveTo(gameObject, iTween.Hash("position", FromPos, "time", duration
 				, "easetype", iTween.EaseType.easeInBack, "islocal", true ));
 		}
+	}
+	
+	public void MoveOut ()
+	{
+		PlayTween(false);
 	}
 }

@@ -1,0 +1,55 @@
+// Scene building: objects are made inactive, given their components and fields, and activated together
+// when the scene is done, so that Awake and Start see their fields set, as in a loaded Unity scene.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Kit
+	{
+		static readonly List<GameObject> s_made = new List<GameObject>();
+		static readonly HashSet<GameObject> s_inactive = new HashSet<GameObject>();
+
+		public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
+		{
+			GameObject g = new GameObject(name);
+			g.SetActive(false);
+			if (parent) g.transform.parent = parent.transform;
+			g.transform.localPosition = new Vector3(x, y, z);
+			s_made.Add(g);
+			return g;
+		}
+
+		public static T Add<T>(GameObject g, Action<T> setup = null) where T : Component
+		{
+			T c = g.AddComponent<T>();
+			if (setup != null) setup(c);
+			return c;
+		}
+
+		// The object stays inactive when the scene starts.
+		public static GameObject Inactive(GameObject g) { s_inactive.Add(g); return g; }
+
+		// The object is a prototype: it runs nothing, and the game copies it with Instantiate.
+		public static GameObject Prototype(GameObject g) { return EngineHost.Prefab(g); }
+
+		public static Camera Camera(float orthographicSize, float x, float y)
+		{
+			GameObject g = Obj("Main Camera", null, x, y, -10);
+			g.tag = "MainCamera";
+			return Add<Camera>(g, c => c.orthographicSize = orthographicSize);
+		}
+
+		public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
+
+		// Activates the scene's objects, parents before children.
+		public static void Finish()
+		{
+			foreach (GameObject g in s_made)
+				if (g && !s_inactive.Contains(g)) g.SetActive(true);
+			s_made.Clear();
+			s_inactive.Clear();
+		}
+	}
+}

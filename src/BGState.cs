@@ -1,0 +1,5 @@
+public enum BGState
+{
+	BG_Night,
+	BG_Day
+}
