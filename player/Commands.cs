@@ -154,13 +154,14 @@ namespace Player
 			StringBuilder sb = new StringBuilder("legend:");
 			foreach (ItemType t in Enum.GetValues(typeof(ItemType)))
 				sb.Append(' ').Append(Letter(t)).Append('=').Append(t);
-			sb.AppendLine();
+			sb.AppendLine(", a constellation template's star in lower case");
 			for (int j = GameDefines.MAX_Y - 1; j >= 0; j--) {
 				for (int i = 0; i < GameDefines.MAX_X; i++) {
 					GameObject cell = data.m_board[i, j];
 					piece p = cell ? cell.GetComponent<piece>() : null;
 					bool visible = p && cell.activeInHierarchy && (!cell.renderer || cell.renderer.enabled);
-					sb.Append(visible ? Letter(p.type) : '.');
+					char letter = visible ? Letter(p.type) : '.';
+					sb.Append(p && p.vertexIndex >= 0 ? char.ToLower(letter) : letter);
 				}
 				sb.AppendLine();
 			}

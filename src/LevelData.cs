@@ -810,8 +810,8 @@ public class LevelData : MonoBehaviour
 			calculatePiecesFallingColumn(columnx, startidx, foundCloudIndex);
 			// The far side of the cloud is compacted backwards, from the segment end toward the
 			// cell next to the cloud. For a run 0..8 with a cloud at 4, that is 0..3 toward 4,
-			// then 8..5 toward 4.
-			calculatePiecesFallingColumn(columnx, (endindex - iInc), (foundCloudIndex - iInc));
+			// then 8..5 toward 4: the cloud itself stays out of both.
+			calculatePiecesFallingColumn(columnx, (endindex - iInc), foundCloudIndex);
 		}
 	}
 	
@@ -841,7 +841,7 @@ public class LevelData : MonoBehaviour
 			calculatePiecesFallingRow(rowy, startidx, foundCloudIndex);
 			// The far side runs from the last cell of the segment back toward the cloud, mirroring
 			// the column case.
-			calculatePiecesFallingRow(rowy, (endindex - iInc), (foundCloudIndex - iInc));
+			calculatePiecesFallingRow(rowy, (endindex - iInc), foundCloudIndex);
 		}
 	}
 	

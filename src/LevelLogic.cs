@@ -152,7 +152,6 @@ public class LevelLogic : MonoBehaviour
 		item.routineObj = anim;
 		item.callback = cb;
 		item.context = (ctxt != null) ? ctxt : newContext();
-		item.timeToRun = Time.time;
 		return item;
 	}
 	
@@ -422,7 +421,6 @@ public class LevelLogic : MonoBehaviour
 	{
 		ctxt.extraParams = iTween.Hash("score", score);
 		AddToParallelQ(anim<AnimScorePlus>(), null, ctxt);
-		updateHUD();
 	}
 	
 	/// <summary>

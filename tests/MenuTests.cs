@@ -85,6 +85,7 @@ public class MenuTests
 		Run("load mainmenu");
 		GameObject credits = Commands.Find("creditsscreen");
 		Assert.False(credits.activeSelf);
+		GameSettings.setEnableAudio(true);
 		string[] log = Log(() => Run("press credits"));
 		Assert.Contains(log, l => l.StartsWith("[audio] play click on credits"));
 		Assert.True(credits.activeSelf);

@@ -22,11 +22,11 @@ public class SharingTests
 		foreach (string line in lines) m_commands.Run(line);
 	}
 
-	static int PngWidth(string path)
+	static Texture2D Png(string path)
 	{
 		Texture2D tex = new Texture2D(1, 1);
 		tex.LoadImage(File.ReadAllBytes(path));
-		return tex.width;
+		return tex;
 	}
 
 	[Fact]
@@ -43,19 +43,45 @@ public class SharingTests
 			string message = File.ReadAllText(Path.Combine(outbox, post + ".txt"));
 			Assert.StartsWith(" has rescued " + GameSettings.StarsRescued + " stars", message);
 			Assert.EndsWith(GameSettings.TotalStarGained + " star points for constellation discovery", message);
-			Assert.Equal(400, PngWidth(Path.Combine(outbox, post + ".png")));
+			Assert.Equal(400, Png(Path.Combine(outbox, post + ".png")).width);
 		}
 	}
 
 	[Fact]
-	public void ReportedHighScoreIsKeptByGameCenter()
+	public void ShareFromTheGamePostsTheTypedMessageWithTheCapturedBand()
+	{
+		string outbox = Path.Combine(StartGame(), "outbox");
+		int shares = GameSettings.ShareCount;
+		Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5");
+		Texture shown = Commands.Find("sharescreenshot").GetComponent<UITexture>().material.mainTexture;
+		Assert.Equal(320, shown.width);
+		Run("type sharemessage hello from the night sky", "press sharefacebook", "wait 1", "press sharetwitter", "wait 1");
+		foreach (string post in new[] { "001-facebook", "002-twitter" }) {
+			Assert.Equal("hello from the night sky", File.ReadAllText(Path.Combine(outbox, post + ".txt")));
+			Texture2D image = Png(Path.Combine(outbox, post + ".png"));
+			Assert.Equal(320, image.width);
+			Assert.Equal(320, image.height);
+		}
+		Assert.Equal(shares + 2, GameSettings.ShareCount);
+	}
+
+	[Fact]
+	public void EmptyMessageSharesTheDefaultOne()
+	{
+		string outbox = Path.Combine(StartGame(), "outbox");
+		Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5", "type sharemessage", "press sharetwitter", "wait 1");
+		Assert.StartsWith("a lovely photo from ", File.ReadAllText(Path.Combine(outbox, "001-twitter.txt")));
+	}
+
+	[Fact]
+	public void GameOverReportsTheHighScoreToGameCenter()
 	{
 		string dir = StartGame();
-		Run("wait 0.5");
-		GameSettings.SetDifficulty(1);
-		GameSettings.SetCurrentHighScore(GameSettings.GetCurrentHightScore(1) + 1234, 1);
-		UnityEngine.Object.FindObjectOfType<StartScreenControl>().StartCoroutine(GameCenterScoreTool.UpdateGameCenterScores(0.1f));
-		Run("wait 3");
-		Assert.Contains("score:CLASSIC_DIFF2=" + GameSettings.GetHightScore(1, 1), File.ReadAllLines(Path.Combine(dir, "gamecenter.txt")));
+		GameSettings.SetTutorialAllEnable(false);
+		PreviewLabs.PlayerPrefs.SetInt("GameMode", 0);
+		int difficulty = GameSettings.GetDifficulty();
+		GameSettings.SetCurrentHighScore(GameSettings.GetCurrentHightScore(0) + 1234, 0);
+		Run("wait 1", "load loading", "wait 120", "click 320 480", "wait 5");
+		Assert.Contains("score:ARCADE_DIFF" + (difficulty + 1) + "=" + GameSettings.GetHightScore(difficulty, 0), File.ReadAllLines(Path.Combine(dir, "gamecenter.txt")));
 	}
 }

@@ -1,0 +1,271 @@
+// The game scene in the arcade (GameMode 0), classical (1) and music (2) modes, played through the player:
+// taps on groups, the special items, rounds to their statistics board and the in-game menu.
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+public class GameTests
+{
+	readonly Commands m_commands = new Commands();
+	string m_dir;
+	LevelLogic m_logic;
+
+	void Run(params string[] lines)
+	{
+		foreach (string line in lines) m_commands.Run(line);
+	}
+
+	// The game in a mode on easy, its tutorial already seen, past the board's fall and the count-down.
+	ScoreManager Play(int mode)
+	{
+		m_dir = Path.Combine(Path.GetTempPath(), "game-" + Path.GetRandomFileName());
+		Program.Start(m_dir, 1);
+		PreviewLabs.PlayerPrefs.SetInt("GameMode", mode);
+		GameSettings.SetTutorialEnable(mode, false);
+		GameSettings.SetDifficulty(0);
+		Run("load loading", "wait 5");
+		m_logic = UnityEngine.Object.FindObjectOfType<LevelLogic>();
+		Assert.False(m_logic.queryIsGameOverState());
+		return m_logic.getScoreManager();
+	}
+
+	static LevelData Data() { return UnityEngine.Object.FindObjectOfType<LevelData>(); }
+
+	// The visible pieces that match.
+	static int Count(Func<piece, bool> match)
+	{
+		LevelData d = Data();
+		int n = 0;
+		for (int i = 0; i < GameDefines.MAX_X; i++)
+			for (int j = 0; j < GameDefines.MAX_Y; j++)
+				if (d.m_board[i, j].renderer.enabled && match(d.m_pieces[i, j])) n++;
+		return n;
+	}
+
+	static int[] Find(ItemType type)
+	{
+		LevelData d = Data();
+		for (int j = 0; j < GameDefines.MAX_Y; j++)
+			for (int i = 0; i < GameDefines.MAX_X; i++)
+				if (d.m_board[i, j].renderer.enabled && d.m_pieces[i, j].type == type) return new[] { i, j };
+		return null;
+	}
+
+	// The cell of the largest group of stars and its size (the game's own rule); with a column, the group
+	// with most stars there, keeping off column 0.
+	static int[] Largest(int column = -1)
+	{
+		LevelData d = Data();
+		int[] best = null;
+		int bestRank = 0;
+		for (int i = 0; i < GameDefines.MAX_X; i++)
+			for (int j = 0; j < GameDefines.MAX_Y; j++) {
+				if (!d.hasConnectedPiece(i, j)) continue;
+				ArrayList group = d.getConnectedPiecesNormal(i, j);
+				int rank = group.Count;
+				foreach (GameObject g in group) {
+					int x = g.GetComponent<piece>().x;
+					if (column >= 0) rank += x == column ? 100 : x == 0 ? -1000 : 0;
+				}
+				if (best == null || rank > bestRank) { best = new[] { i, j, group.Count }; bestRank = rank; }
+			}
+		return best;
+	}
+
+	void Tap(int[] cell, float wait = 2) { Run("tap " + cell[0] + " " + cell[1], "wait " + wait); }
+
+	// Waits for the round to end (time up or no move left), then seconds more.
+	void AfterRound(float seconds)
+	{
+		for (int s = 0; s < 60 && !m_logic.queryIsGameOverState(); s++) Run("wait 1");
+		Run("wait " + seconds);
+	}
+
+	static float TimeLeft() { return Commands.Find("TimeBar").transform.localScale.x; }
+
+	static string Text(string root, string child)
+	{
+		return Commands.Find(root).transform.Find(child).GetComponent<tk2dTextMesh>().text;
+	}
+
+	[Theory, InlineData(0), InlineData(1), InlineData(2)]
+	public void TapClearsAGroupAndScoresTenAStar(int mode)
+	{
+		ScoreManager score = Play(mode);
+		int stars = Count(p => p.type < ItemType.erasedType);
+		int[] group = Largest();
+		Tap(group);
+		Assert.Equal(group[2] * 10, score.getCurrentScore());
+		Assert.Equal("Score: " + group[2] * 10, Commands.Show(Commands.Find("Score")).Trim());
+		if (mode == 2) {
+			// refilled from above: the board is full again, and the cleared stars' notes scroll by
+			Assert.Equal(stars, Count(p => p.type < ItemType.erasedType));
+			Assert.Equal(group[2], m_logic.musicVisualizer.m_musicVisualPanel.transform.childCount);
+		} else {
+			Assert.Equal(stars - group[2], Count(p => p.type < ItemType.erasedType));
+			// arcade merges a large group into a special item where it was tapped
+			if (mode == 0 && group[2] >= GameDefines.StarMergeThreshold)
+				Assert.True((int)Data().m_pieces[group[0], group[1]].type > 90);
+		}
+	}
+
+	[Fact]
+	public void ClassicalModeClosesAnEmptyColumn()
+	{
+		Play(1);
+		LevelData d = Data();
+		while (Enumerable.Range(0, GameDefines.MAX_X).All(i => d.m_board[i, 0].renderer.enabled))
+			Tap(Largest(GameDefines.MAX_X - 1));
+		// the emptied column moved to the left edge, the others closed up beside the last
+		Assert.False(d.m_board[0, 0].renderer.enabled);
+		for (int i = 1; i < GameDefines.MAX_X; i++)
+			Assert.True(d.m_board[i, 0].renderer.enabled || !d.m_board[i - 1, 0].renderer.enabled);
+	}
+
+	// Keys 1-7 pick the "?" item's outcome; the item then acts when tapped.
+	[Theory, InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5), InlineData(6), InlineData(7)]
+	public void SpecialItemsAct(int key)
+	{
+		ScoreManager score = Play(0);
+		LevelData d = Data();
+		int[] cell = Find(ItemType.specialType);
+		int specials = Count(p => p.type == ItemType.specialType), stones = Count(p => p.type == ItemType.stoneType);
+		Tap(cell, 1);
+		Run("key " + key, "wait 2");
+		if (key == 3) {
+			// the ink blot takes the item away
+			Assert.Equal(specials - 1, Count(p => p.type == ItemType.specialType));
+			Assert.NotNull(Commands.Find("inkblot(Clone)"));
+			return;
+		}
+		ItemType[] types = { ItemType.goldenStarType, ItemType.hammerType, 0, ItemType.gravityBallType, ItemType.TimePlusType, ItemType.ColorShuffleType, ItemType.ColorShuffleType };
+		ItemType item = d.m_pieces[cell[0], cell[1]].type;
+		Assert.Equal(key == 2 && stones == 0 ? ItemType.goldenStarType : types[key - 1], item);
+		int stars = Count(p => p.type < ItemType.erasedType), crossed = d.getConnectedPiecesGoldenStar(cell[0], cell[1]).Count - 1;
+		string colours = string.Join(",", Enumerable.Range(0, 5).Select(c => Count(p => (int)p.type == c)));
+		string before = Commands.Board();
+		float time = TimeLeft();
+		Tap(cell);
+		Assert.Null(Find(item));
+		switch (item) {
+		case ItemType.goldenStarType:
+			// its row and column of stars go
+			Assert.Equal(stars - crossed, Count(p => p.type < ItemType.erasedType));
+			Assert.Equal(crossed * 10, score.getCurrentScore());
+			break;
+		case ItemType.hammerType:
+			Assert.Equal(stones - 1, Count(p => p.type == ItemType.stoneType));
+			Assert.Equal(1, score.getStonesBroken());
+			Assert.Equal(10, score.getCurrentScore());
+			break;
+		case ItemType.gravityBallType:
+			// free gravity follows the tilt, then falls down again when the ball is spent
+			time = TimeLeft();
+			Run("tilt left", "wait 1");
+			Assert.Equal(time, TimeLeft());
+			Assert.Equal(SM_Direction.DirLeft, LevelLogic.GetDirection());
+			tk2dAnimatedSprite arrow = Commands.Find("ArrowLeft").GetComponent<tk2dAnimatedSprite>();
+			Assert.Equal(arrow.GetClipIdByName("blue"), arrow.clipId);
+			Run("tilt none", "wait 10");
+			Assert.Equal(SM_Direction.DirDown, LevelLogic.GetDirection());
+			Assert.Equal(arrow.GetClipIdByName("grey"), arrow.clipId);
+			break;
+		case ItemType.TimePlusType:
+			Assert.True(TimeLeft() > time);
+			break;
+		default:
+			// the colours change places, not their numbers
+			Assert.NotEqual(before, Commands.Board());
+			Assert.Equal(colours, string.Join(",", Enumerable.Range(0, 5).Select(c => Count(p => (int)p.type == c))));
+			break;
+		}
+	}
+
+	[Fact]
+	public void TappedCloudBlowsAway()
+	{
+		ScoreManager score = Play(0);
+		int clouds = Count(p => p.type == ItemType.cloudType);
+		Tap(Find(ItemType.cloudType));
+		Assert.Equal(clouds - 1, Count(p => p.type == ItemType.cloudType));
+		Assert.Equal(10, score.getCurrentScore());
+		Assert.Equal(1, score.getCloudsGot());
+	}
+
+	[Fact]
+	public void PassedRoundCountsUpItsStatisticsAndGoesOnToTheNextDay()
+	{
+		ScoreManager score = Play(0);
+		tk2dAnimatedSprite sun = Commands.Find("TheSun").GetComponent<tk2dAnimatedSprite>();
+		bool surprised = false;
+		while (score.getRoundPassPercentage() < 1 && !m_logic.queryIsGameOverState()) {
+			Tap(Largest(), 0);
+			// the sun is surprised by a combo
+			surprised |= score.getCurrentCombo() > 1 && sun.clipId == sun.GetClipIdByName("sunsurprise");
+			Run("wait 2");
+		}
+		Assert.True(surprised);
+		Assert.True(score.isRoundPassed());
+		// after the time-up banner and a pause, the board counts its rows up one by one
+		AfterRound(5);
+		Assert.Equal("", Text("statboard(Clone)", "Score Value"));
+		Run("wait 20");
+		Assert.Equal(score.getRoundScore().ToString(), Text("statboard(Clone)", "Score Value"));
+		Run("click 320 480", "wait 1");
+		Assert.Null(Commands.Find("statboard(Clone)"));
+		Assert.Equal(2, score.getCurrentRound());
+		Assert.Equal(0, score.getRoundScore());
+		Assert.Contains("Day: 2", Commands.Show(Commands.Find("Day")));
+		Assert.Equal(1f, TimeLeft());
+		Assert.Equal(0, Count(p => p.type == ItemType.erasedType));
+	}
+
+	[Fact]
+	public void FailedRoundEndsInTheGameOverDialogAndStoresTheHighScore()
+	{
+		ScoreManager score = Play(0);
+		int high = GameSettings.GetCurrentHightScore(0);
+		Tap(Largest());
+		AfterRound(25);
+		Run("click 320 480", "wait 1");
+		Assert.Contains("ResultText: Game Over", Commands.Show(Commands.Find("Dialog2(Clone)")));
+		Assert.True(piece.isGameOver);
+		int best = Math.Max(high, score.getCurrentScore());
+		Assert.Equal(best, GameSettings.GetCurrentHightScore(0));
+		Assert.Contains("GameHighScore0:int:" + best, File.ReadAllLines(Path.Combine(m_dir, "PlayerPrefs.txt")));
+
+		// retry plays again; the dialog's other button goes back to the main menu
+		Run("press Button1", "wait 5");
+		m_logic = UnityEngine.Object.FindObjectOfType<LevelLogic>();
+		Assert.NotSame(score, m_logic.getScoreManager());
+		Assert.False(piece.isGameOver);
+		AfterRound(25);
+		Run("click 320 480", "wait 1", "press Button2");
+		Assert.Equal("mainmenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void InGameMenuBlocksTapsAndStopsTheClock()
+	{
+		ScoreManager score = Play(0);
+		Run("press MenuButton", "wait 1");
+		string board = Commands.Board();
+		float time = TimeLeft();
+		Tap(Largest());
+		Assert.Equal(board, Commands.Board());
+		Assert.Equal(0, score.getCurrentScore());
+		Assert.Equal(time, TimeLeft());
+		Run("press Resume", "wait 1");
+		Assert.True(TimeLeft() < time);
+		Tap(Largest());
+		Assert.True(score.getCurrentScore() > 0);
+		Run("press MenuButton", "wait 1", "press Retry");
+		Assert.NotSame(score, UnityEngine.Object.FindObjectOfType<ScoreManager>());
+		Run("wait 5", "press MenuButton", "wait 1", "press MainMenu");
+		Assert.Equal("mainmenu", Application.loadedLevelName);
+	}
+}
