@@ -1,28 +1,19 @@
 // The game scene in constellation mode (GameMode 3): a level traced, erased and matched, and free play.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using Player;
 using UnityEngine;
 using Xunit;
 
 public class ConstellationGameTests
 {
-	readonly Commands m_commands = new Commands();
-
-	void Run(params string[] lines)
-	{
-		foreach (string line in lines) m_commands.Run(line);
-	}
-
 	// Starts the game scene on a level (-1: free play), past the count-down.
-	LevelLogic Play(int level)
+	static LevelLogic Level(int level)
 	{
-		Program.Start(Path.Combine(Path.GetTempPath(), "constgame-" + Path.GetRandomFileName()), 1);
+		Play.Start("constgame");
 		PreviewLabs.PlayerPrefs.SetInt("GameMode", 3);
 		PreviewLabs.PlayerPrefs.SetInt("ConstellationLevel", level);
 		GameSettings.SetTutorialEnable(3, false);
-		Run("load loading", "wait 6");
+		Play.Run("load loading", "wait 6");
 		return UnityEngine.Object.FindObjectOfType<LevelLogic>();
 	}
 
@@ -41,26 +32,26 @@ public class ConstellationGameTests
 	[Fact]
 	public void LevelTracedAlongItsEdgesFinishesAndAddsItsRanking()
 	{
-		LevelLogic logic = Play(0);
+		LevelLogic logic = Level(0);
 		float before = GameSettings.TotalStarGained;
-		for (int k = 0; k < logic.getConstLevelManager().getEdgeList().Count; k++) Run("drag " + Edge(logic, k));
+		for (int k = 0; k < logic.getConstLevelManager().getEdgeList().Count; k++) Play.Run("drag " + Edge(logic, k));
 		Assert.True(logic.queryIsGameOverState());
-		Run("wait 25");
+		Play.Run("wait 25");
 		Assert.Contains("Draw Value: " + logic.getConstLevelManager().getEdgeList().Count, Commands.Show(Commands.Find("statboard2(Clone)")));
 		ConstellationLevelManager levels = logic.getConstLevelManager();
 		float ranking = logic.getScoreManager().getConstRanking(levels.getVertexList().Count, levels.getLevelDifficulty(0));
 		Assert.True(ranking > 0);
 		Assert.Equal(before + ranking, GameSettings.TotalStarGained);
-		Run("click 320 480", "wait 1");
+		Play.Run("click 320 480", "wait 1");
 		Assert.Contains("Level Clear", Commands.Show(Commands.Find("Dialog2(Clone)")));
 	}
 
 	[Fact]
 	public void DrawingThatDiffersLeavesTheLevelOpen()
 	{
-		LevelLogic logic = Play(0);
+		LevelLogic logic = Level(0);
 		float before = GameSettings.TotalStarGained;
-		Run("drag " + Edge(logic, 0), "wait 8");
+		Play.Run("drag " + Edge(logic, 0), "wait 8");
 		Assert.False(logic.queryIsGameOverState());
 		Assert.Null(Commands.Find("statboard2(Clone)"));
 		Assert.Equal(before, GameSettings.TotalStarGained);
@@ -69,14 +60,14 @@ public class ConstellationGameTests
 	[Fact]
 	public void EraseRemovesATracedStarAndItsLine()
 	{
-		LevelLogic logic = Play(0);
+		LevelLogic logic = Level(0);
 		IConstellationTracker tracker = logic.GetComponent<IConstellationTracker>();
 		string edge = Edge(logic, 0);
-		Run("drag " + edge, "press EraseButton", "wait 1");
+		Play.Run("drag " + edge, "press EraseButton", "wait 1");
 		Assert.Equal(2, tracker.getStars().Count);
 		Assert.Single(tracker.getRefEdgeList());
 		string[] cell = edge.Split(' ');
-		Run("tap " + cell[2] + " " + cell[3]);
+		Play.Run("tap " + cell[2] + " " + cell[3]);
 		Assert.Single(tracker.getStars());
 		Assert.Empty(tracker.getRefEdgeList());
 		Assert.Equal(" x 1", logic.hudControl.eraseCountTxt.text);
@@ -85,14 +76,14 @@ public class ConstellationGameTests
 	[Fact]
 	public void FreePlayClearsATracedPathAndScoresIt()
 	{
-		LevelLogic logic = Play(-1);
+		LevelLogic logic = Level(-1);
 		LevelData data = logic.GetComponent<LevelData>();
 		ScoreManager score = logic.getScoreManager();
 		int saved = score.getStarSaved();
 		int i = 0, j = 0;
 		while (data.m_pieces[i, j].type != data.m_pieces[i + 1, j].type)
 			if (++i == GameDefines.MAX_X - 1) { i = 0; j++; }
-		Run("drag " + i + " " + j + " " + (i + 1) + " " + j, "wait 3");
+		Play.Run("drag " + i + " " + j + " " + (i + 1) + " " + j, "wait 3");
 		Assert.Equal(saved + 2, score.getStarSaved());
 		Assert.True(score.getCurrentScore() > 0);
 		Assert.Empty(logic.GetComponent<IConstellationTracker>().getStars());

@@ -9,20 +9,6 @@ using Xunit;
 
 public class ConstellationTests
 {
-	readonly Commands m_commands = new Commands();
-
-	static string StartGame()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "constellation-" + Guid.NewGuid().ToString("N"));
-		Program.Start(dir, 1);
-		return dir;
-	}
-
-	void Run(params string[] lines)
-	{
-		foreach (string line in lines) m_commands.Run(line);
-	}
-
 	static ConstellationDesignTracker Tracker()
 	{
 		return UnityEngine.Object.FindObjectOfType<ConstellationDesignTracker>();
@@ -53,8 +39,8 @@ public class ConstellationTests
 	[Fact]
 	public void DrawnShapeSavedAndLoadedBackIsTheSame()
 	{
-		string dir = StartGame();
-		Run("load designer", "press Preview", "drag 2 4 3 4 3 5 4 5", "type FileName hook", "press Save", "press Preview");
+		string dir = Play.Start("constellation");
+		Play.Run("load designer", "press Preview", "drag 2 4 3 4 3 5 4 5", "type FileName hook", "press Save", "press Preview");
 		ConstellationDesignTracker tracker = Tracker();
 		string drawn = Shape(tracker.getConstVertexList(), tracker.getConstEdgeList());
 		Assert.Equal("2,4 3,4 3,5 4,5 | 2,4-3,4 3,4-3,5 3,5-4,5", drawn);
@@ -63,10 +49,10 @@ public class ConstellationTests
 		Assert.Equal(7, GameObject.Find("ThumbPanel").transform.childCount - 1);
 		Assert.True(File.Exists(Path.Combine(dir, "hook.star")));
 
-		Run("press ClearAll");
+		Play.Run("press ClearAll");
 		Assert.Empty(tracker.getConstVertexList());
 		Assert.Empty(tracker.getConstEdgeList());
-		Run("press Load");
+		Play.Run("press Load");
 		Assert.Equal(drawn, Shape(tracker.getConstVertexList(), tracker.getConstEdgeList()));
 		Assert.All(tracker.getConstVertexList(), v => Assert.True(v.refVertex.renderer.enabled));
 	}
@@ -74,8 +60,8 @@ public class ConstellationTests
 	[Fact]
 	public void EraseRemovesAVertexAndItsEdges()
 	{
-		StartGame();
-		Run("load designer", "drag 2 4 3 4 4 4 4 5", "select Mode erase", "tap 4 4");
+		Play.Start("constellation");
+		Play.Run("load designer", "drag 2 4 3 4 4 4 4 5", "select Mode erase", "tap 4 4");
 		ConstellationDesignTracker tracker = Tracker();
 		Assert.Equal("2,4 3,4 4,5 | 2,4-3,4", Shape(tracker.getConstVertexList(), tracker.getConstEdgeList()));
 		Assert.Equal(3, EngineHost.Objects.Count(g => g.GetComponent<VertexExtra>() && g.renderer.enabled));
@@ -85,17 +71,17 @@ public class ConstellationTests
 	[Fact]
 	public void AnEmptyNameWritesNothing()
 	{
-		string dir = StartGame();
-		Run("load designer", "drag 2 4 3 4", "type FileName", "press Save");
+		string dir = Play.Start("constellation");
+		Play.Run("load designer", "drag 2 4 3 4", "type FileName", "press Save");
 		Assert.Empty(Directory.GetFiles(dir, "*.star"));
-		Run("press Load");
+		Play.Run("press Load");
 		Assert.Equal(2, Tracker().getConstVertexList().Count);
 	}
 
 	[Fact]
 	public void FileRoundTripAndAMalformedFileRefused()
 	{
-		string dir = StartGame();
+		string dir = Play.Start("constellation");
 		ConstellationFile file = new ConstellationFile();
 		file.AddConstVertex(1, 2, null);
 		file.AddConstVertex(2, 3, null);
@@ -118,8 +104,8 @@ public class ConstellationTests
 	[Fact]
 	public void LevelSelectListsBuiltInLevelsThenTheUsersAndPlaysTheChosenOne()
 	{
-		StartGame();
-		Run("load designer", "drag 2 4 3 4 3 5 4 5", "type FileName mine", "press Save", "load ConstellationLevelSelect", "wait 0.1");
+		Play.Start("constellation");
+		Play.Run("load designer", "drag 2 4 3 4 3 5 4 5", "type FileName mine", "press Save", "load ConstellationLevelSelect", "wait 0.1");
 		List<GameObject> items = LevelItems();
 		Assert.Equal(new[] { "1. Arrow", "2. Kite", "3. Plough", "4. mine" }, items.Select(i => i.transform.Find("Label").GetComponent<UILabel>().text));
 		ConstellationLevelManager manager = UnityEngine.Object.FindObjectOfType<ConstellationLevelManager>();
@@ -131,7 +117,7 @@ public class ConstellationTests
 		items[3].SendMessage("OnClick");
 		Commands.Wait(0.1f);
 		Assert.Equal(7, GameObject.Find("Preview").transform.childCount - 1);
-		Run("press Play", "wait 0.6");
+		Play.Run("press Play", "wait 0.6");
 		Assert.Equal(3, PreviewLabs.PlayerPrefs.GetInt("ConstellationLevel"));
 		Assert.Equal("loading", Application.loadedLevelName);
 	}
@@ -139,26 +125,26 @@ public class ConstellationTests
 	[Fact]
 	public void TheEleventhLevelStaysLockedUntilTheStarTotalReachesItsThreshold()
 	{
-		string dir = StartGame();
+		string dir = Play.Start("constellation");
 		WriteUserLevels(dir, 8);
 		GameSettings.TotalStarGained = 6;
 		PreviewLabs.PlayerPrefs.SetInt("ConstellationLevel", -1);
-		Run("load ConstellationLevelSelect", "wait 0.1");
+		Play.Run("load ConstellationLevelSelect", "wait 0.1");
 		List<GameObject> items = LevelItems();
 		Assert.Equal(11, items.Count);
 		Assert.False(items[9].transform.Find("lock").gameObject.activeSelf);
 		Assert.True(items[10].transform.Find("lock").gameObject.activeSelf);
 		items[10].SendMessage("OnClick");
-		Run("press Play", "wait 0.6");
+		Play.Run("press Play", "wait 0.6");
 		Assert.True(GameObject.Find("LockStatus").activeSelf);
 		Assert.Equal("7", GameObject.Find("LockStatus/UnlockNumber").GetComponent<UILabel>().text);
 		Assert.Equal(-1, PreviewLabs.PlayerPrefs.GetInt("ConstellationLevel"));
 
 		GameSettings.TotalStarGained = 7;
-		Run("load ConstellationLevelSelect", "wait 0.1");
+		Play.Run("load ConstellationLevelSelect", "wait 0.1");
 		Assert.False(LevelItems()[10].transform.Find("lock").gameObject.activeSelf);
 		LevelItems()[10].SendMessage("OnClick");
-		Run("press Play", "wait 0.6");
+		Play.Run("press Play", "wait 0.6");
 		Assert.Equal(10, PreviewLabs.PlayerPrefs.GetInt("ConstellationLevel"));
 	}
 }

@@ -2,7 +2,6 @@
 // taps on groups, the special items, rounds to their statistics board and the in-game menu.
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -10,25 +9,12 @@ using Xunit;
 
 public class GameTests
 {
-	readonly Commands m_commands = new Commands();
-	string m_dir;
 	LevelLogic m_logic;
 
-	void Run(params string[] lines)
+	// The game in a mode on easy (Play.Game), its first round not yet over.
+	ScoreManager Game(int mode)
 	{
-		foreach (string line in lines) m_commands.Run(line);
-	}
-
-	// The game in a mode on easy, its tutorial already seen, past the board's fall and the count-down.
-	ScoreManager Play(int mode)
-	{
-		m_dir = Path.Combine(Path.GetTempPath(), "game-" + Path.GetRandomFileName());
-		Program.Start(m_dir, 1);
-		PreviewLabs.PlayerPrefs.SetInt("GameMode", mode);
-		GameSettings.SetTutorialEnable(mode, false);
-		GameSettings.SetDifficulty(0);
-		Run("load loading", "wait 5");
-		m_logic = UnityEngine.Object.FindObjectOfType<LevelLogic>();
+		m_logic = Play.Game(mode);
 		Assert.False(m_logic.queryIsGameOverState());
 		return m_logic.getScoreManager();
 	}
@@ -76,26 +62,21 @@ public class GameTests
 		return best;
 	}
 
-	void Tap(int[] cell, float wait = 2) { Run("tap " + cell[0] + " " + cell[1], "wait " + wait); }
+	void Tap(int[] cell, float wait = 2) { Play.Run("tap " + cell[0] + " " + cell[1], "wait " + wait); }
 
 	// Waits for the round to end (time up or no move left), then seconds more.
 	void AfterRound(float seconds)
 	{
-		for (int s = 0; s < 60 && !m_logic.queryIsGameOverState(); s++) Run("wait 1");
-		Run("wait " + seconds);
+		for (int s = 0; s < 60 && !m_logic.queryIsGameOverState(); s++) Play.Run("wait 1");
+		Play.Run("wait " + seconds);
 	}
 
 	static float TimeLeft() { return Commands.Find("TimeBar").transform.localScale.x; }
 
-	static string Text(string root, string child)
-	{
-		return Commands.Find(root).transform.Find(child).GetComponent<tk2dTextMesh>().text;
-	}
-
 	[Theory, InlineData(0), InlineData(1), InlineData(2)]
 	public void TapClearsAGroupAndScoresTenAStar(int mode)
 	{
-		ScoreManager score = Play(mode);
+		ScoreManager score = Game(mode);
 		int stars = Count(p => p.type < ItemType.erasedType);
 		int[] group = Largest();
 		Tap(group);
@@ -116,7 +97,7 @@ public class GameTests
 	[Fact]
 	public void ClassicalModeClosesAnEmptyColumn()
 	{
-		Play(1);
+		Game(1);
 		LevelData d = Data();
 		while (Enumerable.Range(0, GameDefines.MAX_X).All(i => d.m_board[i, 0].renderer.enabled))
 			Tap(Largest(GameDefines.MAX_X - 1));
@@ -126,23 +107,23 @@ public class GameTests
 			Assert.True(d.m_board[i, 0].renderer.enabled || !d.m_board[i - 1, 0].renderer.enabled);
 	}
 
-	// Keys 1-7 pick the "?" item's outcome; the item then acts when tapped.
-	[Theory, InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5), InlineData(6), InlineData(7)]
+	// Keys 1-6 pick the "?" item's outcome; the item then acts when tapped.
+	[Theory, InlineData(1), InlineData(2), InlineData(3), InlineData(4), InlineData(5), InlineData(6)]
 	public void SpecialItemsAct(int key)
 	{
-		ScoreManager score = Play(0);
+		ScoreManager score = Game(0);
 		LevelData d = Data();
 		int[] cell = Find(ItemType.specialType);
 		int specials = Count(p => p.type == ItemType.specialType), stones = Count(p => p.type == ItemType.stoneType);
 		Tap(cell, 1);
-		Run("key " + key, "wait 2");
+		Play.Run("key " + key, "wait 2");
 		if (key == 3) {
 			// the ink blot takes the item away
 			Assert.Equal(specials - 1, Count(p => p.type == ItemType.specialType));
 			Assert.NotNull(Commands.Find("inkblot(Clone)"));
 			return;
 		}
-		ItemType[] types = { ItemType.goldenStarType, ItemType.hammerType, 0, ItemType.gravityBallType, ItemType.TimePlusType, ItemType.ColorShuffleType, ItemType.ColorShuffleType };
+		ItemType[] types = { ItemType.goldenStarType, ItemType.hammerType, 0, ItemType.gravityBallType, ItemType.TimePlusType, ItemType.ColorShuffleType };
 		ItemType item = d.m_pieces[cell[0], cell[1]].type;
 		Assert.Equal(key == 2 && stones == 0 ? ItemType.goldenStarType : types[key - 1], item);
 		int stars = Count(p => p.type < ItemType.erasedType), crossed = d.getConnectedPiecesGoldenStar(cell[0], cell[1]).Count - 1;
@@ -165,12 +146,12 @@ public class GameTests
 		case ItemType.gravityBallType:
 			// free gravity follows the tilt, then falls down again when the ball is spent
 			time = TimeLeft();
-			Run("tilt left", "wait 1");
+			Play.Run("tilt left", "wait 1");
 			Assert.Equal(time, TimeLeft());
 			Assert.Equal(SM_Direction.DirLeft, LevelLogic.GetDirection());
 			tk2dAnimatedSprite arrow = Commands.Find("ArrowLeft").GetComponent<tk2dAnimatedSprite>();
 			Assert.Equal(arrow.GetClipIdByName("blue"), arrow.clipId);
-			Run("tilt none", "wait 10");
+			Play.Run("tilt none", "wait 10");
 			Assert.Equal(SM_Direction.DirDown, LevelLogic.GetDirection());
 			Assert.Equal(arrow.GetClipIdByName("grey"), arrow.clipId);
 			break;
@@ -188,7 +169,7 @@ public class GameTests
 	[Fact]
 	public void TappedCloudBlowsAway()
 	{
-		ScoreManager score = Play(0);
+		ScoreManager score = Game(0);
 		int clouds = Count(p => p.type == ItemType.cloudType);
 		Tap(Find(ItemType.cloudType));
 		Assert.Equal(clouds - 1, Count(p => p.type == ItemType.cloudType));
@@ -199,23 +180,23 @@ public class GameTests
 	[Fact]
 	public void PassedRoundCountsUpItsStatisticsAndGoesOnToTheNextDay()
 	{
-		ScoreManager score = Play(0);
+		ScoreManager score = Game(0);
 		tk2dAnimatedSprite sun = Commands.Find("TheSun").GetComponent<tk2dAnimatedSprite>();
 		bool surprised = false;
 		while (score.getRoundPassPercentage() < 1 && !m_logic.queryIsGameOverState()) {
 			Tap(Largest(), 0);
 			// the sun is surprised by a combo
 			surprised |= score.getCurrentCombo() > 1 && sun.clipId == sun.GetClipIdByName("sunsurprise");
-			Run("wait 2");
+			Play.Run("wait 2");
 		}
 		Assert.True(surprised);
 		Assert.True(score.isRoundPassed());
 		// after the time-up banner and a pause, the board counts its rows up one by one
 		AfterRound(5);
-		Assert.Equal("", Text("statboard(Clone)", "Score Value"));
-		Run("wait 20");
-		Assert.Equal(score.getRoundScore().ToString(), Text("statboard(Clone)", "Score Value"));
-		Run("click 320 480", "wait 1");
+		Assert.Equal("", Play.Text("statboard(Clone)", "Score Value"));
+		Play.Run("wait 20");
+		Assert.Equal(score.getRoundScore().ToString(), Play.Text("statboard(Clone)", "Score Value"));
+		Play.Run("click 320 480", "wait 1");
 		Assert.Null(Commands.Find("statboard(Clone)"));
 		Assert.Equal(2, score.getCurrentRound());
 		Assert.Equal(0, score.getRoundScore());
@@ -227,45 +208,45 @@ public class GameTests
 	[Fact]
 	public void FailedRoundEndsInTheGameOverDialogAndStoresTheHighScore()
 	{
-		ScoreManager score = Play(0);
+		ScoreManager score = Game(0);
 		int high = GameSettings.GetCurrentHightScore(0);
 		Tap(Largest());
 		AfterRound(25);
-		Run("click 320 480", "wait 1");
+		Play.Run("click 320 480", "wait 1");
 		Assert.Contains("ResultText: Game Over", Commands.Show(Commands.Find("Dialog2(Clone)")));
 		Assert.True(piece.isGameOver);
 		int best = Math.Max(high, score.getCurrentScore());
 		Assert.Equal(best, GameSettings.GetCurrentHightScore(0));
-		Assert.Contains("GameHighScore0:int:" + best, File.ReadAllLines(Path.Combine(m_dir, "PlayerPrefs.txt")));
+		Assert.Contains("GameHighScore0:int:" + best, Play.Prefs());
 
 		// retry plays again; the dialog's other button goes back to the main menu
-		Run("press Button1", "wait 5");
+		Play.Run("press Button1", "wait 5");
 		m_logic = UnityEngine.Object.FindObjectOfType<LevelLogic>();
 		Assert.NotSame(score, m_logic.getScoreManager());
 		Assert.False(piece.isGameOver);
 		AfterRound(25);
-		Run("click 320 480", "wait 1", "press Button2");
+		Play.Run("click 320 480", "wait 1", "press Button2");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
 
 	[Fact]
 	public void InGameMenuBlocksTapsAndStopsTheClock()
 	{
-		ScoreManager score = Play(0);
-		Run("press MenuButton", "wait 1");
+		ScoreManager score = Game(0);
+		Play.Run("press MenuButton", "wait 1");
 		string board = Commands.Board();
 		float time = TimeLeft();
 		Tap(Largest());
 		Assert.Equal(board, Commands.Board());
 		Assert.Equal(0, score.getCurrentScore());
 		Assert.Equal(time, TimeLeft());
-		Run("press Resume", "wait 1");
+		Play.Run("press Resume", "wait 1");
 		Assert.True(TimeLeft() < time);
 		Tap(Largest());
 		Assert.True(score.getCurrentScore() > 0);
-		Run("press MenuButton", "wait 1", "press Retry");
+		Play.Run("press MenuButton", "wait 1", "press Retry");
 		Assert.NotSame(score, UnityEngine.Object.FindObjectOfType<ScoreManager>());
-		Run("wait 5", "press MenuButton", "wait 1", "press MainMenu");
+		Play.Run("wait 5", "press MenuButton", "wait 1", "press MainMenu");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
 }

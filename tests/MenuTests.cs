@@ -8,20 +8,6 @@ using Xunit;
 
 public class MenuTests
 {
-	readonly Commands m_commands = new Commands();
-
-	static string Start()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "menu-" + Path.GetRandomFileName());
-		Program.Start(dir, 1);
-		return dir;
-	}
-
-	void Run(params string[] lines)
-	{
-		foreach (string line in lines) m_commands.Run(line);
-	}
-
 	// What the game prints while the action runs.
 	static string[] Log(Action action)
 	{
@@ -39,23 +25,22 @@ public class MenuTests
 	[Fact]
 	public void TapOnTitleLeadsThroughTheMenuToTheArcadeGame()
 	{
-		string dir = null;
 		string[] log = Log(() => {
-			dir = Start();
+			Play.Start("menu");
 			PreviewLabs.PlayerPrefs.SetInt("GameMode", 2);
-			Run("wait 2", "click 320 480", "wait 3", "press arcade", "wait 2");
+			Play.Run("wait 2", "click 320 480", "wait 3", "press arcade", "wait 2");
 		});
 		string[] scenes = log.Where(l => l.StartsWith("[scene] ") && !l.StartsWith("[scene] no builder")).ToArray();
 		Assert.Equal(new[] { "[scene] start", "[scene] loading0", "[scene] mainmenu", "[scene] loading" }, scenes);
 		Assert.Equal(0, PreviewLabs.PlayerPrefs.GetInt("GameMode"));
-		Assert.Contains("GameMode:int:0", File.ReadAllLines(Path.Combine(dir, "PlayerPrefs.txt")));
+		Assert.Contains("GameMode:int:0", Play.Prefs());
 	}
 
 	[Fact]
 	public void TapBeforeTheIntroEndsIsIgnored()
 	{
-		Start();
-		Run("wait 0.5", "click 320 480", "wait 3");
+		Play.Start("menu");
+		Play.Run("wait 0.5", "click 320 480", "wait 3");
 		Assert.Equal("start", Application.loadedLevelName);
 	}
 
@@ -66,13 +51,13 @@ public class MenuTests
 	[InlineData("freeconstellation", 3, "loading")]
 	public void ModeButtonStoresItsModeAndLoadsItsScene(string button, int mode, string scene)
 	{
-		Start();
-		Run("load mainmenu");
+		Play.Start("menu");
+		Play.Run("load mainmenu");
 		PreviewLabs.PlayerPrefs.SetInt("GameMode", -5);
 		PreviewLabs.PlayerPrefs.SetInt("ConstellationLevel", 7);
-		Run("press " + button, "wait 0.5");
+		Play.Run("press " + button, "wait 0.5");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
-		Run("wait 0.5");
+		Play.Run("wait 0.5");
 		Assert.Equal(scene, Application.loadedLevelName);
 		Assert.Equal(mode, PreviewLabs.PlayerPrefs.GetInt("GameMode"));
 		Assert.Equal(button == "freeconstellation" ? -1 : 7, PreviewLabs.PlayerPrefs.GetInt("ConstellationLevel"));
@@ -81,21 +66,21 @@ public class MenuTests
 	[Fact]
 	public void CreditsToggleAndBlockTheMainButtons()
 	{
-		Start();
-		Run("load mainmenu");
+		Play.Start("menu");
+		Play.Run("load mainmenu");
 		GameObject credits = Commands.Find("creditsscreen");
 		Assert.False(credits.activeSelf);
 		GameSettings.setEnableAudio(true);
-		string[] log = Log(() => Run("press credits"));
+		string[] log = Log(() => Play.Run("press credits"));
 		Assert.Contains(log, l => l.StartsWith("[audio] play click on credits"));
 		Assert.True(credits.activeSelf);
 		Assert.Contains("creditstitle: Credits", Commands.Show(credits));
 		Assert.False(Commands.Find("arcade").GetComponent<tk2dButton>().enabled);
 		PreviewLabs.PlayerPrefs.SetInt("GameMode", -5);
-		Run("press arcade", "wait 1");
+		Play.Run("press arcade", "wait 1");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Assert.Equal(-5, PreviewLabs.PlayerPrefs.GetInt("GameMode"));
-		Run("press credits");
+		Play.Run("press credits");
 		Assert.False(credits.activeSelf);
 		Assert.True(Commands.Find("arcade").GetComponent<tk2dButton>().enabled);
 	}
@@ -103,10 +88,10 @@ public class MenuTests
 	[Fact]
 	public void RateAndVisitOpenTheirAddresses()
 	{
-		Start();
-		Run("load mainmenu");
+		Play.Start("menu");
+		Play.Run("load mainmenu");
 		PreviewLabs.PlayerPrefs.SetInt("AppRate", 0);
-		string[] urls = Log(() => Run("press rate", "press visitus")).Where(l => l.StartsWith("[open url] http://")).ToArray();
+		string[] urls = Log(() => Play.Run("press rate", "press visitus")).Where(l => l.StartsWith("[open url] http://")).ToArray();
 		Assert.Equal(2, urls.Length);
 		Assert.EndsWith("/appurlfree.php", urls[0]);
 		Assert.StartsWith(urls[1], urls[0]);

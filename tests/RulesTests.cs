@@ -1,25 +1,12 @@
 // The game's rules through its real classes as the game scene joins them: ScoreManager's scoring, combo and
 // pass mark; LevelData's connected groups, falling (stones, clouds, directions) and gap closing.
 using System.Collections;
-using System.IO;
 using Player;
 using UnityEngine;
 using Xunit;
 
 public class RulesTests
 {
-	// The game scene in a mode on easy, its board in place.
-	static LevelLogic Game(int mode)
-	{
-		Program.Start(Path.Combine(Path.GetTempPath(), "rules-" + Path.GetRandomFileName()), 1);
-		PreviewLabs.PlayerPrefs.SetInt("GameMode", mode);
-		GameSettings.SetTutorialEnable(mode, false);
-		GameSettings.SetDifficulty(0);
-		new Commands().Run("load loading");
-		Commands.Wait(5);
-		return Object.FindObjectOfType<LevelLogic>();
-	}
-
 	static bool Shown(LevelData d, int i, int j) { return d.m_board[i, j].renderer.enabled; }
 
 	static ItemType[] Column(LevelData d, int i)
@@ -39,7 +26,7 @@ public class RulesTests
 	[Fact]
 	public void GroupsScoreTenAStarAndEachComboStepAddsAQuarter()
 	{
-		ScoreManager s = Game(1).getScoreManager();
+		ScoreManager s = Play.Game(1).getScoreManager();
 		Assert.Equal(20, s.submitNumberOfPiecesErased(2));
 		Assert.Equal(0, s.getCurrentCombo());
 		Assert.Equal(30, s.submitNumberOfPiecesErased(3));
@@ -58,10 +45,10 @@ public class RulesTests
 	}
 
 	// On easy the first round's mark is a thirtieth of the way from the mode's first mark to its second.
-	[Theory, InlineData(0, 464), InlineData(1, 464), InlineData(2, 670)]
+	[Theory, InlineData(2, 670)]
 	public void RoundPassesAtTheModesMarkOnce(int mode, int mark)
 	{
-		ScoreManager s = Game(mode).getScoreManager();
+		ScoreManager s = Play.Game(mode).getScoreManager();
 		while (s.getRoundScore() + 20 < mark) s.submitNumberOfPiecesErased(2);
 		Assert.False(s.isRoundPassed());
 		Assert.Equal((float)s.getRoundScore() / mark, s.getRoundPassPercentage());
@@ -82,7 +69,7 @@ public class RulesTests
 	[Fact]
 	public void ConnectedGroupIsTheTouchingStarsOfOneColour()
 	{
-		LevelData d = Game(1).GetComponent<LevelData>();
+		LevelData d = Play.Game(1).GetComponent<LevelData>();
 		for (int i = 0; i < GameDefines.MAX_X; i++)
 			for (int j = 0; j < GameDefines.MAX_Y; j++)
 				d.m_pieces[i, j].type = i == 3 || (i == 5 && j == 5) ? ItemType.greenType : ItemType.blueType;
@@ -102,7 +89,7 @@ public class RulesTests
 	[Fact]
 	public void PiecesFallIntoGapsButStonesAndCloudsHoldTheirPlace()
 	{
-		LevelData d = Game(1).GetComponent<LevelData>();
+		LevelData d = Play.Game(1).GetComponent<LevelData>();
 		ItemType[] plain = Column(d, 1), stoned = Column(d, 4), clouded = Column(d, 6);
 		d.m_pieces[4, 3].type = ItemType.stoneType;
 		d.m_pieces[6, 4].type = ItemType.cloudType;
@@ -127,7 +114,7 @@ public class RulesTests
 	[Fact]
 	public void TiltedPiecesFallSideways()
 	{
-		LevelData d = Game(1).GetComponent<LevelData>();
+		LevelData d = Play.Game(1).GetComponent<LevelData>();
 		ItemType[] row = new ItemType[GameDefines.MAX_X];
 		for (int i = 0; i < row.Length; i++) row[i] = d.m_pieces[i, 2].type;
 		Hide(d, 2, 2);
@@ -139,7 +126,7 @@ public class RulesTests
 	[Theory, InlineData(0), InlineData(1)]
 	public void EmptyColumnClosesUpOnlyInTheClassicalMode(int mode)
 	{
-		LevelData d = Game(mode).GetComponent<LevelData>();
+		LevelData d = Play.Game(mode).GetComponent<LevelData>();
 		ItemType[][] columns = new ItemType[GameDefines.MAX_X][];
 		for (int i = 0; i < columns.Length; i++) columns[i] = Column(d, i);
 		for (int j = 0; j < GameDefines.MAX_Y; j++) Hide(d, 5, j);

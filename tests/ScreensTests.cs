@@ -7,23 +7,16 @@ using Xunit;
 
 public class ScreensTests
 {
-	static void Start()
+	static void Load(string scene)
 	{
-		Program.Start(Path.Combine(Path.GetTempPath(), "screens-" + Path.GetRandomFileName()), 1);
-	}
-
-	static Commands Load(string scene)
-	{
-		Commands c = new Commands();
-		c.Run("load " + scene);
+		Play.Run("load " + scene);
 		Commands.Wait(1.5f);
-		return c;
 	}
 
-	static Commands Open(string scene)
+	static void Open(string scene)
 	{
-		Start();
-		return Load(scene);
+		Play.Start("screens");
+		Load(scene);
 	}
 
 	static bool State(string button)
@@ -39,15 +32,15 @@ public class ScreensTests
 	[Fact]
 	public void OptionsToggleButtonsStoreAndShowTheirState()
 	{
-		Commands c = Open("options1");
+		Open("options1");
 		bool audio = GameSettings.GetEnableAudio(), vibrate = GameSettings.GetEnableVibrate();
-		c.Run("press music");
-		c.Run("press vibrate");
+		Play.Run("press music");
+		Play.Run("press vibrate");
 		Assert.Equal(!audio, GameSettings.GetEnableAudio());
 		Assert.Equal(!vibrate, GameSettings.GetEnableVibrate());
 		Assert.Equal(!audio, State("music"));
 		Assert.Equal(!vibrate, State("vibrate"));
-		Assert.Equal(audio ? "off" : "on", Commands.Find("music").transform.Find("text").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(audio ? "off" : "on", Play.Text("music", "text"));
 		Assert.Contains("GameEnableAudio:bool:" + !audio, Prefs());
 		Assert.Contains("GameEnableVibrate:bool:" + !vibrate, Prefs());
 	}
@@ -58,8 +51,8 @@ public class ScreensTests
 	[InlineData("hard", 2)]
 	public void OptionsDifficultyButtonsStoreTheirLevel(string button, int difficulty)
 	{
-		Commands c = Open("options1");
-		c.Run("press " + button);
+		Open("options1");
+		Play.Run("press " + button);
 		Assert.Equal(difficulty, GameSettings.GetDifficulty());
 		Assert.Contains("GameDifficulty:int:" + difficulty, Prefs());
 		Assert.Equal(new[] { difficulty == 0, difficulty == 1, difficulty == 2 }, new[] { State("easy"), State("medium"), State("hard") });
@@ -70,12 +63,12 @@ public class ScreensTests
 	[InlineData("fast", 1)]
 	public void OptionsSpeedButtonsStoreTheirSpeedAndBackLeaves(string button, int speed)
 	{
-		Commands c = Open("options1");
-		c.Run("press " + button);
+		Open("options1");
+		Play.Run("press " + button);
 		Assert.Equal(speed, GameSettings.GameSpeed);
 		Assert.Contains("GameSpeed:int:" + speed, Prefs());
 		Assert.Equal(new[] { speed == 0, speed == 1 }, new[] { State("slow"), State("fast") });
-		c.Run("press back");
+		Play.Run("press back");
 		Commands.Wait(1.2f);
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
@@ -83,25 +76,25 @@ public class ScreensTests
 	[Fact]
 	public void SettingsListSliderAndToggleStoreTheirValuesAndDoneSavesThem()
 	{
-		Commands c = Open("options1");
+		Open("options1");
 		bool vibrate = GameSettings.GetEnableVibrate(), tutorial = GameSettings.GetTutorialAllEnable();
-		c.Run("press vibratetoggle");
-		c.Run("press tutorialtoggle");
+		Play.Run("press vibratetoggle");
+		Play.Run("press tutorialtoggle");
 		Assert.Equal(!vibrate, GameSettings.GetEnableVibrate());
 		Assert.Equal(!tutorial, GameSettings.GetTutorialAllEnable());
 		Assert.Equal(tutorial ? "off" : "on", Commands.Find("tutorialtoggle").transform.Find("Label").GetComponent<UILabel>().text);
 		string other = GameSettings.GetDifficulty() == 2 ? "easy" : "hard";
-		c.Run("select difficultylist " + other);
+		Play.Run("select difficultylist " + other);
 		Assert.Equal(other == "hard" ? 2 : 0, GameSettings.GetDifficulty());
-		c.Run("slide soundvolume 0.3");
+		Play.Run("slide soundvolume 0.3");
 		Assert.Equal(0.3f, GameSettings.SoundVolume, 3);
 		Assert.Equal(0.3f, NGUITools.soundVolume, 3);
 		Assert.Equal(0.3f, Commands.Find("done").audio.volume, 3);
-		c.Run("slide musicvolume 0.4");
+		Play.Run("slide musicvolume 0.4");
 		Assert.Equal(0.4f, GameSettings.MusicVolume, 3);
 		Assert.Equal(0.4f, Commands.Find("Music").audio.volume, 3);
 		Assert.DoesNotContain("GameSoundVol:float:0.3", Prefs());
-		c.Run("press done");
+		Play.Run("press done");
 		Commands.Wait(1.2f);
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Assert.Contains("GameSoundVol:float:0.3", Prefs());
@@ -112,18 +105,18 @@ public class ScreensTests
 	[Fact]
 	public void SettingsMelodyAndTrackListsChangeTheMusic()
 	{
-		Commands c = Open("options1");
-		c.Run("select melodyset 2");
+		Open("options1");
+		Play.Run("select melodyset 2");
 		Assert.Equal(2, PreviewLabs.PlayerPrefs.GetInt("MelodySet"));
 		Assert.Equal("music2", Commands.Find("Music").audio.clip.name);
-		c.Run("select tracks 1");
+		Play.Run("select tracks 1");
 		Assert.Equal("music1", Commands.Find("Music").audio.clip.name);
 	}
 
 	[Fact]
 	public void HighScoresShowStoredValues()
 	{
-		Start();
+		Play.Start("screens");
 		GameSettings.SetDifficulty(1);
 		GameSettings.SetCurrentHighScore(GameSettings.GetHightScore(1, 2) + 1234, 2);
 		GameSettings.MaxCombo = GameSettings.MaxCombo + 7;
@@ -144,22 +137,22 @@ public class ScreensTests
 	[Fact]
 	public void TutorialPageMovesByArrowAndSwipe()
 	{
-		Commands c = Open("tutorial");
-		c.Run("press rightarrow(Clone)");
+		Open("tutorial");
+		Play.Run("press rightarrow(Clone)");
 		Commands.Wait(0.5f);
 		Assert.Equal(0f, Commands.Find("slide2").transform.position.x, 3);
 		Assert.Equal(1, LitDot());
-		c.Run("drag 6 4 2 4");
+		Play.Run("drag 6 4 2 4");
 		Commands.Wait(0.5f);
 		Assert.Equal(0f, Commands.Find("slide3").transform.position.x, 3);
 		Assert.Equal(2, LitDot());
-		c.Run("drag 2 4 6 4");
+		Play.Run("drag 2 4 6 4");
 		Commands.Wait(0.5f);
 		Assert.Equal(0f, Commands.Find("slide2").transform.position.x, 3);
-		c.Run("press leftarrow(Clone)");
+		Play.Run("press leftarrow(Clone)");
 		Commands.Wait(0.5f);
 		Assert.Equal(0f, Commands.Find("slide1").transform.position.x, 3);
-		c.Run("press back");
+		Play.Run("press back");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
 }

@@ -1,6 +1,5 @@
 // Sharing to Facebook and Twitter (kept in the data folder's outbox by the posting stand-ins) and the
 // scores reported to Game Center, through the player's scenes.
-using System;
 using System.IO;
 using Player;
 using UnityEngine;
@@ -8,20 +7,6 @@ using Xunit;
 
 public class SharingTests
 {
-	readonly Commands m_commands = new Commands();
-
-	static string StartGame()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "sharing-" + Guid.NewGuid().ToString("N"));
-		Program.Start(dir, 1);
-		return dir;
-	}
-
-	void Run(params string[] lines)
-	{
-		foreach (string line in lines) m_commands.Run(line);
-	}
-
 	static Texture2D Png(string path)
 	{
 		Texture2D tex = new Texture2D(1, 1);
@@ -32,11 +17,11 @@ public class SharingTests
 	[Fact]
 	public void HighScoreShareButtonsPostTheAchievementsWithAScreenOf400Pixels()
 	{
-		string outbox = Path.Combine(StartGame(), "outbox");
-		Run("load highscore1", "wait 0.5", "press facebookbutton");
+		string outbox = Path.Combine(Play.Start("sharing"), "outbox");
+		Play.Run("load highscore1", "wait 0.5", "press facebookbutton");
 		Assert.True(Commands.Find("loadingsprite").activeSelf);
 		Assert.True(Commands.Find("fblogo").activeSelf);
-		Run("wait 3", "press twitterbutton", "wait 3");
+		Play.Run("wait 3", "press twitterbutton", "wait 3");
 		Assert.False(Commands.Find("loadingsprite").activeSelf);
 		Assert.False(Commands.Find("twlogo").activeSelf);
 		foreach (string post in new[] { "001-facebook", "002-twitter" }) {
@@ -50,12 +35,12 @@ public class SharingTests
 	[Fact]
 	public void ShareFromTheGamePostsTheTypedMessageWithTheCapturedBand()
 	{
-		string outbox = Path.Combine(StartGame(), "outbox");
+		string outbox = Path.Combine(Play.Start("sharing"), "outbox");
 		int shares = GameSettings.ShareCount;
-		Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5");
+		Play.Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5");
 		Texture shown = Commands.Find("sharescreenshot").GetComponent<UITexture>().material.mainTexture;
 		Assert.Equal(320, shown.width);
-		Run("type sharemessage hello from the night sky", "press sharefacebook", "wait 1", "press sharetwitter", "wait 1");
+		Play.Run("type sharemessage hello from the night sky", "press sharefacebook", "wait 1", "press sharetwitter", "wait 1");
 		foreach (string post in new[] { "001-facebook", "002-twitter" }) {
 			Assert.Equal("hello from the night sky", File.ReadAllText(Path.Combine(outbox, post + ".txt")));
 			Texture2D image = Png(Path.Combine(outbox, post + ".png"));
@@ -68,20 +53,20 @@ public class SharingTests
 	[Fact]
 	public void EmptyMessageSharesTheDefaultOne()
 	{
-		string outbox = Path.Combine(StartGame(), "outbox");
-		Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5", "type sharemessage", "press sharetwitter", "wait 1");
+		string outbox = Path.Combine(Play.Start("sharing"), "outbox");
+		Play.Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5", "type sharemessage", "press sharetwitter", "wait 1");
 		Assert.StartsWith("a lovely photo from ", File.ReadAllText(Path.Combine(outbox, "001-twitter.txt")));
 	}
 
 	[Fact]
 	public void GameOverReportsTheHighScoreToGameCenter()
 	{
-		string dir = StartGame();
+		string dir = Play.Start("sharing");
 		GameSettings.SetTutorialAllEnable(false);
 		PreviewLabs.PlayerPrefs.SetInt("GameMode", 0);
 		int difficulty = GameSettings.GetDifficulty();
 		GameSettings.SetCurrentHighScore(GameSettings.GetCurrentHightScore(0) + 1234, 0);
-		Run("wait 1", "load loading", "wait 120", "click 320 480", "wait 5");
+		Play.Run("wait 1", "load loading", "wait 120", "click 320 480", "wait 5");
 		Assert.Contains("score:ARCADE_DIFF" + (difficulty + 1) + "=" + GameSettings.GetHightScore(difficulty, 0), File.ReadAllLines(Path.Combine(dir, "gamecenter.txt")));
 	}
 }

@@ -109,8 +109,6 @@ namespace Player
 				h.ConstellationGUIObj = constGui;
 				h.drawCountTxt = Kit.Add<UILabel>(Kit.Obj("DrawCount", constGui));
 				h.eraseCountTxt = Kit.Add<UILabel>(Kit.Obj("EraseCount", constGui));
-				h.YNCButtons = new GameObject[0];
-				h.ThumbnailObjs = new GameObject[] { Kit.Obj("Thumb", hud) };
 				h.HudBottomObj = bottom;
 				h.timeBarObj = timeBar;
 				h.score1PObj = Text("Score", hud);
@@ -188,10 +186,7 @@ namespace Player
 				GameObject pcl = Kit.Obj("levelcomp"); Kit.Add<AudioSource>(pcl); a.LevelCompParticle = Kit.Add<ParticleSystem>(pcl);
 				a.solvedLabel = Kit.Obj("solved"); Kit.Add<UILabel>(a.solvedLabel); Kit.Add<TweenColor>(a.solvedLabel);
 			});
-			Kit.Add<AnimConstStateChange>(main, a => {
-				a.BgBtns = new GameObject[3];
-				for (int i = 0; i < 3; i++) { a.BgBtns[i] = Kit.Obj("modebtn" + i); Kit.Add<TweenColor>(a.BgBtns[i]); }
-			});
+			Kit.Add<AnimConstStateChange>(main);
 			Kit.Add<AnimStatBoard2>(main, a => {
 				GameObject b = Board("statboard2", "Title", "Time", "Time Value", "Erase", "Erase Value", "Draw", "Draw Value", "Score", "Continue");
 				GameObject ls = Kit.Obj("littlestars", b);
