@@ -49,7 +49,9 @@ public class ConstellationGameTests
 	[Fact]
 	public void DrawingThatDiffersLeavesTheLevelOpen()
 	{
-		LevelLogic logic = Level(0);
+		LevelLogic logic = Level(1);
+		// the HUD shows the level's number
+		Assert.Equal("Level: II", Commands.Show(Commands.Find("Level")).Trim());
 		float before = GameSettings.TotalStarGained;
 		Play.Run("drag " + Edge(logic, 0), "wait 8");
 		Assert.False(logic.queryIsGameOverState());
