@@ -12,8 +12,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public float pitch = 1;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		float m_until = -1;
 
 		public bool isPlaying { get { return loop ? m_until >= 0 : Time.time < m_until; } }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return m_gameObject.audio; } }
 		public Animation animation { get { return m_gameObject.animation; } }
 		public Camera camera { get { return m_gameObject.camera; } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
@@ -90,22 +89,14 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Messages.Invoke(this, methodName, null)); }
 
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in m_coroutines.ToArray())
-				if (c.m_method == methodName) c.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in m_coroutines.ToArray()) c.Stop();
 		}
 
-		public void Invoke(string methodName, float time) { World.Invokes.Add(new World.PendingInvoke(this, methodName, Time.time + time, -1)); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { World.Invokes.Add(new World.PendingInvoke(this, methodName, Time.time + time, repeatRate)); }
+		public void Invoke(string methodName, float time) { World.Invokes.Add(new World.PendingInvoke(this, methodName, Time.time + time)); }
 		public void CancelInvoke() { World.Invokes.RemoveAll(i => i.target == this); }
 		public void CancelInvoke(string methodName) { World.Invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return World.Invokes.Exists(i => i.target == this && i.method == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -131,7 +122,6 @@ namespace UnityEngine
 	{
 		readonly MonoBehaviour m_owner;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-		internal readonly string m_method;
 		internal float m_resumeAt;
 		internal bool m_endOfFrame, m_done;
 		internal Coroutine m_waitingFor;
@@ -141,8 +131,6 @@ namespace UnityEngine
 		{
 			m_owner = owner;
 			m_stack.Push(routine);
-			string type = routine.GetType().Name;
-			m_method = type.StartsWith("<") ? type.Substring(1, type.IndexOf('>') - 1) : type;
 			World.Coroutines.Add(this);
 		}
 

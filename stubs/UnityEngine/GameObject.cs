@@ -109,7 +109,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject g in World.Objects)
@@ -176,11 +175,6 @@ namespace UnityEngine
 					received |= Messages.Call(c, methodName, value, true);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			foreach (GameObject g in Tree())
-				if (g.activeInHierarchy) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// A copy of this object and its children with components of the same types, before fields are copied.

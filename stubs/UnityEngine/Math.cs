@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
@@ -28,8 +27,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public float this[int i]
@@ -40,7 +37,6 @@ namespace UnityEngine
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -84,18 +80,6 @@ namespace UnityEngine
 		}
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float sinx = 2 * (w * x - y * z);
-				float ex = Mathf.Abs(sinx) >= 1 ? 90 * Mathf.Sign(sinx) : Mathf.Asin(sinx) * Mathf.Rad2Deg;
-				float ey = Mathf.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
-				float ez = Mathf.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
-				return new Vector3(Mathf.Repeat(ex, 360), Mathf.Repeat(ey, 360), Mathf.Repeat(ez, 360));
-			}
-		}
-
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -125,33 +109,23 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Asin(float f) { return (float)Math.Asin(f); }
-		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
-		public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2); return length - Abs(t - length); }
-		public static bool Approximately(float a, float b) { return Abs(a - b) < 1e-6f; }
 	}
 }

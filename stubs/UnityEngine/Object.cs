@@ -41,7 +41,6 @@ namespace UnityEngine
 				World.ScheduleDestroy(obj, Time.time + t);
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj, 0); }
-		public static void DestroyImmediate(Object obj) { if (obj) World.DestroyNow(obj); }
 
 		public static T FindObjectOfType<T>() where T : Component
 		{

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 
 		public static Camera main
@@ -43,7 +42,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -53,8 +51,6 @@ namespace UnityEngine
 		internal Vector3[] m_positions = new Vector3[2];
 		public void SetVertexCount(int count) { System.Array.Resize(ref m_positions, count); }
 		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public class ParticleRenderer : Renderer { }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float fixedTime { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get { return m_realtime; } }
 		internal static float m_realtime;
 	}
@@ -24,7 +23,6 @@ namespace UnityEngine
 		// player: seeds the generator.
 		public static int seed { set { s_rng = new System.Random(value); } }
 
-		public static float value { get { return (float)s_rng.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : s_rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_rng.NextDouble() * (max - min); }
 	}
@@ -33,7 +31,6 @@ namespace UnityEngine
 	{
 		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 	}
 
@@ -50,9 +47,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -66,7 +61,6 @@ namespace UnityEngine
 		public static Vector3 acceleration;
 		public static Touch[] touches = new Touch[0];
 		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int i) { return touches[i]; }
 		public static Vector3 mousePosition { get { return s_mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_down; }

@@ -32,9 +32,7 @@ namespace UnityEngine
 			if (value != null) value.m_children.Add(this);
 		}
 
-		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
-		public Transform GetChild(int index) { return m_children[index]; }
 		public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
@@ -51,11 +49,6 @@ namespace UnityEngine
 			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -77,7 +70,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string name) { return Find(name); }
-		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.m_parent) if (t == other) return true; return false; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }

@@ -16,10 +16,10 @@ namespace UnityEngine
 		{
 			public MonoBehaviour target;
 			public string method;
-			public float at, repeat;
-			public PendingInvoke(MonoBehaviour target, string method, float at, float repeat)
+			public float at;
+			public PendingInvoke(MonoBehaviour target, string method, float at)
 			{
-				this.target = target; this.method = method; this.at = at; this.repeat = repeat;
+				this.target = target; this.method = method; this.at = at;
 			}
 		}
 
@@ -76,7 +76,6 @@ namespace UnityEngine
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Time.m_realtime += dt;
-			Time.frameCount++;
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-6f) {
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
@@ -105,8 +104,7 @@ namespace UnityEngine
 			foreach (PendingInvoke i in Invokes.ToArray()) {
 				if (i.at > Time.time + 1e-6f || !Invokes.Contains(i)) continue;
 				if (!i.target) { Invokes.Remove(i); continue; }
-				if (i.repeat >= 0) i.at += Mathf.Max(i.repeat, 1e-4f);
-				else Invokes.Remove(i);
+				Invokes.Remove(i);
 				if (i.target.gameObject.activeInHierarchy) Messages.Invoke(i.target, i.method, null);
 			}
 		}
