@@ -134,16 +134,18 @@ namespace Player
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (tk2dTextMesh t in root.GetComponentsInChildren<tk2dTextMesh>(true))
-				sb.AppendLine(Describe(t.gameObject, t.getShownText()));
+				sb.AppendLine(Describe(root, t.gameObject, t.getShownText()));
 			foreach (UILabel l in root.GetComponentsInChildren<UILabel>(true))
-				sb.AppendLine(Describe(l.gameObject, l.text));
-			if (sb.Length == 0) sb.AppendLine(Describe(root, "(no text)"));
+				sb.AppendLine(Describe(root, l.gameObject, l.text));
+			if (sb.Length == 0) sb.AppendLine(Describe(root, root, "(no text)"));
 			return sb.ToString();
 		}
 
-		static string Describe(GameObject g, string text)
+		// A child is named with its parent, as "parent/child".
+		static string Describe(GameObject root, GameObject g, string text)
 		{
-			return g.name + (g.activeInHierarchy ? "" : " (inactive)") + ": " + text;
+			string name = g == root ? g.name : g.transform.parent.name + "/" + g.name;
+			return name + (g.activeInHierarchy ? "" : " (inactive)") + ": " + text;
 		}
 
 		// The board, top row first: a letter per cell for its ItemType, '.' for a hidden cell.

@@ -9,11 +9,11 @@ namespace Player
 {
 	public static partial class GameScene
 	{
-		// root: the object with LevelLogic, where LevelLogic finds its AsyncAnims; the loading sprite is
+		// main: the object with LevelLogic, where LevelLogic finds its AsyncAnims; the loading sprite is
 		// the one of the AnimMenuShow there.
-		static partial void BuildShareMenu(GameObject root)
+		static partial void BuildShareMenu(GameObject main)
 		{
-			LevelLogic logic = root.GetComponent<LevelLogic>();
+			LevelLogic logic = main.GetComponent<LevelLogic>();
 			GameObject menu = Kit.Obj("ShareMenu", null, 0, -6, -5);
 			menu.tag = "ShareMenu";
 			Kit.Add<UIPanel>(menu);
@@ -32,9 +32,9 @@ namespace Player
 						s.textureForDisplay = Kit.Add<UITexture>(Kit.Obj("sharescreenshot", menu, 0, 0.6f));
 						s.panel = menu.GetComponent<UIPanel>();
 					});
-			ShareButton("sharebutton", null, root, "OnShareButton");
-			ShareButton("shareclose", menu, root, "OnShareButton");
-			AnimMenuShow show = AsyncAnim.getComponentInstance<AnimMenuShow>(root);
+			ShareButton("sharebutton", null, main, "OnShareButton");
+			ShareButton("shareclose", menu, main, "OnShareButton");
+			AnimMenuShow show = AsyncAnim.getComponentInstance<AnimMenuShow>(main);
 			show.cameraAudio = Kit.Clip("camera");
 			GameObject loading = show.loadingSprite;
 			GameObject blocker = Kit.Inactive(Kit.Obj("sharecollider", menu, 0, 0, -1));
@@ -48,20 +48,20 @@ namespace Player
 				t.to = Color.white;
 				t.enabled = false;
 			});
-			Kit.Add<AnimFacebookShare>(root, a => {
+			Kit.Add<AnimFacebookShare>(main, a => {
 				a.dummyCollider = blocker;
 				a.loadingSprite = loading;
 				a.logo = ShareLogo("sharefblogo", menu);
 				a.msgLabel = done;
 			});
-			Kit.Add<AnimTwitterShare>(root, a => {
+			Kit.Add<AnimTwitterShare>(main, a => {
 				a.dummyCollider = blocker;
 				a.loadingSprite = loading;
 				a.logo = ShareLogo("sharetwlogo", menu);
 				a.msgLabel = done;
 			});
-			ShareButton("sharefacebook", menu, root, "OnFacebookShare");
-			ShareButton("sharetwitter", menu, root, "OnTwitterShare");
+			ShareButton("sharefacebook", menu, main, "OnFacebookShare");
+			ShareButton("sharetwitter", menu, main, "OnTwitterShare");
 		}
 
 		static GameObject ShareLogo(string name, GameObject menu)
