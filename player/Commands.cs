@@ -133,12 +133,19 @@ namespace Player
 		public static string Show(GameObject root)
 		{
 			StringBuilder sb = new StringBuilder();
-			foreach (tk2dTextMesh t in root.GetComponentsInChildren<tk2dTextMesh>(true))
-				sb.AppendLine(Describe(root, t.gameObject, t.getShownText()));
-			foreach (UILabel l in root.GetComponentsInChildren<UILabel>(true))
-				sb.AppendLine(Describe(root, l.gameObject, l.text));
+			ShowTree(root, root, sb);
 			if (sb.Length == 0) sb.AppendLine(Describe(root, root, "(no text)"));
 			return sb.ToString();
+		}
+
+		// The texts of the object, then of its children in order.
+		static void ShowTree(GameObject root, GameObject g, StringBuilder sb)
+		{
+			tk2dTextMesh t = g.GetComponent<tk2dTextMesh>();
+			if (t) sb.AppendLine(Describe(root, g, t.getShownText()));
+			UILabel l = g.GetComponent<UILabel>();
+			if (l) sb.AppendLine(Describe(root, g, l.text));
+			foreach (Transform child in g.transform) ShowTree(root, child.gameObject, sb);
 		}
 
 		// A child is named with its parent, as "parent/child".
