@@ -468,7 +468,7 @@ public class LevelLogic : MonoBehaviour
 	private void updateConstellationInput()
 	{
 		bool down = Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began);
-		bool held = Input.GetMouseButton(0) || Input.touchCount > 0;
+		bool held = Input.GetMouseButton(0) || (Input.touchCount > 0 && Input.touches[0].phase != TouchPhase.Ended && Input.touches[0].phase != TouchPhase.Canceled);
 		ConstVertex2D hit = InputHelper.getHitPosition();
 		
 		if (CMState == ConstellationModeState.CM_Erase) {

@@ -68,9 +68,12 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
 		public static float GetAxis(string name) { float v; return s_axes.TryGetValue(name, out v) ? v : 0; }
 
-		// player: the pointer for the coming frame; down and up follow from the last frame's state.
+		// player: the pointer for the coming frame, as the mouse and as the first touch; down and up
+		// follow from the last frame's state.
 		public static void SetPointer(Vector3 position, bool held)
 		{
+			TouchPhase phase = !s_held ? TouchPhase.Began : !held ? TouchPhase.Ended : position != s_mouse ? TouchPhase.Moved : TouchPhase.Stationary;
+			touches = held || s_held ? new Touch[] { new Touch { position = position, phase = phase } } : new Touch[0];
 			s_down = held && !s_held;
 			s_up = !held && s_held;
 			s_held = held;
@@ -91,6 +94,7 @@ namespace UnityEngine
 		// After a frame has read the input, down, up and keys are spent.
 		internal static void EndFrame()
 		{
+			touches = s_held ? new Touch[] { new Touch { position = s_mouse, phase = TouchPhase.Stationary } } : new Touch[0];
 			s_down = s_up = false;
 			s_keysDown.Clear();
 		}
