@@ -28,6 +28,24 @@ namespace Player
 			return c;
 		}
 
+		// A text: a tk2dTextMesh with its renderer.
+		public static GameObject Text(string name, GameObject parent, float x = 0, float y = 0, string text = "")
+		{
+			GameObject g = Obj(name, parent, x, y);
+			Add<MeshRenderer>(g);
+			Add<tk2dTextMesh>(g, t => t.text = text);
+			return g;
+		}
+
+		// A sprite: a tk2dSprite with its renderer.
+		public static GameObject Sprite(string name, GameObject parent, float x = 0, float y = 0)
+		{
+			GameObject g = Obj(name, parent, x, y);
+			Add<MeshRenderer>(g);
+			Add<tk2dSprite>(g);
+			return g;
+		}
+
 		// The object stays inactive when the scene starts.
 		public static GameObject Inactive(GameObject g) { s_inactive.Add(g); return g; }
 

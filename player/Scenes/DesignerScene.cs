@@ -56,10 +56,7 @@ namespace Player
 
 		static GameObject Sprite(string name)
 		{
-			GameObject g = Kit.Obj(name);
-			Kit.Add<MeshRenderer>(g);
-			Kit.Add<tk2dSprite>(g);
-			return Kit.Prototype(g);
+			return Kit.Prototype(Kit.Sprite(name, null));
 		}
 
 		static GameObject Widget(string name)

@@ -18,19 +18,10 @@ namespace Player
 			return lib;
 		}
 
-		static GameObject Text(string name, GameObject parent, float x = 0, float y = 0, string text = "")
-		{
-			GameObject g = Kit.Obj(name, parent, x, y);
-			Kit.Add<MeshRenderer>(g);
-			Kit.Add<tk2dTextMesh>(g, t => t.text = text);
-			return g;
-		}
-
 		static GameObject Sprite(string name, GameObject parent = null)
 		{
-			GameObject g = Kit.Obj(name, parent);
-			Kit.Add<MeshRenderer>(g);
-			Kit.Add<tk2dSprite>(g, t => t.collection = new tk2dSpriteCollectionData { spriteNames = new[] { "nightbg", "daybg", "littlestar", "littlestarhalf" } });
+			GameObject g = Kit.Sprite(name, parent);
+			g.GetComponent<tk2dSprite>().collection = new tk2dSpriteCollectionData { spriteNames = new[] { "nightbg", "daybg", "littlestar", "littlestarhalf" } };
 			return g;
 		}
 
@@ -65,7 +56,7 @@ namespace Player
 		static GameObject Board(string name, params string[] children)
 		{
 			GameObject g = Kit.Obj(name);
-			foreach (string c in children) Text(c, g, 0, 0, c.EndsWith("Value") ? "" : c);
+			foreach (string c in children) Kit.Text(c, g, 0, 0, c.EndsWith("Value") ? "" : c);
 			return Proto(g);
 		}
 
@@ -111,10 +102,10 @@ namespace Player
 				h.eraseCountTxt = Kit.Add<UILabel>(Kit.Obj("EraseCount", constGui));
 				h.HudBottomObj = bottom;
 				h.timeBarObj = timeBar;
-				h.score1PObj = Text("Score", hud);
+				h.score1PObj = Kit.Text("Score", hud);
 				h.levelObj = levelObj;
 				h.starPowerObj = starPower;
-				h.dayValueObj = Text("Day", hud);
+				h.dayValueObj = Kit.Text("Day", hud);
 				h.RootTimeObj = timeRoot;
 				h.RootZodiacCalObj = Kit.Obj("Zodiac", hud);
 				h.ZodiacSigns = new GameObject[0];
@@ -133,11 +124,11 @@ namespace Player
 			GuiDialog guiDialog = Kit.Add<GuiDialog>(dlg, d => {
 				GameObject d2 = Kit.Obj("Dialog2");
 				Kit.Add<Animation>(d2);
-				Text("ResultText", d2);
+				Kit.Text("ResultText", d2);
 				foreach (string b in new[] { "Button1", "Button2" }) {
 					GameObject btn = Kit.Obj(b, d2);
 					Kit.Add<tk2dButton>(btn);
-					Text("ButtonText", btn);
+					Kit.Text("ButtonText", btn);
 				}
 				d.DlgBox2Btn = Proto(d2);
 			});
@@ -158,20 +149,20 @@ namespace Player
 			Kit.Add<AccelUtility>(Kit.Obj("Accel"));
 
 			// anims
-			Kit.Add<AnimCountDown>(main, a => a.countdownTextProtoType = Proto(Text("countdown", null, 0, 0, "Ready")));
-			Kit.Add<AnimScorePlus>(main, a => a.scorePlusText = Text("ScorePlus", null));
-			Kit.Add<AnimCombo>(main, a => a.comboText = Text("ComboText", null));
+			Kit.Add<AnimCountDown>(main, a => a.countdownTextProtoType = Proto(Kit.Text("countdown", null, 0, 0, "Ready")));
+			Kit.Add<AnimScorePlus>(main, a => a.scorePlusText = Kit.Text("ScorePlus", null));
+			Kit.Add<AnimCombo>(main, a => a.comboText = Kit.Text("ComboText", null));
 			Kit.Add<AnimMagicEffect>(main, a => { GameObject m = Kit.Obj("magic"); Kit.Add<ParticleSystem>(m); a.magicEffectPrototype = Proto(m); });
 			Kit.Add<AnimMusic>(main, a => {
 				GameObject n = Sprite("musicnote"); Kit.Add<MusicNoteAnimation>(n); Sprite("glow", n); a.musicNoteProto = Proto(n);
 			});
-			Kit.Add<AnimPass>(main, a => { a.passTextProto = Proto(Text("pass", null)); a.starObjProto = Proto(Sprite("passstar")); a.starpos = Kit.Obj("starpos").transform; });
+			Kit.Add<AnimPass>(main, a => { a.passTextProto = Proto(Kit.Text("pass", null)); a.starObjProto = Proto(Sprite("passstar")); a.starpos = Kit.Obj("starpos").transform; });
 			Kit.Add<AnimPixieDust>(main, a => { GameObject p = Kit.Obj("pixie"); Kit.Add<Animation>(p); Kit.Add<ParticleSystem>(Kit.Obj("dust", p)); a.m_pixieDustEffect = p; });
-			Kit.Add<AnimTimeUp>(main, a => a.textProto = Proto(Text("timeup", null)));
+			Kit.Add<AnimTimeUp>(main, a => a.textProto = Proto(Kit.Text("timeup", null)));
 			Kit.Add<AnimStatBoard>(main, a => a.statBoardProto = Board("statboard", "Combo", "Combo Value", "MaxCombo", "MaxCombo Value", "Stars Saved", "Stars Saved Value",
 				"Stars Lost", "Stars Lost Value", "Completion", "Completion Value", "LongestTunes", "LongestTunes Value", "Cloud", "Cloud Value", "Stone", "Stone Value", "Score", "Score Value", "Continue"));
 			Kit.Add<AnimLightning>(main, a => { a.lightningProtoH = Proto(Sprite("lightH")); a.lightningProtoV = Proto(Sprite("lightV")); a.electricSound = Kit.Clip("electric"); });
-			Kit.Add<AnimGravityBall>(main, a => { a.gravityBallProto = Proto(Sprite("gball")); a.gravityTimeProto = Proto(Text("gtime", null)); a.iphoneIconProto = Proto(Sprite("iphone")); a.swipeSound = Kit.Clip("swipe"); });
+			Kit.Add<AnimGravityBall>(main, a => { a.gravityBallProto = Proto(Sprite("gball")); a.gravityTimeProto = Proto(Kit.Text("gtime", null)); a.iphoneIconProto = Proto(Sprite("iphone")); a.swipeSound = Kit.Clip("swipe"); });
 			Kit.Add<AnimHammer>(main, a => { GameObject h = Kit.Obj("hammer"); Kit.Add<MeshRenderer>(h); Kit.Add<tk2dAnimatedSprite>(h, s => { s.anim = Library("Hammer"); s.anim.clips[0].wrapMode = tk2dSpriteAnimationClip.WrapMode.Once; s.playAutomatically = true; });
 				a.m_HammerProto = Proto(h); a.m_hammerAudio = Kit.Clip("hammer");
 			});

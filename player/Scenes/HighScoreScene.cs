@@ -16,15 +16,15 @@ namespace Player
 			GameObject list = Kit.Obj("highscores", root);
 			GameObject[] highscores = new GameObject[9];
 			for (int i = 0; i < highscores.Length; i++)
-				highscores[i] = Text("highscore" + i, list, 0.8f, 2.4f - i * 0.4f);
+				highscores[i] = Kit.Text("highscore" + i, list, 0.8f, 2.4f - i * 0.4f);
 			Kit.Add<HighScoreControl>(list);
 			Kit.Add<HighScoreRetriever>(list, r => {
 				r.highscores = highscores;
-				r.combovalue = Text("combovalue", list, 0.8f, -1.6f);
-				r.starvalue = Text("totalstarvalue", list, 0.8f, -2.0f);
-				r.constStarValue = Text("conststarvalue", list, 0.8f, -2.4f).GetComponent<tk2dTextMesh>();
-				r.bestLvlCompletenessValue = Text("completenessvalue", list, 0.8f, -2.8f).GetComponent<tk2dTextMesh>();
-				r.longestTunesValue = Text("longesttunesvalue", list, 0.8f, -3.2f).GetComponent<tk2dTextMesh>();
+				r.combovalue = Kit.Text("combovalue", list, 0.8f, -1.6f);
+				r.starvalue = Kit.Text("totalstarvalue", list, 0.8f, -2.0f);
+				r.constStarValue = Kit.Text("conststarvalue", list, 0.8f, -2.4f).GetComponent<tk2dTextMesh>();
+				r.bestLvlCompletenessValue = Kit.Text("completenessvalue", list, 0.8f, -2.8f).GetComponent<tk2dTextMesh>();
+				r.longestTunesValue = Kit.Text("longesttunesvalue", list, 0.8f, -3.2f).GetComponent<tk2dTextMesh>();
 			});
 			GameObject back = Kit.Obj("back", root, -1.0f, -1.0f, -1);
 			Kit.Add<tk2dSprite>(back);
@@ -33,13 +33,6 @@ namespace Player
 				b.messageName = "BackToMainMenu";
 			});
 			BuildSocial(root);
-		}
-
-		static GameObject Text(string name, GameObject parent, float x, float y)
-		{
-			GameObject g = Kit.Obj(name, parent, x, y);
-			Kit.Add<tk2dTextMesh>(g);
-			return g;
 		}
 	}
 }

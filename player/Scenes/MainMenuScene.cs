@@ -50,8 +50,8 @@ namespace Player
 			Kit.Add<AudioSource>(credits, a => a.clip = Kit.Clip("click"));
 			Kit.Add<AudioPlayUtil>(credits);
 			handler.creditsScreen = Kit.Inactive(Kit.Obj("creditsscreen", null, 0, 1, -1));
-			Text("creditstitle", handler.creditsScreen, 0, 1.5f, "Credits");
-			Text("creditsthanks", handler.creditsScreen, 0, 0, "Thank you for playing");
+			Kit.Text("creditstitle", handler.creditsScreen, 0, 1.5f, "Credits");
+			Kit.Text("creditsthanks", handler.creditsScreen, 0, 0, "Thank you for playing");
 
 			GameObject animation = Kit.Obj("menuanimation");
 			MenuAnimationControl stars = Kit.Add<MenuAnimationControl>(animation);
@@ -66,21 +66,21 @@ namespace Player
 		static void BuildDecorations()
 		{
 			for (int i = 0; i < 3; i++)
-				Kit.Add<StarControl>(Sprite("skystar" + i, null, -1.4f + i * 1.4f, 2.2f + (i % 2) * 0.6f));
+				Kit.Add<StarControl>(Kit.Sprite("skystar" + i, null, -1.4f + i * 1.4f, 2.2f + (i % 2) * 0.6f));
 			GameObject orbit = Kit.Obj("orbitcenter", null, -1.1f, 2.9f);
-			Kit.Add<OrbitControl>(Sprite("orbiter", orbit, 0, 0), o => o.startAngle = 1.0f);
-			Kit.Add<BoardOrbitControl>(Sprite("boardorbit0", null, 0, 2.05f));
-			Kit.Add<BoardOrbitControl>(Sprite("boardorbit1", null, 0, 2.05f), o => o.direction = -1);
+			Kit.Add<OrbitControl>(Kit.Sprite("orbiter", orbit, 0, 0), o => o.startAngle = 1.0f);
+			Kit.Add<BoardOrbitControl>(Kit.Sprite("boardorbit0", null, 0, 2.05f));
+			Kit.Add<BoardOrbitControl>(Kit.Sprite("boardorbit1", null, 0, 2.05f), o => o.direction = -1);
 			Kit.Add<ShootingStarField>(Kit.Obj("shootingstarfield"), f => {
 				f.TopLeftBound = new Vector2(-1.4f, 3.2f);
 				f.BottomRightBound = new Vector2(1.4f, 1.6f);
-				f.ShootingStarProto = Sprite("shootingstar", null, 0, 0);
+				f.ShootingStarProto = Kit.Sprite("shootingstar", null, 0, 0);
 				Kit.Add<ShootingStar>(f.ShootingStarProto);
 				Kit.Prototype(f.ShootingStarProto);
 			});
-			Kit.Add<CloudControl>(Sprite("cloud0", null, -0.8f, 3.0f));
-			Kit.Add<CloudControl>(Sprite("cloud1", null, 1.0f, 2.4f));
-			Kit.Add<HaloControl>(Sprite("halo", null, 0, 2.9f));
+			Kit.Add<CloudControl>(Kit.Sprite("cloud0", null, -0.8f, 3.0f));
+			Kit.Add<CloudControl>(Kit.Sprite("cloud1", null, 1.0f, 2.4f));
+			Kit.Add<HaloControl>(Kit.Sprite("halo", null, 0, 2.9f));
 			GameObject grass = Kit.Obj("grass", null, 0, -1.3f);
 			Kit.Add<tk2dAnimatedSprite>(grass, s => {
 				s.anim = new tk2dSpriteAnimation();
@@ -93,7 +93,7 @@ namespace Player
 			GameObject wind = Kit.Obj("wind", null, -2, 0.5f);
 			Kit.Add<LineRenderer>(wind);
 			Kit.Add<Wind>(wind);
-			Kit.Add<CharSlideShow>(Text("noteslideshow", null, 1.3f, -0.4f, "C"), s => {
+			Kit.Add<CharSlideShow>(Kit.Text("noteslideshow", null, 1.3f, -0.4f, "C"), s => {
 				s.SlideTime = 2;
 				s.TransitionTime = 0.5f;
 				s.content = "CDEFGAB";
@@ -114,25 +114,11 @@ namespace Player
 
 		static GameObject Button(string name, GameObject parent, float x, float y, GameObject target, string message)
 		{
-			GameObject g = Sprite(name, parent, x, y);
+			GameObject g = Kit.Sprite(name, parent, x, y);
 			Kit.Add<tk2dButton>(g, b => {
 				b.targetObject = target;
 				b.messageName = message;
 			});
-			return g;
-		}
-
-		static GameObject Sprite(string name, GameObject parent, float x, float y)
-		{
-			GameObject g = Kit.Obj(name, parent, x, y);
-			Kit.Add<tk2dSprite>(g);
-			return g;
-		}
-
-		static GameObject Text(string name, GameObject parent, float x, float y, string text)
-		{
-			GameObject g = Kit.Obj(name, parent, x, y);
-			Kit.Add<tk2dTextMesh>(g, t => { t.text = text; t.Commit(); });
 			return g;
 		}
 	}

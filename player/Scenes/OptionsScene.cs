@@ -18,10 +18,10 @@ namespace Player
 			Kit.Add<tk2dSprite>(controller.musicNoteProto);
 			Kit.Prototype(controller.musicNoteProto);
 			controller.leftTexts = new GameObject[] {
-				Text("musictext", options, -0.8f, 2.8f, "Music"),
-				Text("vibratetext", options, -0.8f, 2.4f, "Vibrate"),
-				Text("difficultytext", options, -0.8f, 2.0f, "Difficulty"),
-				Text("speedtext", options, -0.8f, 1.2f, "Speed")
+				Kit.Text("musictext", options, -0.8f, 2.8f, "Music"),
+				Kit.Text("vibratetext", options, -0.8f, 2.4f, "Vibrate"),
+				Kit.Text("difficultytext", options, -0.8f, 2.0f, "Difficulty"),
+				Kit.Text("speedtext", options, -0.8f, 1.2f, "Speed")
 			};
 			controller.musicButton = StateButton("music", options, 0.8f, 2.8f, options, "handleMusicButtonPress");
 			controller.vibrateButton = StateButton("vibrate", options, 0.8f, 2.4f, options, "handleVibrateButtonPress");
@@ -134,13 +134,6 @@ namespace Player
 			});
 		}
 
-		static GameObject Text(string name, GameObject parent, float x, float y, string text)
-		{
-			GameObject g = Kit.Obj(name, parent, x, y);
-			Kit.Add<tk2dTextMesh>(g, t => t.text = text);
-			return g;
-		}
-
 		// A tk2d button whose on/off state ButtonStateChanger shows, with its caption in the child "text".
 		static GameObject StateButton(string name, GameObject parent, float x, float y, GameObject target, string message)
 		{
@@ -150,7 +143,7 @@ namespace Player
 				b.targetObject = target;
 				b.messageName = message;
 			});
-			Text("text", g, 0, 0, "");
+			Kit.Text("text", g, 0, 0, "");
 			Kit.Add<ButtonStateChanger>(g, s => {
 				s.buttonSpriteNameOn = name + "_on";
 				s.buttonSpriteNameOff = name + "_off";
