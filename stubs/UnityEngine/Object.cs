@@ -55,10 +55,8 @@ namespace UnityEngine
 		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject source = original is Component ? ((Component)original).gameObject : original as GameObject;
-			if (source == null) {
-				if (original is Texture2D) return ((Texture2D)original).Copy();
+			if (source == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			}
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = source.CloneShell(null, map);
 			copy.name = source.name + "(Clone)";

@@ -29,13 +29,6 @@ namespace UnityEngine
 			m_pixels = new Color[width * height];
 		}
 
-		internal Texture2D Copy()
-		{
-			Texture2D t = new Texture2D(width, height, format, false);
-			Array.Copy(m_pixels, t.m_pixels, m_pixels.Length);
-			return t;
-		}
-
 		public Color GetPixel(int x, int y)
 		{
 			x = Mathf.Clamp(x, 0, width - 1);
