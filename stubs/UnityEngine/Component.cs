@@ -87,8 +87,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Messages.Invoke(this, methodName, null)); }
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in m_coroutines.ToArray()) c.Stop();
@@ -115,15 +113,13 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	// A running coroutine: the first step runs inside StartCoroutine; later steps run in the frame.
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly MonoBehaviour m_owner;
 		readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
 		internal float m_resumeAt;
-		internal bool m_endOfFrame, m_done;
+		internal bool m_done;
 		internal Coroutine m_waitingFor;
 		readonly List<Coroutine> m_waiters = new List<Coroutine>();
 
@@ -134,7 +130,7 @@ namespace UnityEngine
 			World.Coroutines.Add(this);
 		}
 
-		internal bool ready { get { return !m_done && m_waitingFor == null && !m_endOfFrame && Time.time >= m_resumeAt; } }
+		internal bool ready { get { return !m_done && m_waitingFor == null && Time.time >= m_resumeAt; } }
 
 		internal void Stop()
 		{
@@ -147,7 +143,6 @@ namespace UnityEngine
 		internal void Step()
 		{
 			m_resumeAt = 0;
-			m_endOfFrame = false;
 			m_waitingFor = null;
 			while (!m_done) {
 				IEnumerator top = m_stack.Peek();
@@ -168,7 +163,6 @@ namespace UnityEngine
 					return;
 				}
 				if (y is WaitForSeconds) m_resumeAt = Time.time + Mathf.Max(((WaitForSeconds)y).m_seconds, 1e-4f);
-				else if (y is WaitForEndOfFrame) m_endOfFrame = true;
 				else m_resumeAt = Time.time + 1e-4f;
 				return;
 			}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's loop: the scene's objects, the frame (input, FixedUpdate, Update,
-// invokes and coroutines, LateUpdate, OnPostRender, OnGUI, end-of-frame destroys, screenshots and level loads).
+// invokes and coroutines, OnPostRender, OnGUI, end-of-frame destroys, screenshots and level loads).
 using System;
 using System.Collections.Generic;
 
@@ -89,12 +89,10 @@ namespace UnityEngine
 				}
 			Broadcast("Update");
 			RunInvokes();
-			RunCoroutines(false);
-			Broadcast("LateUpdate");
+			RunCoroutines();
 			Camera main = Camera.main;
 			if (main) main.gameObject.SendMessage("OnPostRender", SendMessageOptions.DontRequireReceiver);
 			Broadcast("OnGUI");
-			RunCoroutines(true);
 			EndOfFrame();
 			Input.EndFrame();
 		}
@@ -109,15 +107,10 @@ namespace UnityEngine
 			}
 		}
 
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
-			foreach (Coroutine c in Coroutines.ToArray()) {
-				if (c.m_done) continue;
-				if (endOfFrame) {
-					if (c.m_endOfFrame) c.Step();
-				} else if (c.ready)
-					c.Step();
-			}
+			foreach (Coroutine c in Coroutines.ToArray())
+				if (c.ready) c.Step();
 		}
 
 		static void EndOfFrame()
