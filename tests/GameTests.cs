@@ -73,6 +73,21 @@ public class GameTests
 
 	static float TimeLeft() { return Commands.Find("TimeBar").transform.localScale.x; }
 
+	// A mode's first game shows its tutorial before the board; a click closes it, and it is not shown again.
+	[Fact]
+	public void FirstGameOfAModeStartsWithItsTutorial()
+	{
+		Play.Start("game");
+		PreviewLabs.PlayerPrefs.SetInt("GameMode", 1);
+		GameSettings.SetTutorialEnable(1, true);
+		Play.Run("load loading", "wait 5");
+		Assert.DoesNotContain(Commands.Board().Split('\n').Skip(1), row => row.Trim('.').Length > 0);
+		Play.Run("click 320 480", "wait 5");
+		Assert.False(GameSettings.GetTutorialEnable(1));
+		Assert.Contains("GameTutorEnable1:bool:False", Play.Prefs());
+		Assert.Equal(GameDefines.MAX_X * GameDefines.MAX_Y, Count(p => true));
+	}
+
 	[Theory, InlineData(0), InlineData(1), InlineData(2)]
 	public void TapClearsAGroupAndScoresTenAStar(int mode)
 	{
