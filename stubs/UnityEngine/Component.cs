@@ -39,11 +39,11 @@ namespace UnityEngine
 			if (m_destroyed) return;
 			if (!m_awake) {
 				m_awake = true;
-				Messages.Call(this, "Awake", null, false);
+				Messages.Call(this, "Awake", null);
 			}
 			if (isEnabled && !m_onEnableSent && gameObject.activeInHierarchy) {
 				m_onEnableSent = true;
-				Messages.Call(this, "OnEnable", null, false);
+				Messages.Call(this, "OnEnable", null);
 			}
 		}
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 		{
 			if (m_onEnableSent) {
 				m_onEnableSent = false;
-				Messages.Call(this, "OnDisable", null, false);
+				Messages.Call(this, "OnDisable", null);
 			}
 		}
 	}
@@ -146,7 +146,16 @@ namespace UnityEngine
 			m_waitingFor = null;
 			while (!m_done) {
 				IEnumerator top = m_stack.Peek();
-				if (!top.MoveNext()) {
+				bool more;
+				try {
+					more = top.MoveNext();
+				} catch (Exception e) {
+					// As in Unity, the exception is logged and the coroutine ends.
+					Debug.LogError(e);
+					Stop();
+					return;
+				}
+				if (!more) {
 					m_stack.Pop();
 					if (m_stack.Count > 0) continue;
 					Stop();

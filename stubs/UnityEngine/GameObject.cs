@@ -172,7 +172,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (Component c in m_components.ToArray())
 				if (c is MonoBehaviour && !c.m_destroyed)
-					received |= Messages.Call(c, methodName, value, true);
+					received |= Messages.Call(c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

@@ -33,13 +33,14 @@ namespace UnityEngine
 			try {
 				return m.Invoke(m.IsStatic ? null : target, args);
 			} catch (TargetInvocationException e) {
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As in Unity, an exception in a message is logged and the frame goes on.
+				Debug.LogError(e.InnerException);
 				return null;
 			}
 		}
 
 		// Returns whether the component has the method.
-		internal static bool Call(Component target, string name, object value, bool withArgument)
+		internal static bool Call(Component target, string name, object value)
 		{
 			MethodInfo m = Find(target.GetType(), name);
 			if (m == null) return false;

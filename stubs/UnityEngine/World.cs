@@ -51,7 +51,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour) {
 				((MonoBehaviour)c).StopAllCoroutines();
 				Invokes.RemoveAll(i => i.target == c);
-				if (c.m_awake) Messages.Call(c, "OnDestroy", null, false);
+				if (c.m_awake) Messages.Call(c, "OnDestroy", null);
 			}
 			c.m_destroyed = true;
 		}
@@ -68,7 +68,7 @@ namespace UnityEngine
 		static void Broadcast(string message)
 		{
 			foreach (MonoBehaviour b in Live())
-				if (b.m_started) Messages.Call(b, message, null, false);
+				if (b.m_started) Messages.Call(b, message, null);
 		}
 
 		internal static void Frame(float dt)
@@ -85,7 +85,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live())
 				if (!b.m_started) {
 					b.m_started = true;
-					Messages.Call(b, "Start", null, false);
+					Messages.Call(b, "Start", null);
 				}
 			Broadcast("Update");
 			RunInvokes();
