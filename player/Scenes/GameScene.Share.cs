@@ -11,7 +11,7 @@ namespace Player
 	{
 		// main: the object with LevelLogic, where LevelLogic finds its AsyncAnims; the loading sprite is
 		// the one of the AnimMenuShow there.
-		static partial void BuildShareMenu(GameObject main)
+		static partial void BuildShareMenu(GameObject main, Camera camera)
 		{
 			LevelLogic logic = main.GetComponent<LevelLogic>();
 			GameObject menu = Kit.Obj("ShareMenu", null, 0, -6, -5);
@@ -26,12 +26,10 @@ namespace Player
 			logic.shareMenu = menu;
 			GameObject message = Kit.Obj("sharemessage", menu, 0, -1.2f);
 			logic.shareMessageInput = Kit.Add<UIInput>(message, i => i.label = Kit.Add<UILabel>(message));
-			foreach (GameObject g in EngineHost.Objects)
-				if (g.tag == "MainCamera")
-					logic.screenshotLoader = Kit.Add<ScreenshotLoader>(g, s => {
-						s.textureForDisplay = Kit.Add<UITexture>(Kit.Obj("sharescreenshot", menu, 0, 0.6f));
-						s.panel = menu.GetComponent<UIPanel>();
-					});
+			logic.screenshotLoader = Kit.Add<ScreenshotLoader>(camera.gameObject, s => {
+				s.textureForDisplay = Kit.Add<UITexture>(Kit.Obj("sharescreenshot", menu, 0, 0.6f));
+				s.panel = menu.GetComponent<UIPanel>();
+			});
 			ShareButton("sharebutton", null, main, "OnShareButton");
 			ShareButton("shareclose", menu, main, "OnShareButton");
 			AnimMenuShow show = AsyncAnim.getComponentInstance<AnimMenuShow>(main);

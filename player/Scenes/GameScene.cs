@@ -62,7 +62,8 @@ namespace Player
 
 		public static void Build()
 		{
-			Kit.Add<CameraAdapt>(Kit.Camera(2.4f, 0, 1).gameObject);
+			Camera camera = Kit.Camera(2.4f, 0, 1);
+			Kit.Add<CameraAdapt>(camera.gameObject);
 			string[] pieceClips = { "Idle", "Still", "Cry", "Move", "Sleep", "Wave" };
 			GameObject main = Kit.Obj("GameLogic");
 			Kit.Add<LevelData>(main, d => {
@@ -221,12 +222,12 @@ namespace Player
 				l.hudControl = hudc; l.backgroundControl = bgc; l.guiDialog = guiDialog; l.theSun = theSun; l.musicVisualizer = musicVis;
 				l.inGameMenu = menu; l.thumbGenerator = thumbGen;
 			});
-			BuildShareMenu(main);
+			BuildShareMenu(main, camera);
 			BuildConstellation(main);
 		}
 
 		// The share menu, with its screenshot loader and the Facebook and Twitter buttons (GameScene.Share.cs).
-		static partial void BuildShareMenu(GameObject main);
+		static partial void BuildShareMenu(GameObject main, Camera camera);
 
 		// The constellation tool buttons, the clear confirm buttons and the thumbnail panel (GameScene.Constellation.cs).
 		static partial void BuildConstellation(GameObject main);
