@@ -39,7 +39,7 @@ public class HUDControl : MonoBehaviour {
 
     public void SetConstellationLevelNum(int level)
     {
-        levelObj.GetComponent<RomanNum>().RomanVal = level;
+        UpdateLevel(level);
     }
         
     

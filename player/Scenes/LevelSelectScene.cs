@@ -17,10 +17,7 @@ namespace Player
 			Kit.Add<UIPanel>(list);
 			UIDraggablePanel draggable = Kit.Add<UIDraggablePanel>(list);
 			GameObject grid = Kit.Obj("Grid", list);
-			Kit.Add<UIGrid>(grid, g => {
-				g.arrangement = UIGrid.Arrangement.Vertical;
-				g.cellHeight = 60;
-			});
+			Kit.Add<UIGrid>(grid, g => g.cellHeight = 60);
 
 			GameObject preview = Kit.Obj("Preview", null, 150, 100);
 			Kit.Add<UIPanel>(preview);

@@ -57,10 +57,7 @@ namespace Player
 				t.enabled = false;
 			});
 			GameObject open = Kit.Obj("settings", options, 1.0f, -1.0f);
-			Kit.Add<UIButtonTween>(open, t => {
-				t.tweenTarget = settings;
-				t.playDirection = UIButtonTween.Direction.Toggle;
-			});
+			Kit.Add<UIButtonTween>(open, t => t.tweenTarget = settings);
 			Kit.Add<UIButtonTweenSwitcher>(open, s => s.TweenTargets = new GameObject[] { settings });
 
 			GameObject master = Kit.Obj("SettingsMaster", settings);

@@ -11,8 +11,6 @@ public class UIButtonMessage : MonoBehaviour
 	// Sends functionName, with this button's object, to the target (this object when none is set).
 	void OnClick()
 	{
-		if (!enabled || string.IsNullOrEmpty(functionName))
-			return;
 		if (target == null)
 			target = gameObject;
 		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);

@@ -9,14 +9,13 @@ public static class NGUITools
 	public static float soundVolume = 1f;
 
 	// Plays the clip once at soundVolume; nearly silent sounds are skipped, as in NGUI.
-	public static AudioSource PlaySound(AudioClip clip)
+	public static void PlaySound(AudioClip clip)
 	{
 		if (clip == null || soundVolume <= 0.01f)
-			return null;
+			return;
 		if (s_source == null)
 			s_source = new GameObject("NGUI Sound").AddComponent<AudioSource>();
 		s_source.PlayOneShot(clip, soundVolume);
-		return s_source;
 	}
 
 	// A copy of the prefab as a child of parent, at the parent's origin with no rotation and unit scale.
@@ -28,7 +27,6 @@ public static class NGUITools
 		t.localPosition = Vector3.zero;
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
-		go.layer = parent.layer;
 		return go;
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's tweens: UITweener runs from 0 to 1 (forward) or back over duration seconds of
-// game time while enabled and then disables itself; TweenColor tints the widget (or the renderer's
-// material), TweenPosition moves the local position; UIButtonTween plays its target's tweens on a click.
+// game time while enabled and then disables itself; TweenColor tints the widget, TweenPosition moves
+// the local position; UIButtonTween plays its target's tweens forward and back in turn, a click each
+// (NGUI's Toggle direction, the one the game's button uses).
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -11,7 +12,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float step = (duration > 0f ? 1f / duration : 1000f) * Time.deltaTime;
+		float step = Time.deltaTime / duration;
 		m_factor += m_forward ? step : -step;
 		if (m_factor > 1f || m_factor < 0f)
 		{
@@ -49,12 +50,9 @@ public class TweenColor : UITweener
 
 	protected override void Sample(float factor)
 	{
-		Color c = Color.Lerp(from, to, factor);
 		UIWidget widget = GetComponentInChildren<UIWidget>();
 		if (widget != null)
-			widget.color = c;
-		else if (renderer != null)
-			renderer.material.color = c;
+			widget.color = Color.Lerp(from, to, factor);
 	}
 }
 
@@ -71,24 +69,11 @@ public class TweenPosition : UITweener
 
 public class UIButtonTween : MonoBehaviour
 {
-	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
-
 	public GameObject tweenTarget;
-	public Direction playDirection = Direction.Forward;
-	public bool includeChildren = false;
 
 	void OnClick()
 	{
-		if (!enabled)
-			return;
-		GameObject go = tweenTarget == null ? gameObject : tweenTarget;
-		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>(true) : go.GetComponents<UITweener>();
-		foreach (UITweener tw in tweens)
-		{
-			if (playDirection == Direction.Toggle)
-				tw.Toggle();
-			else
-				tw.Play(playDirection == Direction.Forward);
-		}
+		foreach (UITweener tw in tweenTarget.GetComponents<UITweener>())
+			tw.Toggle();
 	}
 }

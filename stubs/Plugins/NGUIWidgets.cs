@@ -59,41 +59,23 @@ public class UIInput : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
-	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 
-	// Lines the children up in cells from the top left, maxPerLine to a line (0: one line), keeping
-	// each child's depth.
+	// Lines the children up in one column from the top, cellHeight apart, keeping each child's depth
+	// (NGUI's vertical arrangement, the one the game's list uses).
 	public void Reposition()
 	{
-		int x = 0;
-		int y = 0;
+		int row = 0;
 		foreach (Transform t in transform)
-		{
-			float depth = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, depth)
-				: new Vector3(cellWidth * y, -cellHeight * x, depth);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
-		}
+			t.localPosition = new Vector3(0f, -cellHeight * row++, t.localPosition.z);
 	}
 }
 
 public class UICamera : MonoBehaviour
 {
-	// The object under the mouse; a touch screen has none.
-	public static GameObject hoveredObject;
-
+	// Nothing is ever under a hovering pointer: a touch screen has none.
 	public static bool IsHighlighted(GameObject go)
 	{
-		return hoveredObject != null && hoveredObject == go;
+		return false;
 	}
 }

@@ -47,12 +47,8 @@ namespace PreviewLabs
 
 		public static int GetInt(string key) { return get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return get(key, defaultValue); }
-		public static float GetFloat(string key) { return get(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return get(key, defaultValue); }
-		public static bool GetBool(string key) { return get(key, false); }
 		public static bool GetBool(string key, bool defaultValue) { return get(key, defaultValue); }
-		public static string GetString(string key) { return get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return get(key, defaultValue); }
 
 		public static void SetInt(string key, int value) { getValues()[key] = value; }
 		public static void SetFloat(string key, float value) { getValues()[key] = value; }

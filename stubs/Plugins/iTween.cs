@@ -47,13 +47,8 @@ public class iTween : MonoBehaviour
 	public static void MoveFrom(GameObject target, Hashtable args)
 	{
 		args = new Hashtable(args);
-		bool isLocal = args.Contains("islocal") && (bool)args["islocal"];
-		Vector3 current = isLocal ? target.transform.localPosition : target.transform.position;
-		Vector3 from = getVector(args, "position", current);
-		if (isLocal)
-			target.transform.localPosition = from;
-		else
-			target.transform.position = from;
+		Vector3 current = target.transform.position;
+		target.transform.position = getVector(args, "position", current);
 		args["position"] = current;
 		Launch(target, args, Kind.MoveTo);
 	}

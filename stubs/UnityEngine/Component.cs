@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return m_gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
@@ -93,10 +92,7 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { World.Invokes.Add(new World.PendingInvoke(this, methodName, Time.time + time)); }
-		public void CancelInvoke() { World.Invokes.RemoveAll(i => i.target == this); }
-		public void CancelInvoke(string methodName) { World.Invokes.RemoveAll(i => i.target == this && i.method == methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 
 		internal override void Deactivate()
 		{

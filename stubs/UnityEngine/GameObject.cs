@@ -11,14 +11,8 @@ namespace UnityEngine
 		bool m_active = true;
 		internal bool m_prefab;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		GameObject(string name, bool register)
 		{
@@ -140,12 +134,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && !c.m_destroyed) return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type && !c.m_destroyed) return c;
-			return null;
-		}
 		public T[] GetComponents<T>() where T : Component
 		{
 			return m_components.FindAll(c => c is T && !c.m_destroyed).ConvertAll(c => (T)c).ToArray();
@@ -183,7 +171,6 @@ namespace UnityEngine
 			GameObject copy = new GameObject(name, true);
 			map[this] = copy;
 			copy.tag = tag;
-			copy.layer = layer;
 			copy.m_active = m_active;
 			Transform t = copy.transform;
 			map[transform] = t;

@@ -72,7 +72,6 @@ namespace UnityEngine
 		public float length = 1;
 		public bool isPlaying { get { return Time.time < m_until; } }
 		public bool Play() { m_until = Time.time + length; return true; }
-		public bool Play(string name) { return Play(); }
 		public void Stop() { m_until = -1; }
 	}
 

@@ -19,12 +19,11 @@ namespace UnityEngine
 		// player: makes an asset loadable by name.
 		public static void Register(string path, Object asset) { s_assets[path] = asset; }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
 			Object asset;
 			if (s_assets.TryGetValue(path, out asset) && type.IsInstanceOfType(asset)) return asset;
-			asset = (Object)Activator.CreateInstance(type == typeof(Object) ? typeof(TextAsset) : type, true);
+			asset = (Object)Activator.CreateInstance(type, true);
 			asset.name = path;
 			return asset;
 		}

@@ -7,7 +7,7 @@ using StbImageWriteSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture : Object
 	{
@@ -18,14 +18,12 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		Color[] m_pixels;
-		public TextureFormat format { get; private set; }
+		public TextureFormat format { get { return TextureFormat.ARGB32; } }
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 			m_pixels = new Color[width * height];
 		}
 
@@ -61,7 +59,6 @@ namespace UnityEngine
 			}
 			width = image.Width;
 			height = image.Height;
-			format = TextureFormat.ARGB32;
 			m_pixels = new Color[width * height];
 			for (int y = 0; y < height; y++)
 				for (int x = 0; x < width; x++) {
