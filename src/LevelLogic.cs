@@ -56,6 +56,7 @@ public class LevelLogic : MonoBehaviour
 	void Start ()
 	{
 		s_direction = SM_Direction.DirDown;
+		AnimGravityBall.GravityBallInEffect = false;
 		m_data = GetComponent<LevelData>();
 		m_score = GetComponent<ScoreManager>();
 		m_seqQ = GetComponent<ProcessQSequential>();
@@ -507,8 +508,7 @@ public class LevelLogic : MonoBehaviour
 	
 	private void checkConstMatch()
 	{
-		if (m_tracker.getStars().Count > 0 &&
-			(m_constLevelMgr.compareTemplateMatrix(m_tracker.getTemplateMatrix()) || m_constLevelMgr.compareTemplate(m_tracker.getRefEdgeList()))) {
+		if (m_tracker.getStars().Count > 0 && m_constLevelMgr.compareTemplateMatrix(m_tracker.getTemplateMatrix())) {
 			m_isBusy = true;
 			AddToSeqQ(anim<AnimConstLevelComplete>());
 		}

@@ -57,6 +57,19 @@ public class ConstellationGameTests
 		Assert.False(logic.queryIsGameOverState());
 		Assert.Null(Commands.Find("statboard2(Clone)"));
 		Assert.Equal(before, GameSettings.TotalStarGained);
+		// the whole shape with a stray star of the same colour beside it stays open until the stray is erased
+		string[] cell = Edge(logic, 0).Split(' ');
+		int x = int.Parse(cell[0]), y = int.Parse(cell[1]);
+		piece[,] pieces = logic.GetComponent<LevelData>().m_pieces;
+		string stray = null;
+		for (int i = System.Math.Max(x - 1, 0); i <= x + 1 && i < GameDefines.MAX_X; i++)
+			for (int j = System.Math.Max(y - 1, 0); j <= y + 1 && j < GameDefines.MAX_Y; j++)
+				if (pieces[i, j].vertexIndex < 0 && pieces[i, j].type == pieces[x, y].type) stray = i + " " + j;
+		Play.Run("drag " + stray + " " + x + " " + y);
+		for (int k = 0; k < logic.getConstLevelManager().getEdgeList().Count; k++) Play.Run("drag " + Edge(logic, k));
+		Assert.False(logic.queryIsGameOverState());
+		Play.Run("press EraseButton", "wait 1", "tap " + stray);
+		Assert.True(logic.queryIsGameOverState());
 	}
 
 	[Fact]
