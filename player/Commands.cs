@@ -96,8 +96,10 @@ namespace Player
 			EngineHost.Frame();
 		}
 
+		// As a click, the finger is down for a frame before the release reaches the button.
 		static void Press(GameObject target)
 		{
+			EngineHost.Frame();
 			tk2dButton button = target.GetComponent<tk2dButton>();
 			if (button) button.Press();
 			else target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

@@ -181,6 +181,21 @@ public class GameTests
 		}
 	}
 
+	// A game left while a gravity ball stops the clock: the next game's clock runs once its menu is closed.
+	[Fact]
+	public void RetryDuringAGravityBallLeavesTheNextClockRunning()
+	{
+		Game(0);
+		int[] cell = Find(ItemType.specialType);
+		Tap(cell, 1);
+		Play.Run("key 4", "wait 2");
+		Tap(cell);
+		Play.Run("press MenuButton", "wait 1", "press Retry", "wait 5", "press MenuButton", "wait 1", "press Resume", "wait 1");
+		float time = TimeLeft();
+		Play.Run("wait 1");
+		Assert.True(TimeLeft() < time);
+	}
+
 	[Fact]
 	public void TappedCloudBlowsAway()
 	{
