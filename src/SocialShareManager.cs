@@ -126,7 +126,15 @@ public class SocialShareManager : MonoBehaviour {
 		FacebookManager.postMessage (message, (byte[])image ["imagebytes"], myFBCompletionHandler);
 		while (!isFBUploadComplete)
 			yield return 0;
+		showResultMsg ();
+	}
+
+	void showResultMsg ()
+	{
 		Logger.Log (resultMsg);
+		tk2dTextMesh label = msgLabel.GetComponent<tk2dTextMesh> ();
+		label.text = resultMsg;
+		label.Commit ();
 	}
 
 	public void PostTWMessageAsync (string message)
@@ -145,7 +153,7 @@ public class SocialShareManager : MonoBehaviour {
 		TwitterManager.postStatusUpdate (message, (byte[])image ["imagebytes"], myFBCompletionHandler);
 		while (!isFBUploadComplete)
 			yield return 0;
-		Logger.Log (resultMsg);
+		showResultMsg ();
 		loadingSprite.active = false;
 		TWlogo.active = false;
 		dummyCollider.active = false;

@@ -24,6 +24,7 @@ public class SharingTests
 		Play.Run("wait 3", "press twitterbutton", "wait 3");
 		Assert.False(Commands.Find("loadingsprite").activeSelf);
 		Assert.False(Commands.Find("twlogo").activeSelf);
+		Assert.Equal("sharemsg: Share Successful\n", Commands.Show(Commands.Find("sharemsg")));
 		foreach (string post in new[] { "001-facebook", "002-twitter" }) {
 			string message = File.ReadAllText(Path.Combine(outbox, post + ".txt"));
 			Assert.StartsWith(" has rescued " + GameSettings.StarsRescued + " stars", message);
@@ -59,7 +60,7 @@ public class SharingTests
 	}
 
 	[Fact]
-	public void GameOverReportsTheHighScoreToGameCenter()
+	public void GameOverReportsTheHighScoreAndAchievementsToGameCenter()
 	{
 		string dir = Play.Start("sharing");
 		GameSettings.SetTutorialAllEnable(false);
@@ -68,5 +69,12 @@ public class SharingTests
 		GameSettings.SetCurrentHighScore(GameSettings.GetCurrentHightScore(0) + 1234, 0);
 		Play.Run("wait 1", "load loading", "wait 120", "click 320 480", "wait 5");
 		Assert.Contains("score:ARCADE_DIFF" + (difficulty + 1) + "=" + GameSettings.GetHightScore(difficulty, 0), File.ReadAllLines(Path.Combine(dir, "gamecenter.txt")));
+		// the high scores screen's button shows them
+		StringWriter shown = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(shown);
+		Play.Run("load highscore1", "wait 0.5", "press achievements");
+		System.Console.SetOut(console);
+		Assert.Contains("[game center]   RESCUE_100_STARS 0", shown.ToString());
 	}
 }

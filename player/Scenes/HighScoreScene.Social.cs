@@ -1,6 +1,7 @@
 // Scene "highscore1", its sharing part: HighscoreSocialAgent's two buttons post the achievements through
 // SocialShareManager, which captures the screen with the ScreenShareAgent beside it and shows its
-// loading sprite and the service's logo while it posts.
+// loading sprite and the service's logo while it posts, then the result on its label. GameCenterStub's two
+// buttons show the leaderboards and the achievements.
 using UnityEngine;
 
 namespace Player
@@ -20,10 +21,15 @@ namespace Player
 				Kit.Add<tk2dSprite>(m.FBlogo);
 				m.TWlogo = Kit.Inactive(Kit.Obj("twlogo", social));
 				Kit.Add<tk2dSprite>(m.TWlogo);
+				m.msgLabel = Kit.Text("sharemsg", social, 0, -3.6f);
 			});
 			Kit.Add<HighscoreSocialAgent>(social, a => a.socialmanager = manager);
 			SocialButton("facebookbutton", root, social, "shareAchievementWithFB");
 			SocialButton("twitterbutton", root, social, "shareAchievementWithTW");
+			GameObject gameCenter = Kit.Obj("GameCenter", root);
+			Kit.Add<GameCenterStub>(gameCenter);
+			SocialButton("leaderboard", root, gameCenter, "showLeaderboard");
+			SocialButton("achievements", root, gameCenter, "showAchievement");
 		}
 
 		static void SocialButton(string name, GameObject root, GameObject agent, string message)
