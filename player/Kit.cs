@@ -61,6 +61,27 @@ namespace Player
 
 		public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
 
+		// The controllers that apply the stored sound settings from a scene's start, with no control on screen, as
+		// the options scene wires them: music on/off and volume on the scene's tracks, the melody set, and the sound
+		// volume on the listed objects' audio sources, NGUI and SFXManager.
+		public static void SoundSettings(params GameObject[] audioSources)
+		{
+			GameObject music = Obj("Music");
+			AudioClip[] tracks = { Clip("music1"), Clip("music2") };
+			Add<AudioSource>(music, a => {
+				a.clip = tracks[0];
+				a.loop = true;
+			});
+			MusicControler musicControler = Add<MusicControler>(music, c => c.musicLists = tracks);
+			Add<MelodySetController>(Obj("Melody"), c => {
+				c.musController = musicControler;
+				c.musicMapping = new int[] { 0, 1 };
+				c.soundMapping = new int[] { 1, 0 };
+				c.animSpeedMapping = new int[0];
+			});
+			Add<AudioMasterController>(Obj("Audio"), c => c.audioSrcObjects = audioSources);
+		}
+
 		// Activates the scene's objects, parents before children.
 		public static void Finish()
 		{

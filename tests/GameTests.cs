@@ -279,4 +279,25 @@ public class GameTests
 		Play.Run("wait 5", "press MenuButton", "wait 1", "press MainMenu");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
+
+	// Sound settings stored in an earlier run apply from a new game's start: the music's volume, the sound
+	// volume of NGUI's sounds, and melody set 2's notes for a group in music mode.
+	[Fact]
+	public void StoredSoundSettingsApplyFromTheGamesStart()
+	{
+		Play.Start("sound");
+		SFXManager.OnChangeMelodySet(1);
+		GameSettings.SoundVolume = 0.4f;
+		GameSettings.MusicVolume = 0.6f;
+		PreviewLabs.PlayerPrefs.SetInt("MelodySet", 2);
+		PreviewLabs.PlayerPrefs.SetInt("GameMode", 2);
+		GameSettings.SetTutorialEnable(2, false);
+		Play.Run("load loading", "wait 5");
+		AudioSource music = Commands.Find("Music").audio;
+		Assert.True(music.isPlaying);
+		Assert.Equal(0.6f, music.volume, 3);
+		Assert.Equal(0.4f, NGUITools.soundVolume, 3);
+		Tap(Largest(), 0.1f);
+		Assert.Contains(Commands.Find("SFXManager").GetComponents<AudioSource>(), a => a.isPlaying);
+	}
 }

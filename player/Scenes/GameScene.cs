@@ -1,5 +1,5 @@
 // Scene "loading": the game. LevelLogic on the main object runs it, with the board (LevelData), the score,
-// the queues, the animations and the HUD beside it.
+// the queues, the animations and the HUD beside it; the stored sound settings apply from the start.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -173,11 +173,12 @@ namespace Player
 			Kit.Add<AnimInkBlot>(main, a => { a.m_inkBlotProto = Proto(Sprite("inkblot")); a.m_bubblePopSound = Kit.Clip("bubblepop"); });
 			Kit.Add<SpecialItemPicker>(main, a => { GameObject p = Kit.Obj("picker"); GameObject c = Kit.Obj("item", p); Kit.Add<tk2dAnimatedSprite>(c, s => s.anim = Library("GoldenStar", "Hammer", "InkBlot", "GravityBall", "TimePlus", "ColorShuffle")); a.pickerPrototype = Proto(p); a.popSound = Kit.Clip("pop"); });
 			Kit.Add<AnimMenuShow>(main, a => a.loadingSprite = Kit.Inactive(Kit.Obj("loadingsprite")));
-			Kit.Add<AnimConstLevelComplete>(main, a => {
+			AnimConstLevelComplete levelComplete = Kit.Add<AnimConstLevelComplete>(main, a => {
 				a.dummyCollider = Kit.Obj("dummycollider");
 				GameObject pcl = Kit.Obj("levelcomp"); Kit.Add<AudioSource>(pcl); a.LevelCompParticle = Kit.Add<ParticleSystem>(pcl);
 				a.solvedLabel = Kit.Obj("solved"); Kit.Add<UILabel>(a.solvedLabel); Kit.Add<TweenColor>(a.solvedLabel);
 			});
+			Kit.SoundSettings(composer, levelComplete.LevelCompParticle.gameObject);
 			Kit.Add<AnimConstStateChange>(main);
 			Kit.Add<AnimStatBoard2>(main, a => {
 				GameObject b = Board("statboard2", "Title", "Time", "Time Value", "Erase", "Erase Value", "Draw", "Draw Value", "Score", "Continue");

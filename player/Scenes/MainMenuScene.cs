@@ -1,6 +1,6 @@
 // Scene "mainmenu": MenuHandler with a button for each of its handlers, the panels it slides out before
 // a scene change (GUITween), the credits screen, MenuAnimationControl's stars, and the menu screen's
-// decorations, each running on its own object.
+// decorations, each running on its own object; the stored sound settings apply from the start.
 using UnityEngine;
 
 namespace Player
@@ -52,6 +52,7 @@ namespace Player
 			handler.creditsScreen = Kit.Inactive(Kit.Obj("creditsscreen", null, 0, 1, -1));
 			Kit.Text("creditstitle", handler.creditsScreen, 0, 1.5f, "Credits");
 			Kit.Text("creditsthanks", handler.creditsScreen, 0, 0, "Thank you for playing");
+			Kit.SoundSettings(credits);
 
 			GameObject animation = Kit.Obj("menuanimation");
 			MenuAnimationControl stars = Kit.Add<MenuAnimationControl>(animation);
