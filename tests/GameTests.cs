@@ -289,6 +289,7 @@ public class GameTests
 		SFXManager.OnChangeMelodySet(1);
 		GameSettings.SoundVolume = 0.4f;
 		GameSettings.MusicVolume = 0.6f;
+		GameSettings.setEnableAudio(true);
 		PreviewLabs.PlayerPrefs.SetInt("MelodySet", 2);
 		PreviewLabs.PlayerPrefs.SetInt("GameMode", 2);
 		GameSettings.SetTutorialEnable(2, false);

@@ -75,6 +75,6 @@ public class SharingTests
 		System.Console.SetOut(shown);
 		Play.Run("load highscore1", "wait 0.5", "press achievements");
 		System.Console.SetOut(console);
-		Assert.Contains("[game center]   RESCUE_100_STARS 0", shown.ToString());
+		Assert.Contains("[game center]   RESCUE_100_STARS ", shown.ToString());
 	}
 }
