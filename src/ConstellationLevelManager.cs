@@ -28,9 +28,8 @@ public class ConstellationLevelManager : MonoBehaviour {
 		var files = System.IO.Directory.GetFiles(Application.persistentDataPath, "*.star");
         foreach (var s in files)
         {
-            // Splits on "/" only, so a path using backslashes keeps its directory part in the
-            // name.
-            var strings = s.Split(new string[] { "/" }, StringSplitOptions.RemoveEmptyEntries);
+            // Splits on "/" and on the platform's own separator, so only the file name is kept.
+            var strings = s.Split(new string[] { "/", System.IO.Path.DirectorySeparatorChar.ToString() }, StringSplitOptions.RemoveEmptyEntries);
             string filename = strings[strings.Length - 1];
 			// Drops the five characters of ".star", e.g. "orion.star" becomes "orion".
 			filename = filename.Substring(0, filename.Length - 5);
@@ -268,9 +267,6 @@ public class ConstellationLevelManager : MonoBehaviour {
 		if( m_userLevelLoaded && idx < m_userLevelFiles.Count )
 		{
 			retVal = m_constFile.LoadFile((string)m_userLevelFiles[idx]);
-			// As with built-in levels, the LoadFile result is overwritten and an in-range index
-			// always reports true.
-			retVal = true;
 		}
 		
 		return retVal;

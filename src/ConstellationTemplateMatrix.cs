@@ -141,15 +141,17 @@ public class ConstellationTemplateMatrix
 		{
 			same = true;
 			
-			for( int i = srcBound[0]; i < xdim; i++ )
+			for( int i = srcBound[0]; i < xdim + srcBound[0]; i++ )
 			{
-				for( int j = srcBound[1]; j < ydim; j++ )
+				for( int j = srcBound[1]; j < ydim + srcBound[1]; j++ )
 				{
 					int sx = i - srcBound[0] + refBound[0];
 					int sy = j - srcBound[1] + refBound[1];
-					// Cells that shift outside the reference are skipped, not counted as a
-					// mismatch.
-					if( sx >= 0 && sx < xdim && sy >= 0 && sy < ydim && m_templateMatrix[i,j] != matrix[sx, sy] )
+					// A cell beyond the grid on either side counts as empty, so both shapes are
+					// compared in full.
+					byte src = ( i < xdim && j < ydim ) ? m_templateMatrix[i,j] : (byte)0;
+					byte dst = ( sx < xdim && sy < ydim ) ? matrix[sx, sy] : (byte)0;
+					if( src != dst )
 					{
 						same = false;
 						break;

@@ -123,6 +123,37 @@ public class ConstellationTests
 	}
 
 	[Fact]
+	public void AMalformedUserLevelIsNotTakenAsLoaded()
+	{
+		string dir = Play.Start("constellation");
+		File.WriteAllText(Path.Combine(dir, "broken.star"), "tagver,1\r\ntagvtx,2\r\n1\r\n0,4\r\n");
+		Play.Run("load ConstellationLevelSelect", "wait 0.1", "press LevelItem(Clone) 4", "press Play", "wait 0.6");
+		Assert.Equal(0, PreviewLabs.PlayerPrefs.GetInt("ConstellationLevel"));
+	}
+
+	[Fact]
+	public void OnlyTheLevelsWholeShapeMatchesWhereverItIsDrawn()
+	{
+		Play.Start("constellation");
+		Play.Run("load ConstellationLevelSelect", "wait 0.1");
+		ConstellationLevelManager manager = UnityEngine.Object.FindObjectOfType<ConstellationLevelManager>();
+		manager.getLevelTemplate();
+		// the first level's caret, (3,4) (4,5) (5,4), drawn at the board's right edge: its first half alone
+		ConstellationTemplateMatrix half = new ConstellationTemplateMatrix();
+		half.setVertex(6, 4);
+		half.setVertex(7, 5);
+		half.setEdge(6, 4, 7, 5);
+		Assert.False(manager.compareTemplateMatrix(half));
+		ConstellationTemplateMatrix whole = new ConstellationTemplateMatrix();
+		whole.setVertex(5, 4);
+		whole.setVertex(6, 5);
+		whole.setVertex(7, 4);
+		whole.setEdge(5, 4, 6, 5);
+		whole.setEdge(6, 5, 7, 4);
+		Assert.True(manager.compareTemplateMatrix(whole));
+	}
+
+	[Fact]
 	public void TheEleventhLevelStaysLockedUntilTheStarTotalReachesItsThreshold()
 	{
 		string dir = Play.Start("constellation");
