@@ -247,8 +247,8 @@ public class ConstellationFile
 	// clearing saved vertex and edges must be done
 	public void ResetIndexCount()
 	{
-		// Only the vertex count is tested, so leftover edges do not stop the reset.
-		if (m_constVertexList.Count > 0 || m_constVertexList.Count > 0)
+		// Leftover vertices or edges stop the reset.
+		if (m_constVertexList.Count > 0 || m_constEdgeList.Count > 0)
 		{
 			Logger.Log("const list not empty yet");
 			throw new UnityException("const list not empty yet");
@@ -379,8 +379,10 @@ public class ConstellationFile
 		Logger.Log(path + " is to be loaded");
 		if (File.Exists(path))
 		{
-			FileStream instream = File.OpenRead(path);
-			result = LoadStream(instream);
+			using (FileStream instream = File.OpenRead(path))
+			{
+				result = LoadStream(instream);
+			}
 		}
 		else
 		{

@@ -176,8 +176,8 @@ public class ConstellationThumbGenerator : MonoBehaviour {
 			}
 			
 			edge.transform.localPosition = vec;
-			// Diagonals are √2 longer than a grid step.
-			edge.transform.localScale = edge.transform.localScale * 1.414f;
+			// Diagonals are √2 longer than a grid step; the width along x stays.
+			edge.transform.localScale = new Vector3( edge.transform.localScale.x, edge.transform.localScale.y * 1.414f, edge.transform.localScale.z );
 			edge.transform.localRotation = quat;
 		}
 	}

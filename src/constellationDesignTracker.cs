@@ -158,8 +158,8 @@ public class ConstellationDesignTracker : ConstellationTracker
 		{
 			this.removeVertexAndEdges(constVertex2D.x, constVertex2D.y);
 		}
-		// ResetIndexCount throws unless the vertex list is already empty, so it has to follow the
-		// removal loop.
+		// ResetIndexCount throws unless the vertex and edge lists are already empty, so it has to
+		// follow the removal loop.
 		this.m_constFile.ResetIndexCount();
 		this.m_constFile.ClearAll();
 	}
