@@ -51,6 +51,8 @@ public class HUDControl : MonoBehaviour {
     {
         if(isshow)
         {
+            // A hide still waiting would otherwise deactivate the buttons shown here.
+            StopAllCoroutines();
             foreach(GameObject btn in YNCButtons)
             {
                 NGUITools.SetActive(btn, true);
@@ -114,6 +116,7 @@ public class HUDControl : MonoBehaviour {
             else
             {
                 SwitchTimeDisplay(true); 
+                bTimeFreeze = false;
                 foreach(GameObject obj in ThumbnailObjs)
                 {
                     NGUITools.SetActive(obj, false);

@@ -81,6 +81,10 @@ public class TimeBar : MonoBehaviour {
 				GetComponent<AlphaAnimator>().stopAnimation();
 				resetUV();
 				renderer.enabled = false;
+			} else if (t >= flashscale && isFlashing) {
+				// Time added back above flashscale stops the flash.
+				isFlashing = false;
+				GetComponent<AlphaAnimator>().stopAnimation();
 			}
 			
 			transform.localScale = new Vector3(t, 1.0f, 1.0f );
