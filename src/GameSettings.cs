@@ -60,14 +60,14 @@ public static class GameSettings
 		get { checkInitLoad(); return s_longestTunes; }
 		// Only a larger value is stored, clamped to 0..81, and flushed at once; smaller or equal
 		// values are ignored.
-		set { if(value > s_longestTunes) { s_longestTunes = Mathf.Clamp(value, 0,81); PlayerPrefs.SetInt(LONGEST_TUNES, s_longestTunes); PlayerPrefs.Flush();} }
+		set { checkInitLoad(); if(value > s_longestTunes) { s_longestTunes = Mathf.Clamp(value, 0,81); PlayerPrefs.SetInt(LONGEST_TUNES, s_longestTunes); PlayerPrefs.Flush();} }
 	
 	}
 	public static int BestLevelCompleteness
 	{
 		get { checkInitLoad(); return s_bestcompleteness; }
 		// Keeps the best value only, clamped to 0..100 so it can be shown as a percentage.
-		set { if(value > s_bestcompleteness) { s_bestcompleteness = Mathf.Clamp(value, 0,100); PlayerPrefs.SetInt(LVL_COMPLETENESS, s_bestcompleteness); PlayerPrefs.Flush();} }
+		set { checkInitLoad(); if(value > s_bestcompleteness) { s_bestcompleteness = Mathf.Clamp(value, 0,100); PlayerPrefs.SetInt(LVL_COMPLETENESS, s_bestcompleteness); PlayerPrefs.Flush();} }
 	
 	}
 	
@@ -237,7 +237,8 @@ public static class GameSettings
 	}
 	public static void AddStarsRescued(int count)
 	{
-		// Adds to the in-memory count before persisting it.
+		// Adds to the stored count before persisting it.
+		checkInitLoad();
 		s_starsRescued += count;
 		lock(s_lock)
 		{
@@ -253,6 +254,7 @@ public static class GameSettings
 	public static bool GetTutorialAllEnable()
 	{
 		bool res = true;
+		checkInitLoad();
 		for(int i = 0; i<TUTORIAL_SLOT; ++i)
 		{
 			res = res && s_enableTutorial[i];
