@@ -204,6 +204,15 @@ public class AlphaAnimator : MonoBehaviour {
 				}
 				if (textMesh) {
 					textMesh.color = new Color(textMeshColor.r, textMeshColor.g, textMeshColor.b, 1.0f);
+					textMesh.Commit();
+				}
+			}
+			// Animate started the same animation on the children, so they stop with this one.
+			foreach( Transform child in this.gameObject.transform )
+			{
+				AlphaAnimator at = child.GetComponent<AlphaAnimator>();
+				if (at) {
+					at.stopAnimation();
 				}
 			}
 		}

@@ -44,6 +44,20 @@ public class MenuTests
 		Assert.Equal("start", Application.loadedLevelName);
 	}
 
+	// A flash stopped on the title returns its text to opaque on screen, and the text flashes no more.
+	[Fact]
+	public void StoppedFlashLeavesTheTitleTextOpaque()
+	{
+		Play.Start("menu");
+		tk2dTextMesh text = Commands.Find("starttext").GetComponent<tk2dTextMesh>();
+		AlphaAnimator title = AlphaAnimator.getAnimatorComponent(Commands.Find("StartScreen"));
+		title.flash(1.0f);
+		Play.Run("wait 0.4");
+		title.stopAnimation();
+		Play.Run("wait 0.3");
+		Assert.Equal(1f, text.getShownColor().a);
+	}
+
 	[Theory]
 	[InlineData("classical", 1, "loading")]
 	[InlineData("music", 2, "loading")]
