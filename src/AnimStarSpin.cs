@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Spins every connected piece at (x, y) one full turn (2π) in 0.3 s, then waits 0.4 s so the spin
+/// Spins every connected piece at (x, y) one full turn in 0.3 s, then waits 0.4 s so the spin
 /// ends before the callback.
 /// </summary>
 public class AnimStarSpin : AsyncAnim
@@ -12,7 +12,7 @@ public class AnimStarSpin : AsyncAnim
         ArrayList eraseQ = ctxt.data.getConnectedPiecesNormal(ctxt.x, ctxt.y);
         foreach (GameObject obj in eraseQ)
         {
-            iTween.RotateBy(obj, iTween.Hash("y", 6.28 ,"time",0.3f));
+            iTween.RotateBy(obj, iTween.Hash("y", 1.0f ,"time",0.3f));
         }
         yield return new WaitForSeconds(0.4f);
         if (cb != null)

@@ -109,6 +109,27 @@ public class GameTests
 		}
 	}
 
+	// A tapped group's stars spin one whole turn: with a gravity ball and the device held level, where a
+	// star keeps its turn, they end facing as they were.
+	[Fact]
+	public void TappedStarsSpinOneWholeTurn()
+	{
+		Game(0);
+		int[] cell = Find(ItemType.specialType);
+		Tap(cell, 1);
+		Play.Run("key 4", "wait 2");
+		Tap(cell);
+		Play.Run("tilt left", "wait 1", "tilt none");
+		LevelData d = Data();
+		int n = GameDefines.MAX_X;
+		ArrayList stars = Enumerable.Range(0, n * GameDefines.MAX_Y).Where(c => d.hasConnectedPiece(c % n, c / n))
+			.Select(c => d.getConnectedPiecesNormal(c % n, c / n)).First(g => g.Count < GameDefines.StarMergeThreshold);
+		piece first = ((GameObject)stars[0]).GetComponent<piece>();
+		Tap(new[] { first.x, first.y });
+		foreach (GameObject star in stars)
+			Assert.True(Vector3.Angle(star.transform.rotation * Vector3.forward, Vector3.forward) < 1);
+	}
+
 	[Fact]
 	public void ClassicalModeClosesAnEmptyColumn()
 	{
