@@ -63,6 +63,7 @@ public class AnimFacebookShare : AsyncAnim {
 				yield return new WaitForSeconds (0.25f);
 				waittime += 0.25f;
 			}
+			isSuccess = this.isUploadComplete && this.resultMsg == "Share Successful";
 		}else{
 			Logger.Log("Oh, facebook share is not success");
 		}
@@ -73,8 +74,7 @@ public class AnimFacebookShare : AsyncAnim {
 		
 		Logger.Log(this.resultMsg);
 		ctxt.levelLogic.MenuLock = false;
-		// This depends only on rv["success"]. It runs even if the handler reported an error or
-		// never reported at all.
+		// Only a share that started and whose handler reported it done without error counts.
 		if(isSuccess){
 			msgLabel.GetComponent<TweenColor>().Reset();
 			msgLabel.GetComponent<TweenColor>().Play(true);

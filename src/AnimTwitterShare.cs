@@ -15,8 +15,8 @@ public class AnimTwitterShare : AsyncAnim {
     float timeout = 10.0f;
     bool isUploadComplete = false;
     /// <summary>
-    /// Runs when the upload finishes. Its result text is only logged, and isUploadComplete ends the
-    /// wait loop.
+    /// Runs when the upload finishes. Its result text is logged and tells whether the share
+    /// succeeded, and isUploadComplete ends the wait loop.
     /// </summary>
     void myTWCompletionHandler(string error, object result)
     {
@@ -60,13 +60,14 @@ public class AnimTwitterShare : AsyncAnim {
         {
             float waittime = 0.0f;
             // Polls every 0.25 s and gives up after about 10 s. The overlay is removed either way,
-            // but the success tween and ShareCount follow the start result, not the completion.
+            // and the success tween and ShareCount follow only an upload completed without error.
             while (isUploadComplete == false)
             {
                 if (waittime > timeout) break;
                 yield return new WaitForSeconds(0.25f);
                 waittime += 0.25f;
             }
+            isSuccess = isUploadComplete && resultMsg == "Share Successful";
         }
         else
         {

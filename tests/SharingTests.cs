@@ -51,6 +51,16 @@ public class SharingTests
 		Assert.Equal(shares + 2, GameSettings.ShareCount);
 	}
 
+	// A post the service cannot deliver (the data folder's outbox is taken by a file) is not counted.
+	[Fact]
+	public void FailedShareFromTheGameIsNotCounted()
+	{
+		File.WriteAllText(Path.Combine(Play.Start("sharing"), "outbox"), "");
+		int shares = GameSettings.ShareCount;
+		Play.Run("wait 1", "load loading", "wait 2", "press sharebutton", "wait 1.5", "press sharefacebook", "wait 1", "press sharetwitter", "wait 1");
+		Assert.Equal(shares, GameSettings.ShareCount);
+	}
+
 	[Fact]
 	public void EmptyMessageSharesTheDefaultOne()
 	{

@@ -3,6 +3,7 @@
 // image is posted into the outbox (Outbox) and reported back through the completion handler.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 public static class FacebookManager
 {
@@ -24,11 +25,17 @@ public static class FacebookManager
 			facebookReauthorizationWithPublishPermissionsSucceededEvent();
 	}
 
-	// Calls completionHandler(error, result): result holds the post's id.
+	// Calls completionHandler(error, result): result holds the post's id; an outbox that cannot be
+	// written gives the error.
 	public static void postMessage(string message, byte[] image, Action<string, object> completionHandler)
 	{
 		Dictionary<string, object> result = new Dictionary<string, object>();
-		result["id"] = Outbox.post("facebook", message, image);
+		try {
+			result["id"] = Outbox.post("facebook", message, image);
+		} catch (IOException e) {
+			completionHandler(e.Message, null);
+			return;
+		}
 		completionHandler(null, result);
 	}
 }
