@@ -56,19 +56,18 @@ public class ScreenShareAgent : MonoBehaviour {
 		InvalidateScreenshot();
 		Application.CaptureScreenshot (tempFilename);
 		
-		// Polls up to 50 times every 0.2 s; if the file never appears, imagebytes is set to null.
+		// Polls up to 50 times every 0.2 s; if no whole file appears, imagebytes is set to null.
 		int count = 50;
 		var isDone = false;
 		byte[] bytes = null;
+		// LoadImage resizes the texture to the file's size, so the 128x128 start size is replaced.
+		// It fails on a file that the capture is still writing, which is polled again.
+		var tex = new Texture2D (128, 128);
 		while (count>0 && !isDone)
 		{
-			if (System.IO.File.Exists(filenameSave))
+			if (System.IO.File.Exists(filenameSave) && tex.LoadImage( FileUtil.GetBytesFromFile(filenameSave) ))
 			{
 				Logger.Log("screenshot file created");
-				// LoadImage resizes the texture to the file's size, so the 128x128 start size is
-				// replaced.
-				var tex = new Texture2D (128, 128);
-				tex.LoadImage( FileUtil.GetBytesFromFile(filenameSave) );
 				// Wider than 400 pixels is scaled to width 400 keeping aspect, e.g. 1280x720
 				// becomes 400x225.
 				if (tex.width>400)
@@ -80,6 +79,7 @@ public class ScreenShareAgent : MonoBehaviour {
                     yield return StartCoroutine( TextureUtil.resizeTexture( tex, w, h, ret ) );
 					var resizedTex = ret["texture"] as Texture2D;
 					bytes = resizedTex.EncodeToPNG();
+					Destroy(resizedTex);
 				}
 				else
 				{
@@ -94,6 +94,7 @@ public class ScreenShareAgent : MonoBehaviour {
 				yield return new WaitForSeconds(0.2f);
 			}
 		}
+		Destroy(tex);
 		
 		image["imagebytes"] = bytes;
 				

@@ -256,12 +256,9 @@ public class ScreenshotLoader : MonoBehaviour
 		int count = 25;   // loop at most 25 times, till file is produced
 		bool isLoaded = false;
 		while (count > 0 && isLoaded == false) {
-			//file exists now
-			if (System.IO.File.Exists (filename)) {
-						byte[] bytes = GetBytesFromFile (filename);
-						// LoadImage replaces the placeholder 128x128 size with the image's own
-						// size.
-						tex.LoadImage (bytes);
+			//file exists now; LoadImage fails on a file the capture is still writing, and replaces
+			// the placeholder 128x128 size with the image's own size
+			if (System.IO.File.Exists (filename) && tex.LoadImage (GetBytesFromFile (filename))) {
 						Logger.Log ("texture is " + tex.width + "x" + tex.height + " " + tex.format.ToString ());
 				
 						textureForDisplay.material.mainTexture = tex;

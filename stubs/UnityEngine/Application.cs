@@ -10,6 +10,10 @@ namespace UnityEngine
 	{
 		static string s_pendingLevel;
 		static readonly List<string> s_screenshots = new List<string>();
+		// A screenshot file is written over the frames after its capture, ScreenshotBytesPerFrame at
+		// each frame's end, as a device writes it: the file is there before it is whole.
+		const int ScreenshotBytesPerFrame = 2048;
+		static readonly Dictionary<string, byte[]> s_screenshotsWriting = new Dictionary<string, byte[]>();
 
 		public static string persistentDataPath = Path.GetTempPath();
 		public static RuntimePlatform platform { get { return RuntimePlatform.IPhonePlayer; } }
@@ -30,9 +34,17 @@ namespace UnityEngine
 		{
 			foreach (string shot in s_screenshots) {
 				string path = Path.IsPathRooted(shot) ? shot : Path.Combine(persistentDataPath, shot);
-				File.WriteAllBytes(path, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+				File.WriteAllBytes(path, new byte[0]);
+				s_screenshotsWriting[path] = new Texture2D(Screen.width, Screen.height).EncodeToPNG();
 			}
 			s_screenshots.Clear();
+			foreach (string path in new List<string>(s_screenshotsWriting.Keys)) {
+				byte[] rest = s_screenshotsWriting[path];
+				int n = Math.Min(ScreenshotBytesPerFrame, rest.Length);
+				using (FileStream file = new FileStream(path, FileMode.Append)) file.Write(rest, 0, n);
+				if (n == rest.Length) s_screenshotsWriting.Remove(path);
+				else s_screenshotsWriting[path] = rest[n..];
+			}
 			if (s_pendingLevel == null) return;
 			string level = s_pendingLevel;
 			s_pendingLevel = null;
