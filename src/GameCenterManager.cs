@@ -180,8 +180,6 @@ public static class GameCenterManager
 						"\nIsUnderage: " + Social.localUser.underage;
 				Debug.Log (userInfo);
 
-				// Only this path sets the flag; AuthenticateUserWithAction leaves it unchanged, so
-				// reports stay disabled after that call.
 				s_isLoginSuccessful = true;
 			}
 			else
@@ -190,11 +188,15 @@ public static class GameCenterManager
 	}
 
 	/// <summary>
-	/// The caller handles the outcome; the login flag used by the report methods is not set.
+	/// The caller handles the outcome; a success also sets the login flag used by the report methods.
 	/// </summary>
 	public static void AuthenticateUserWithAction(Action<bool> callback)
 	{
 		// Authenticate
-		Social.localUser.Authenticate (callback);
+		Social.localUser.Authenticate (success => {
+			if (success)
+				s_isLoginSuccessful = true;
+			callback (success);
+		});
 	}
 }
