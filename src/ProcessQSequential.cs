@@ -51,11 +51,13 @@ public class ProcessQSequential : MonoBehaviour {
     }
     
     /// <summary>
-    /// Starts another processor over the same queue; it keeps looping while isAutoMode is true.
+    /// Drains the queue once when auto mode is off; in auto mode the processor started in Start
+    /// already drains it, and a second one would run routines side by side.
     /// </summary>
     public void FlushQ()
     {
-        StartCoroutine(QProcessor());
+        if (!isAutoMode)
+            StartCoroutine(QProcessor());
     }
 
 }

@@ -64,9 +64,11 @@ public class ProcessQTimed : MonoBehaviour {
         } while (isAutoMode);
     }
     
+    // In auto mode the processor started in Start already drains the queue.
     public void FlushQ()
     {
-        StartCoroutine(QProcessor());
+        if (!isAutoMode)
+            StartCoroutine(QProcessor());
     }
 
 }
