@@ -83,7 +83,7 @@ public class GuiDialog : MonoBehaviour {
 		}
 		
 		button2 = go.transform.Find("Button2").GetComponent<tk2dButton>();
-		if(button1)
+		if(button2)
 		{
 			button2.targetObject = btnTarget2;
 			button2.messageName = msgName2;
