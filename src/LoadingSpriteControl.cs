@@ -15,7 +15,7 @@ public class LoadingSpriteControl : MonoBehaviour
 	{
 		// Steps the spinner in fixed 45 degree jumps rather than smoothly, one jump per interval.
 		if (Time.time - lastTime > updateIntervalTime) {
-			gameObject.transform.RotateAroundLocal(new Vector3(0,0, 1), 45);
+			gameObject.transform.RotateAroundLocal(new Vector3(0,0, 1), 45 * Mathf.Deg2Rad);
 			lastTime = Time.time;
 		}
 	}
