@@ -21,8 +21,9 @@ public class MusicControler : MonoBehaviour {
 		// Logs the previous index, before the new one is set.
 		Logger.Log(" Melody Idx is "+m_currMusicIdx);
 		// The modulo wraps indexes past the list, e.g. 5 with 3 tracks gives 2; an empty list
-		// divides by zero here.
-		m_currMusicIdx = idx%musicLists.Length;
+		// keeps the index.
+		if(musicLists.Length>0)
+			m_currMusicIdx = idx%musicLists.Length;
 		OnChangeMusicByIdx(m_currMusicIdx);
 	}
 	
@@ -60,7 +61,8 @@ public class MusicControler : MonoBehaviour {
 		}
 		
 		// Re-wraps the static index in case this scene has fewer tracks than the last one.
-		m_currMusicIdx = (m_currMusicIdx%musicLists.Length);
+		if(musicLists.Length>0)
+			m_currMusicIdx = (m_currMusicIdx%musicLists.Length);
 		OnChangeMusicByIdx(m_currMusicIdx);
 		
 	}
