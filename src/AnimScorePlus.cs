@@ -49,6 +49,7 @@ public class AnimScorePlus : AsyncAnim {
     void cleanupCombo(GameObject obj)
     {
         obj.renderer.enabled = false;
+        StopAllCoroutines();
         iTween.Stop(obj);
         AlphaAnimator.getAnimatorComponent(obj).stopAnimation();
     }
