@@ -146,14 +146,19 @@ public class SlideControl : MonoBehaviour {
 		}
 	}
 	
+	// As after a swipe, drags are ignored until moveFinish clears the flag.
 	public void moveLeftForButton() {
-		if (currslide < slides.Length - 1)
-						slideLeft ();
+		if (currslide < slides.Length - 1) {
+			isMoving = true;
+			slideLeft ();
+		}
 	}
 	
 	public void moveRightForButton() {
-		if (currslide > 0)
-						slideRight ();
+		if (currslide > 0) {
+			isMoving = true;
+			slideRight ();
+		}
 	}
 	
 	// offset is the offset for current slide
