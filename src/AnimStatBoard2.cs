@@ -46,8 +46,7 @@ public class AnimStatBoard2 : AsyncAnim
         checkClick();
 
         Hashtable timetbl = scoremgr.getRoundTime();
-        // Minutes and seconds are joined as they are with no zero padding, so 1 and 5 show as
-        // "1:5".
+        // getRoundTime pads minutes and seconds to two digits, so 65 s shows as "01:05".
         string timestr = timetbl["min"] + ":" + timetbl["sec"];
         GameObject timeval = showTextObj(board, "Time Value", 0.8f, timestr);
         yield return new WaitForSeconds(0.8f);
