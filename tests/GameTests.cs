@@ -71,6 +71,16 @@ public class GameTests
 		Play.Run("wait " + seconds);
 	}
 
+	// An arcade game whose "?" item is picked as a gravity ball (key 4) and tapped.
+	void GravityBallInPlay()
+	{
+		Game(0);
+		int[] cell = Find(ItemType.specialType);
+		Tap(cell, 1);
+		Play.Run("key 4", "wait 2");
+		Tap(cell);
+	}
+
 	static float TimeLeft() { return Commands.Find("TimeBar").transform.localScale.x; }
 
 	// A mode's first game shows its tutorial before the board; a click closes it, and it is not shown again.
@@ -114,11 +124,7 @@ public class GameTests
 	[Fact]
 	public void TappedStarsSpinOneWholeTurn()
 	{
-		Game(0);
-		int[] cell = Find(ItemType.specialType);
-		Tap(cell, 1);
-		Play.Run("key 4", "wait 2");
-		Tap(cell);
+		GravityBallInPlay();
 		Play.Run("tilt left", "wait 1", "tilt none");
 		LevelData d = Data();
 		int n = GameDefines.MAX_X;
@@ -206,11 +212,7 @@ public class GameTests
 	[Fact]
 	public void RetryDuringAGravityBallLeavesTheNextClockRunning()
 	{
-		Game(0);
-		int[] cell = Find(ItemType.specialType);
-		Tap(cell, 1);
-		Play.Run("key 4", "wait 2");
-		Tap(cell);
+		GravityBallInPlay();
 		Play.Run("press MenuButton", "wait 1", "press Retry", "wait 5", "press MenuButton", "wait 1", "press Resume", "wait 1");
 		float time = TimeLeft();
 		Play.Run("wait 1");
