@@ -2,8 +2,6 @@
 // publish permissions' reauthorization succeed, reported as events, and a message with an optional
 // image is posted into the outbox (Outbox) and reported back through the completion handler.
 using System;
-using System.Collections.Generic;
-using System.IO;
 
 public static class FacebookManager
 {
@@ -25,17 +23,9 @@ public static class FacebookManager
 			facebookReauthorizationWithPublishPermissionsSucceededEvent();
 	}
 
-	// Calls completionHandler(error, result): result holds the post's id; an outbox that cannot be
-	// written gives the error.
+	// Calls completionHandler(error, result) through the outbox.
 	public static void postMessage(string message, byte[] image, Action<string, object> completionHandler)
 	{
-		Dictionary<string, object> result = new Dictionary<string, object>();
-		try {
-			result["id"] = Outbox.post("facebook", message, image);
-		} catch (IOException e) {
-			completionHandler(e.Message, null);
-			return;
-		}
-		completionHandler(null, result);
+		Outbox.post("facebook", message, image, completionHandler);
 	}
 }
