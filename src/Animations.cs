@@ -84,7 +84,7 @@ public class AnimInitFalling : AsyncAnim
 		int i;
 		// Each of the 9 rows is started one frame after the previous, so the board fills row by
 		// row instead of all at once.
-		for (j = 0; j < 9; j++)
+		for (j = 0; j < GameDefines.MAX_Y; j++)
 		{
             for (i = 0; i < GameDefines.MAX_X; i++)
             {

@@ -24,7 +24,7 @@ public class GridBuilder : MonoBehaviour {
 		
 		
 		// Ten row lines spaced 0.2875 apart, bounding nine rows.
-		for(int i=0;i<=9;++i)
+		for(int i=0;i<=GameDefines.MAX_Y;++i)
 		{
 							Vector3 vec = new Vector3(GameDefines.leftMargin, -0.2f+ i*0.2875f, -1);
 							

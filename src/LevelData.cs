@@ -11,14 +11,14 @@ public class LevelData : MonoBehaviour
 	public GameObject specialItemPrototype;
 	public GameObject cloudPrototype;
 	
-	public GameObject[,] m_board = new GameObject[GameDefines.MAX_X,9];
-	public piece[,] m_pieces = new piece[GameDefines.MAX_X,9];
+	public GameObject[,] m_board = new GameObject[GameDefines.MAX_X,GameDefines.MAX_Y];
+	public piece[,] m_pieces = new piece[GameDefines.MAX_X,GameDefines.MAX_Y];
 	private int normalCount = 0;
 	LevelConfig m_config;
 	private bool needHandleGaps = false;
 	
 	private int[] boardConstraintPosX = new int[GameDefines.MAX_X];
-	private int[] boardConstraintPosY = new int[9];
+	private int[] boardConstraintPosY = new int[GameDefines.MAX_Y];
 	public Color[] m_protoColors;
 	
 	private Hashtable m_statCount = new Hashtable();
@@ -122,7 +122,7 @@ public class LevelData : MonoBehaviour
 		resetBoardConstraintPox();
 		clearStat();
 		// delete all existed piece and objects
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			for (int i = 0; i < GameDefines.MAX_X; i++) {
 				if (null != m_board[i, j]) {
 					// orgType 0..5 marks pool-reusable colour pieces. Those are reset to visible
@@ -191,7 +191,7 @@ public class LevelData : MonoBehaviour
 	/// </summary>
 	public IEnumerator fallIntoPlace(CoCallback cb, CBContext ctxt)
 	{
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			for (int i = 0; i < GameDefines.MAX_X; i++) {
 				m_pieces[i,j].moveToDestinatedPlaceNoBounce();
 			}
@@ -242,11 +242,11 @@ public class LevelData : MonoBehaviour
 		// The upper bound is exclusive, so a template as wide as the board would make this range
 		// empty.
 		int templateXPos = UnityEngine.Random.Range(0, GameDefines.MAX_X - tempalteWidth);
-		int templateYPos = UnityEngine.Random.Range(0, 9 - templateHeigh);
+		int templateYPos = UnityEngine.Random.Range(0, GameDefines.MAX_Y - templateHeigh);
 		Logger.Log(" Template Position at " + templateXPos + "," + templateYPos);
 		int beginProtoIdx = UnityEngine.Random.Range(1, objPrototypes.GetLength(0));
 		normalCount = 0;
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			for (int i = 0; i < GameDefines.MAX_X; i++) {
 				if (null == m_board[i,j]) {
 					int idx = UnityEngine.Random.Range(1, objPrototypes.GetLength(0));
@@ -276,7 +276,7 @@ public class LevelData : MonoBehaviour
 	private void createNormalObjects(GameObject[] objPrototypes)
 	{
 		normalCount = 0;
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			for (int i = 0; i < GameDefines.MAX_X; i++) {
 				if (null == m_board[i,j]) {
 					int idx = UnityEngine.Random.Range(0, objPrototypes.GetLength(0));
@@ -334,10 +334,10 @@ public class LevelData : MonoBehaviour
 			if (type == ItemType.stoneType) {
 				// Stones are kept off the border rows and columns.
 				idx_i = UnityEngine.Random.Range(1, GameDefines.MAX_X - 1);
-				idx_j = UnityEngine.Random.Range(1, 8);
+				idx_j = UnityEngine.Random.Range(1, GameDefines.MAX_Y - 1);
 			} else {
 				idx_i = UnityEngine.Random.Range(0, GameDefines.MAX_X);
-				idx_j = UnityEngine.Random.Range(0, 9);
+				idx_j = UnityEngine.Random.Range(0, GameDefines.MAX_Y);
 			}
 			
 			if (null == m_board[idx_i, idx_j]) {
@@ -426,7 +426,7 @@ public class LevelData : MonoBehaviour
 					queue.Add(m_board[tmp_x, tmp_y -1]);
 				}
 				
-				if (tmp_y < 8) {
+				if (tmp_y < GameDefines.MAX_Y - 1) {
 					queue.Add(m_board[tmp_x, tmp_y + 1]);
 				}
 			}
@@ -445,7 +445,7 @@ public class LevelData : MonoBehaviour
 		ArrayList result = new ArrayList();
 		result.Add(m_board[x,y]);
 		
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			if ((int)m_pieces[x,j].type < 90 && m_pieces[x,j].type != ItemType.erasedType && j != y) {
 				result.Add(m_board[x,j]);
 			}
@@ -466,7 +466,7 @@ public class LevelData : MonoBehaviour
 	{
 		bool hasFound = false;
 		GameObject obj = null;
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			for (int i = 0; i < GameDefines.MAX_X; i++) {
 				if (m_pieces[i,j].type == ItemType.stoneType) {
 					obj = m_board[i,j];
@@ -508,7 +508,7 @@ public class LevelData : MonoBehaviour
 	/// </summary>
 	public bool hasMoves()
 	{
-		for (int j = 0; j < 9; j++) {
+		for (int j = 0; j < GameDefines.MAX_Y; j++) {
 			for (int i = 0; i < GameDefines.MAX_X; i++) {
 				if ((int)m_pieces[i,j].type > 90 &&
 					m_pieces[i,j].type != ItemType.stoneType &&
@@ -548,7 +548,7 @@ public class LevelData : MonoBehaviour
 			}
 		}
 		
-		if (hity < 8) {
+		if (hity < GameDefines.MAX_Y - 1) {
 			if (m_pieces[hitx, hity + 1].type == currtype) {
 				return true;
 			}
@@ -577,16 +577,16 @@ public class LevelData : MonoBehaviour
         int iInc = 1;
         if (currDir == SM_Direction.DirDown || currDir == SM_Direction.DirUp) {
 			if (currDir == SM_Direction.DirUp) {
-				iStart = 8;
+				iStart = GameDefines.MAX_Y - 1;
 				iInc = -1;
 			}
 			string debugInfo = "Constraint X ";
 			for (int i = 0; i < boardConstraintPosX.Length; i++) {
-				int result = 9;
+				int result = GameDefines.MAX_Y;
 				if (currDir == SM_Direction.DirUp) {
 					result = -1;
 				}
-				for (int j = iStart; j < 9 && j >= 0; j+=iInc) { // 8-0, down
+				for (int j = iStart; j < GameDefines.MAX_Y && j >= 0; j+=iInc) { // 8-0, down
 					if (m_board[i, j].renderer.enabled && m_pieces[i, j].type == ItemType.cloudType) {
 						result = j;
 						break;
@@ -650,7 +650,7 @@ public class LevelData : MonoBehaviour
 						if (!m_board[j, 0].renderer.enabled ) {
 							break;
 						}
-						for (int k = 0; k < 9; k++) {
+						for (int k = 0; k < GameDefines.MAX_Y; k++) {
 							swap2piece(j + 1, k, j, k, true);
 						}
 					}
@@ -667,7 +667,7 @@ public class LevelData : MonoBehaviour
 	{
 		Logger.Log("now refilling" + Time.time.ToString());
 		for (int i = 0; i < GameDefines.MAX_X; i++) {
-			for (int j = 0; j < 9; j++) {
+			for (int j = 0; j < GameDefines.MAX_Y; j++) {
 				if (false == m_board[i, j].renderer.enabled) {
 					// refresh the gameObject, but not the location
 					int idx = UnityEngine.Random.Range(0, objPrototypes.GetLength(0));
@@ -696,7 +696,7 @@ public class LevelData : MonoBehaviour
 	private void refillPiecesOLD(GameObject[] objPrototypes)
 	{
 		for (int i = 0; i < GameDefines.MAX_X; i++) {
-			for (int j = 0; j < 9; j++) {
+			for (int j = 0; j < GameDefines.MAX_Y; j++) {
 				if (false == m_board[i, j].renderer.enabled) {
 					// destroy the old one
 					Destroy(m_board[i, j]);
@@ -728,12 +728,12 @@ public class LevelData : MonoBehaviour
 				int iStart = 0;
 				int iInc = 1;
 				if (currDir == SM_Direction.DirUp) {
-					iStart = 8;
+					iStart = GameDefines.MAX_Y - 1;
 					iInc = -1;
 				}
 				
 				int beginidx = iStart;
-				for (int j = iStart; j < 9 && j >= 0; j+=iInc) { // 8-0, down
+				for (int j = iStart; j < GameDefines.MAX_Y && j >= 0; j+=iInc) { // 8-0, down
 					if (m_pieces[i, j].type == ItemType.stoneType) {
 						processSegmentWithCloudsColumn(i, beginidx, j);
 						// The next segment starts on the cell after the stone. Two adjacent stones
@@ -744,16 +744,16 @@ public class LevelData : MonoBehaviour
 				}
 				// When the last cell is a stone, beginidx has stepped off the board, so there is
 				// no tail segment to process.
-				if (beginidx >= 0 && beginidx < 9) {
+				if (beginidx >= 0 && beginidx < GameDefines.MAX_Y) {
 					if (currDir == SM_Direction.DirDown) {
-						processSegmentWithCloudsColumn(i, beginidx, 9);
+						processSegmentWithCloudsColumn(i, beginidx, GameDefines.MAX_Y);
 					} else {
 						processSegmentWithCloudsColumn(i, beginidx, -1);
 					}
 				}
 			}
 		} else if (currDir == SM_Direction.DirLeft || currDir == SM_Direction.DirRight) {
-			for (int j = 0; j < 9; j++) {
+			for (int j = 0; j < GameDefines.MAX_Y; j++) {
 				int iStart = 0;
 				int iInc = 1;
 				if (currDir == SM_Direction.DirRight) {
@@ -901,7 +901,7 @@ public class LevelData : MonoBehaviour
 	{
 		if (currDir == SM_Direction.DirDown) {
 	        for (int x = 0; x < GameDefines.MAX_X; x++) {
-	            int height = 9;
+	            int height = GameDefines.MAX_Y;
 				// 99 means no constraint was computed, and the whole column is used. Inclusive
 				// counts the cloud cell itself as part of the range.
 				if (boardConstraintPosX[x] != INIT_CONSTRAINT_POS) {
@@ -932,7 +932,7 @@ public class LevelData : MonoBehaviour
 	            	heightEnd = inclusive? boardConstraintPosX[x] : (boardConstraintPosX[x] + 1);
 				}
 							
-				for (int y = 8; y >= heightEnd; y--) { // 8-0, up
+				for (int y = GameDefines.MAX_Y - 1; y >= heightEnd; y--) { // 8-0, up
 					GameObject tmpObj = m_board[x,y];
 					if (false == tmpObj.renderer.enabled) {
 						// find upper pieces
@@ -950,7 +950,7 @@ public class LevelData : MonoBehaviour
 				}
 	        }
 		} else if (currDir == SM_Direction.DirRight) {
-	        for (int y = 0; y < 9; y++) {
+	        for (int y = 0; y < GameDefines.MAX_Y; y++) {
 				int heightEnd = 0;
 				if (boardConstraintPosY[y] != INIT_CONSTRAINT_POS) {
 	            	heightEnd = inclusive ? boardConstraintPosY[y] : boardConstraintPosY[y] + 1;
@@ -974,7 +974,7 @@ public class LevelData : MonoBehaviour
 				}
 	        }
 		} else if (currDir == SM_Direction.DirLeft) {
-	        for (int y = 0; y < 9; y++) {
+	        for (int y = 0; y < GameDefines.MAX_Y; y++) {
 				int heightEnd = GameDefines.MAX_X;
 				if (boardConstraintPosY[y] != INIT_CONSTRAINT_POS) {
 	            	heightEnd = inclusive? (boardConstraintPosY[y]+1) : boardConstraintPosY[y];
