@@ -17,7 +17,7 @@ public class GridBuilder : MonoBehaviour {
 		
 		for(int i=0;i<=colCount;++i)
 		{
-							Vector3 vec = new Vector3(GameDefines.leftMargin+ i*0.3f, -0.2f, -1);							
+							Vector3 vec = new Vector3(GameDefines.leftMargin+ i*GameDefines.perGridWidth, GameDefines.bottomMargin, -1);							
 							cols[i] = Instantiate(lineProto,vec, Quaternion.identity) as GameObject;
 							cols[i].transform.localScale = new Vector3(1,8.6247f,1); 
 		}
@@ -26,7 +26,7 @@ public class GridBuilder : MonoBehaviour {
 		// Ten row lines spaced 0.2875 apart, bounding nine rows.
 		for(int i=0;i<=GameDefines.MAX_Y;++i)
 		{
-							Vector3 vec = new Vector3(GameDefines.leftMargin, -0.2f+ i*0.2875f, -1);
+							Vector3 vec = new Vector3(GameDefines.leftMargin, GameDefines.bottomMargin+ i*GameDefines.perGridHeight, -1);
 							
 							rows[i] = Instantiate(lineProto,vec, Quaternion.Euler(0,0,-90)) as GameObject;
 							// Rotated -90 degrees, so the y scale sets the row length to span

@@ -381,17 +381,17 @@ public class LevelData : MonoBehaviour
 	{
 		// Cells are 0.3 wide and 0.2875 tall, centred on their cell. For example, y=0 gives -0.2 +
 		// 0.14375 = -0.05625.
-		return new Vector3(GameDefines.leftMargin + (x + 0.5f) * 0.3f, -0.2f + (y + 0.5f) * 0.2875f, 0f);
+		return new Vector3(GameDefines.leftMargin + (x + 0.5f) * GameDefines.perGridWidth, GameDefines.bottomMargin + (y + 0.5f) * GameDefines.perGridHeight, 0f);
 	}
 	
 	public static Vector3 GetObjectPositionByIndexStatic(int x, int y)
 	{
-		return new Vector3(GameDefines.leftMargin + (x + 0.5f) * 0.3f, -0.2f + (y + 0.5f) * 0.2875f, 0f);
+		return new Vector3(GameDefines.leftMargin + (x + 0.5f) * GameDefines.perGridWidth, GameDefines.bottomMargin + (y + 0.5f) * GameDefines.perGridHeight, 0f);
 	}
 	
 	private Vector3 getObjectFallPositionbyIndex(int x, int y)
 	{
-		return new Vector3(GameDefines.leftMargin + (x + 0.5f) * 0.3f, 2.53125f, 0f);
+		return new Vector3(GameDefines.leftMargin + (x + 0.5f) * GameDefines.perGridWidth, 2.53125f, 0f);
 	}
 	
 	/// <summary>

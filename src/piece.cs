@@ -312,7 +312,7 @@ public class piece : MonoBehaviour {
 	/// </summary>
 	Vector3 getFallPlace() {
 		return new Vector3(
-			GameDefines.leftMargin + (x+0.5f) * 0.3f, 
+			GameDefines.leftMargin + (x+0.5f) * GameDefines.perGridWidth, 
 			2.53125f,0.0f
 		);		
 	}
@@ -323,8 +323,8 @@ public class piece : MonoBehaviour {
 	/// </summary>
 	public Vector3 getDestnatedPlace() {
 		return new Vector3(
-			GameDefines.leftMargin + (x+0.5f) * 0.3f,
-			-0.2f + (y+0.5f) * 0.2875f,0.0f
+			GameDefines.leftMargin + (x+0.5f) * GameDefines.perGridWidth,
+			GameDefines.bottomMargin + (y+0.5f) * GameDefines.perGridHeight,0.0f
 		);
 	}
 	
