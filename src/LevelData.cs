@@ -150,17 +150,17 @@ public class LevelData : MonoBehaviour
 		if (cfg.bGenStones) {
 			// Random.Range with ints excludes the upper bound, so this gives 1 to 3 stones, 3 to 4
 			// specials and 6 to 15 clouds.
-			int numberOfObjs = UnityEngine.Random.Range(1, 4);
+			int numberOfObjs = UnityEngine.Random.Range(1, GameDefines.maxNumOfStones);
 			createSpecialObjects(stonePrototype, ItemType.stoneType, numberOfObjs);			
 		}
 		// create special items object
 		if (cfg.bGenSpecialItems) {
-			int numberOfObjs = UnityEngine.Random.Range(3, 5);
+			int numberOfObjs = UnityEngine.Random.Range(3, GameDefines.maxSpecialItems);
 			createSpecialObjects(specialItemPrototype, ItemType.specialType, numberOfObjs);
 		}
 		// create cloud objects
 		if (cfg.bGenClouds) {
-			int numberOfObjs = UnityEngine.Random.Range(6, 16);
+			int numberOfObjs = UnityEngine.Random.Range(GameDefines.minClouds, GameDefines.maxClouds);
 			createSpecialObjects(cloudPrototype, ItemType.cloudType, numberOfObjs);
 		}
 		
