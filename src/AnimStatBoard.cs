@@ -127,8 +127,8 @@ public class AnimStatBoard : AsyncAnim {
         yield return new WaitForSeconds(0.8f);
         checkClick();
 
-        GameObject contineobj = showTextObj(board, "Continue",0.0f);
-        AlphaAnimator.getAnimatorComponent(contineobj).flash(2.0f);
+        GameObject continueobj = showTextObj(board, "Continue",0.0f);
+        AlphaAnimator.getAnimatorComponent(continueobj).flash(2.0f);
         // This wait has no skip check, so the Continue prompt always shows for at least 0.8 s
         // before the callback runs.
         yield return new WaitForSeconds(0.8f);

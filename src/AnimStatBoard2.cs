@@ -92,8 +92,8 @@ public class AnimStatBoard2 : AsyncAnim
             yield return new WaitForSeconds(0.8f);
         checkClick();
 
-        GameObject contineobj = showTextObj(board, "Continue", 0.0f);
-        AlphaAnimator.getAnimatorComponent(contineobj).flash(2.0f);
+        GameObject continueobj = showTextObj(board, "Continue", 0.0f);
+        AlphaAnimator.getAnimatorComponent(continueobj).flash(2.0f);
         yield return new WaitForSeconds(0.8f);
         if (cb != null)
             cb(ctxt);

@@ -86,10 +86,10 @@ public class LevelData : MonoBehaviour
 	
 	void Start ()
 	{
-		resetBoardConstraintPox();
+		resetBoardConstraintPos();
 	}
 	
-	private void resetBoardConstraintPox()
+	private void resetBoardConstraintPos()
 	{
 		for (int i = 0; i < boardConstraintPosX.Length; i++) {
 			boardConstraintPosX[i] = INIT_CONSTRAINT_POS;
@@ -119,7 +119,7 @@ public class LevelData : MonoBehaviour
 	public void createLevel(LevelConfig cfg)
 	{
 		m_config = cfg;
-		resetBoardConstraintPox();
+		resetBoardConstraintPos();
 		clearStat();
 		// delete all existed piece and objects
 		for (int j = 0; j < GameDefines.MAX_Y; j++) {
@@ -237,12 +237,12 @@ public class LevelData : MonoBehaviour
 	// create normal object through template file
 	private void createNormalObjectsWithTemplate(GameObject[] objPrototypes, int[,] template)
 	{
-		int tempalteWidth = template.GetLength(0);
-		int templateHeigh = template.GetLength(1);
+		int templateWidth = template.GetLength(0);
+		int templateHeight = template.GetLength(1);
 		// The upper bound is exclusive, so a template as wide as the board would make this range
 		// empty.
-		int templateXPos = UnityEngine.Random.Range(0, GameDefines.MAX_X - tempalteWidth);
-		int templateYPos = UnityEngine.Random.Range(0, GameDefines.MAX_Y - templateHeigh);
+		int templateXPos = UnityEngine.Random.Range(0, GameDefines.MAX_X - templateWidth);
+		int templateYPos = UnityEngine.Random.Range(0, GameDefines.MAX_Y - templateHeight);
 		Logger.Log(" Template Position at " + templateXPos + "," + templateYPos);
 		int beginProtoIdx = UnityEngine.Random.Range(1, objPrototypes.GetLength(0));
 		normalCount = 0;
@@ -252,7 +252,7 @@ public class LevelData : MonoBehaviour
 					int idx = UnityEngine.Random.Range(1, objPrototypes.GetLength(0));
 					int vertexIdx = -1;
 					
-					if (i >= templateXPos && j >= templateYPos && (i - templateXPos) < tempalteWidth && (j - templateYPos) < templateHeigh) {
+					if (i >= templateXPos && j >= templateYPos && (i - templateXPos) < templateWidth && (j - templateYPos) < templateHeight) {
 						if (template[i - templateXPos, j - templateYPos] >= 0) {
 							idx = beginProtoIdx;
 							vertexIdx = template[i - templateXPos, j - templateYPos];

@@ -49,7 +49,7 @@ public class piece : MonoBehaviour {
 	
 	const int maxbouncetimes = 2;
 	
-	int boucetimes;
+	int bouncetimes;
 	
 	tk2dAnimatedSprite m_anim;
 	
@@ -180,8 +180,8 @@ public class piece : MonoBehaviour {
 			
 			
 			if (bounceevent) {
-				boucetimes++;
-				if (boucetimes < maxbouncetimes) {
+				bouncetimes++;
+				if (bouncetimes < maxbouncetimes) {
 					// Reverses at 8% of the arrival speed, so 4 units per second becomes -0.32.
 					// With maxbouncetimes 2, only one bounce happens and the next arrival ends the
 					// move.
@@ -199,7 +199,7 @@ public class piece : MonoBehaviour {
 				
 				readycount++;
 				speed = 0.0f;
-				boucetimes = 0;
+				bouncetimes = 0;
 				// Bouncing is re-enabled on arrival, so the NoBounce variants affect a single move
 				// only.
 				isBounceEnable = true;
