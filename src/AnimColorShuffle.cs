@@ -54,8 +54,8 @@ public class AnimColorShuffle : AsyncAnim
 				ctxt.data.swap2piece( op1.GetComponent<piece>().x, op1.GetComponent<piece>().y, op2.GetComponent<piece>().x, op2.GetComponent<piece>().y, false);
 			}
 			
-			iTween.MoveTo(op1, iTween.Hash("position", op1.GetComponent<piece>().getDestnatedPlace(), "time", steptime, "easetype", iTween.EaseType.easeInOutQuart));
-			iTween.MoveTo(op2, iTween.Hash("position", op2.GetComponent<piece>().getDestnatedPlace(), "time", steptime, "easetype", iTween.EaseType.easeInOutQuart));
+			iTween.MoveTo(op1, iTween.Hash("position", op1.GetComponent<piece>().getDestinatedPlace(), "time", steptime, "easetype", iTween.EaseType.easeInOutQuart));
+			iTween.MoveTo(op2, iTween.Hash("position", op2.GetComponent<piece>().getDestinatedPlace(), "time", steptime, "easetype", iTween.EaseType.easeInOutQuart));
 			
 			// One swap per frame; tweens overlap, and the wait below lets the last ones finish
 			// before the callback.

@@ -89,7 +89,7 @@ public class AnimStatBoard : AsyncAnim {
         {
             GameObject longesttunes = showTextObj(board, "LongestTunes", 0.8f);
             GameObject longesttunesval = showTextObj(board, "LongestTunes Value", 0.8f);
-            yield return StartCoroutine(showValCountAnimation(longesttunesval, scoremgr.getRountMaxPieceHit(), 0.7f));
+            yield return StartCoroutine(showValCountAnimation(longesttunesval, scoremgr.getRoundMaxPieceHit(), 0.7f));
 
         }
 

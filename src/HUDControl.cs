@@ -98,12 +98,12 @@ public class HUDControl : MonoBehaviour {
     {
         
         // set part constellation mode
-        if(cfg.bIsConstallationMode)
+        if(cfg.bIsConstellationMode)
         {
             
             NGUITools.SetActive(musicVisualizerPanel, false); 
             
-            SwitchZodiacCalender(false);        
+            SwitchZodiacCalendar(false);        
             if(!cfg.bIsConstellationFreeMode)
             {
                 SwitchTimeDisplay(false); 
@@ -129,7 +129,7 @@ public class HUDControl : MonoBehaviour {
         else
         {
             SwitchTimeDisplay(true); 
-            SwitchZodiacCalender(false);            
+            SwitchZodiacCalendar(false);            
             NGUITools.SetActive(ConstellationGUIObj, false); 
             foreach(GameObject obj in ThumbnailObjs)
             {
@@ -170,7 +170,7 @@ public class HUDControl : MonoBehaviour {
         }
     }
     
-    public void SwitchZodiacCalender(bool isEnable)
+    public void SwitchZodiacCalendar(bool isEnable)
     {
         if(!isEnable)
         {
@@ -217,7 +217,7 @@ public class HUDControl : MonoBehaviour {
     }
     public void SetRoundTime(float secs)
     {
-        timeBarObj.GetComponent<TimeBar>().setRoundTIme(secs);
+        timeBarObj.GetComponent<TimeBar>().setRoundTime(secs);
     }
     public void UpdateScore(int score)
     {

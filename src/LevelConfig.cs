@@ -13,7 +13,7 @@ public class LevelConfig
     public bool bHasCloudConstraint = true;
     public bool bRefill = false;
     public bool bHandleGaps = false;
-    public bool bIsConstallationMode = false;
+    public bool bIsConstellationMode = false;
     public bool bIsConstellationFreeMode = true;
     public int iSFXMgrSelector = 0;
 	public bool bGlow = true;
@@ -34,7 +34,7 @@ public class LevelConfig
 
         bRefill = false;
         bHandleGaps = false;
-        bIsConstallationMode = false;
+        bIsConstellationMode = false;
     }
 	
 	public void setClassicalMode1()
@@ -48,7 +48,7 @@ public class LevelConfig
         // The two classical modes differ only in whether gaps are handled or the board is
         // refilled.
         bHandleGaps = true;
-        bIsConstallationMode = false;
+        bIsConstellationMode = false;
     }
 	
     public void setClassicalMode2()
@@ -60,7 +60,7 @@ public class LevelConfig
 
         bRefill = true;
         bHandleGaps = false;
-        bIsConstallationMode = false;
+        bIsConstellationMode = false;
     }	
 
     public void setConstellationMode()
@@ -74,6 +74,6 @@ public class LevelConfig
         // constellation flag added.
         bRefill = true;
         bHandleGaps = false;
-        bIsConstallationMode = true;
+        bIsConstellationMode = true;
     }
 }

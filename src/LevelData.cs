@@ -165,7 +165,7 @@ public class LevelData : MonoBehaviour
 		}
 		
 		// create normal object
-		if (cfg.bIsConstallationMode && cfg.m_template != null) {
+		if (cfg.bIsConstellationMode && cfg.m_template != null) {
 			createNormalObjectsWithTemplate(prototypes, cfg.m_template);
 		} else {
 			createNormalObjects(prototypes);

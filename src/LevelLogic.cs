@@ -222,7 +222,7 @@ public class LevelLogic : MonoBehaviour
 			GameSettings.BestLevelCompleteness = m_score.getStarSaved() * 100 / m_data.getNormalCount();
 		}
 		if (GameMode == 2) {
-			GameSettings.LongestTunes = m_score.getRountMaxPieceHit();
+			GameSettings.LongestTunes = m_score.getRoundMaxPieceHit();
 		}
 	}
 	

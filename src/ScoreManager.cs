@@ -277,7 +277,7 @@ public class ScoreManager : MonoBehaviour {
 		return rank;
 	}
 	
-	public int getRountMaxPieceHit()
+	public int getRoundMaxPieceHit()
 	{ return roundMaxPieceHit; }
 	
 	public int getConstDrawCount()

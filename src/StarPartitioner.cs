@@ -16,7 +16,7 @@ public class StarPartitioner {
 		ArrayList vkeys = new ArrayList();
 		
 		bool isHpartition = true;
-		partionStars(stars, hpartitions, vpartitions, hkeys, vkeys);
+		partitionStars(stars, hpartitions, vpartitions, hkeys, vkeys);
 		Hashtable bigPartition = hpartitions;
 		ArrayList bigKey = hkeys;
 		if (hpartitions.Keys.Count < vpartitions.Keys.Count) {
@@ -28,7 +28,7 @@ public class StarPartitioner {
 		PartitionSerializer(bigPartition, bigKey, isHpartition, outputObjs, outputKeys);
 	}
 	
-	public static void partionStars (ArrayList stars, Hashtable hpartitions, Hashtable vpartitions, ArrayList hkeys, ArrayList vkeys) {
+	public static void partitionStars (ArrayList stars, Hashtable hpartitions, Hashtable vpartitions, ArrayList hkeys, ArrayList vkeys) {
 		foreach (GameObject star in stars) {
 			piece pc = star.GetComponent<piece>();
 			if(!hpartitions.Contains(pc.x)) {

@@ -136,7 +136,7 @@ public class TimeBar : MonoBehaviour {
 		printuvdebug();
 	}
 	
-	public void setRoundTIme(float seconds) {
+	public void setRoundTime(float seconds) {
 		roundTime = seconds;
 		Logger.Log("Roundtime is now " + roundTime);
 	}

@@ -276,7 +276,7 @@ public class piece : MonoBehaviour {
 	/// </summary>
 	public void moveToDestinatedPlace() {
 		SM_Direction dir = SM_Direction.DirDown;
-		Vector3 destPlace = getDestnatedPlace();
+		Vector3 destPlace = getDestinatedPlace();
 		float deltaX = Mathf.Abs(destPlace.x - transform.position.x) ;
 		float deltaY = Mathf.Abs(destPlace.y - transform.position.y) ;
 		
@@ -300,7 +300,7 @@ public class piece : MonoBehaviour {
 	}
 	
 	public void setDestinatedPlace() {
-		transform.position = getDestnatedPlace();
+		transform.position = getDestinatedPlace();
 	}
 	
 	public void setFallPlace() {
@@ -321,7 +321,7 @@ public class piece : MonoBehaviour {
 	/// Columns are 0.3 apart and rows 0.2875. Example: x = 0, y = 0 gives (leftMargin + 0.15,
 	/// -0.05625).
 	/// </summary>
-	public Vector3 getDestnatedPlace() {
+	public Vector3 getDestinatedPlace() {
 		return new Vector3(
 			GameDefines.leftMargin + (x+0.5f) * GameDefines.perGridWidth,
 			GameDefines.bottomMargin + (y+0.5f) * GameDefines.perGridHeight,0.0f

@@ -41,7 +41,7 @@ public class RulesTests
 		Assert.Equal(10, s.submitNumberOfStonesBroken(1));
 		Assert.Equal(200, s.getCurrentScore());
 		Assert.Equal(15, s.getStarSaved());
-		Assert.Equal(4, s.getRountMaxPieceHit());
+		Assert.Equal(4, s.getRoundMaxPieceHit());
 	}
 
 	// On easy the first round's mark is a thirtieth of the way from the mode's first mark to its second.
