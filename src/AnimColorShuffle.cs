@@ -20,12 +20,12 @@ public class AnimColorShuffle : AsyncAnim
 		ArrayList visibles = new ArrayList();
 		
 		GameObject[,] board = ctxt.data.m_board;
-		int numRow = board.GetLength(0);
-		int numCol = board.GetLength(1);
+		int numCol = board.GetLength(0);
+		int numRow = board.GetLength(1);
 		
-		for(int i=0; i<numRow; i++) 
+		for(int i=0; i<numCol; i++) 
 		{
-			for( int j=0; j<numCol; j++)
+			for( int j=0; j<numRow; j++)
 			{
 				GameObject op = board[i,j];
 				piece p = op.GetComponent<piece>();
