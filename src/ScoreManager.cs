@@ -202,7 +202,7 @@ public class ScoreManager : MonoBehaviour {
 		{
 			// Each earlier combo step adds 25% to the base. E.g. 4 pieces with combo 2: 4*10*1.5 =
 			// 60. The bonus uses combo before this hit increments it.
-			int scoreV = (int)((float)number*scoreMultiplier*(1+((float)combo*2.5f/scoreMultiplier)));
+			int scoreV = (int)((float)number*scoreMultiplier*(1+(combo*2.5f/scoreMultiplier)));
 			
 			score = scoreV;
 			currentScore +=scoreV;
@@ -272,7 +272,7 @@ public class ScoreManager : MonoBehaviour {
 		var time_penalty_in_mins = Mathf.Clamp(0.5f*(roundTime/60f), 0, 1);
 		rank -= time_penalty_in_mins; 
 		// Adds 0.5, then floors to a multiple of 0.5, e.g. 2.2 gives (int)5.4*0.5 = 2.5.
-		rank = (int)((float)(rank+0.5f)/0.5f)*0.5f;
+		rank = (int)((rank+0.5f)/0.5f)*0.5f;
 		Logger.Log("RANKING is " + rank);
 		return rank;
 	}
