@@ -318,7 +318,7 @@ public class ConstellationFile
 	}
 
 	// gets a list of edges related to a certain vertex
-	public ArrayList getRelatedEges(int vertexIdx)
+	public ArrayList getRelatedEdges(int vertexIdx)
 	{
 		ArrayList arrayList = new ArrayList();
 		foreach (ConstEdge2D current in m_constEdgeList)

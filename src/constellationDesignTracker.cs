@@ -128,16 +128,16 @@ public class ConstellationDesignTracker : ConstellationTracker
 			ConstVertex2D vertex = this.m_constFile.getVertexByIdx(vertexIdx);
 			// Edges are gathered before the vertex is removed so the data still knows which lines
 			// touched it.
-			ArrayList relatedEges = this.m_constFile.getRelatedEges(vertexIdx);
+			ArrayList relatedEdges = this.m_constFile.getRelatedEdges(vertexIdx);
 			this.RemoveVertex(vertex.refVertex);
 			Logger.Log("vertex " + vertex.index + "," + vertex.x + "," + vertex.y + " is deleted");
-			foreach (ConstEdge2D constEdge2D in relatedEges)
+			foreach (ConstEdge2D constEdge2D in relatedEdges)
 			{
 				this.RemoveEdge(constEdge2D.refLine);
 				Logger.Log("edge " + constEdge2D.index + "," + constEdge2D.VertIdx1 + "," + constEdge2D.VertIdx2 + " is deleted");
 			}
 			this.m_constFile.removeVertexByIdx(vertexIdx);
-			foreach (ConstEdge2D constEdge2D2 in relatedEges)
+			foreach (ConstEdge2D constEdge2D2 in relatedEdges)
 			{
 				this.m_constFile.removeEdgeByIndex(constEdge2D2.index);
 			}
