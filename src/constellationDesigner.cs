@@ -16,7 +16,7 @@ public class ConstellationDesigner : MonoBehaviour
 
 	private void Update()
 	{
-		this.handleConstallationTouchInput();
+		this.handleConstellationTouchInput();
 	}
 
 	public void OnModeSelectionChange(string selection)
@@ -78,7 +78,7 @@ public class ConstellationDesigner : MonoBehaviour
 		return result;
 	}
 
-	private bool handleConstallationTouchInput()
+	private bool handleConstellationTouchInput()
 	{
 		bool result = false;
 		// Mouse and touch are checked together, so either one starts tracking; moves count only
