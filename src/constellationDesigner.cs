@@ -55,14 +55,14 @@ public class ConstellationDesigner : MonoBehaviour
 		{
 			Vector3 worldPos = Camera.main.ScreenToWorldPoint(position);
 			// Upper y limit is -0.2 + 9 * 0.2875 = 2.3875, so there are nine rows.
-			if (worldPos.x >= GameDefines.leftMargin && worldPos.x <= GameDefines.leftMargin + GameDefines.MAX_X * 0.3f && worldPos.y >= -0.2f && worldPos.y <= 2.3874998f)
+			if (worldPos.x >= GameDefines.leftMargin && worldPos.x <= GameDefines.leftMargin + GameDefines.MAX_X * GameDefines.perGridWidth && worldPos.y >= GameDefines.bottomMargin && worldPos.y <= 2.3874998f)
 			{
-				int gridX = (int)((worldPos.x - GameDefines.leftMargin) / 0.3f);
+				int gridX = (int)((worldPos.x - GameDefines.leftMargin) / GameDefines.perGridWidth);
 				// Example: y = 0.4 gives (0.4 + 0.2) / 0.2875 = 2.08, row 2, centre -0.2 + 2.5 *
 				// 0.2875 = 0.519.
-				int gridY = (int)((worldPos.y - -0.2f) / 0.2875f);
-				float centerX = GameDefines.leftMargin + ((float)gridX + 0.5f) * 0.3f;
-				float centerY = -0.2f + ((float)gridY + 0.5f) * 0.2875f;
+				int gridY = (int)((worldPos.y - GameDefines.bottomMargin) / GameDefines.perGridHeight);
+				float centerX = GameDefines.leftMargin + ((float)gridX + 0.5f) * GameDefines.perGridWidth;
+				float centerY = GameDefines.bottomMargin + ((float)gridY + 0.5f) * GameDefines.perGridHeight;
 				Vector3 offset = worldPos - new Vector3(centerX, centerY, worldPos.z);
 				float magnitude = offset.magnitude;
 				if (magnitude < 0.1f)
