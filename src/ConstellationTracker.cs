@@ -51,7 +51,7 @@ public class ConstellationTracker : IConstellationTracker
 				for( int i = m_starList.Count-1 ; i >= 0; i-- )
 				{
 					GameObject star = m_starList[i] as GameObject;
-					piece newPiece = (piece)( star.GetComponent<piece>() );
+					piece newPiece = star.GetComponent<piece>();
 					if( Mathf.Abs(hitx - newPiece.x) <= 1 && Mathf.Abs(hity - newPiece.y) <= 1 )
 					{
 						bNearByFound = true;
@@ -70,7 +70,7 @@ public class ConstellationTracker : IConstellationTracker
 					retVal = true;
 					
 					// set line renderer
-					piece lastPointer = (piece)(m_lastStar.GetComponent<piece>());
+					piece lastPointer = m_lastStar.GetComponent<piece>();
 					
 					// Prefers linking from the star the finger just left; only when that is not
 					// adjacent does it link back to the earlier neighbour found above.
@@ -92,7 +92,7 @@ public class ConstellationTracker : IConstellationTracker
 			else
 			// Star was previously added to star list, but user attempt to draw line over it
 			{
-				piece lastPointer = (piece)(m_lastStar.GetComponent<piece>());
+				piece lastPointer = m_lastStar.GetComponent<piece>();
 				
 				// Crossing over an already traced star adds at most one segment, and never a
 				// segment from a star to itself.

@@ -89,7 +89,7 @@ public class ConstellationTrackerEx : IConstellationTracker {
 				// set line renderer
 				if( null != m_lastStar )
 				{
-					piece lastPointer = (piece)(m_lastStar.GetComponent<piece>());
+					piece lastPointer = m_lastStar.GetComponent<piece>();
 					
 					// Moves that jump more than one cell add the star without a connecting
 					// segment.
@@ -109,7 +109,7 @@ public class ConstellationTrackerEx : IConstellationTracker {
 			{
 				if( null != m_lastStar )
 				{
-					piece lastPointer = (piece)(m_lastStar.GetComponent<piece>());
+					piece lastPointer = m_lastStar.GetComponent<piece>();
 					
 					if( Mathf.Abs(hitx - lastPointer.x) <= 1 && Mathf.Abs(hity - lastPointer.y) <= 1 
 						&& ( m_data.m_board[hitx, hity] != m_lastStar ) )

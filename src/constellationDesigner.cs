@@ -61,8 +61,8 @@ public class ConstellationDesigner : MonoBehaviour
 				// Example: y = 0.4 gives (0.4 + 0.2) / 0.2875 = 2.08, row 2, centre -0.2 + 2.5 *
 				// 0.2875 = 0.519.
 				int gridY = (int)((worldPos.y - GameDefines.bottomMargin) / GameDefines.perGridHeight);
-				float centerX = GameDefines.leftMargin + ((float)gridX + 0.5f) * GameDefines.perGridWidth;
-				float centerY = GameDefines.bottomMargin + ((float)gridY + 0.5f) * GameDefines.perGridHeight;
+				float centerX = GameDefines.leftMargin + (gridX + 0.5f) * GameDefines.perGridWidth;
+				float centerY = GameDefines.bottomMargin + (gridY + 0.5f) * GameDefines.perGridHeight;
 				Vector3 offset = worldPos - new Vector3(centerX, centerY, worldPos.z);
 				float magnitude = offset.magnitude;
 				if (magnitude < 0.1f)
