@@ -63,7 +63,7 @@ public class ConstellationFile
 	/// <summary>
 	/// Ten attributes, matching NUM_OF_ATTRS, which the save format always writes in full.
 	/// </summary>
-	private int[] m_attributes = new int[10];
+	private int[] m_attributes = new int[NUM_OF_ATTRS];
 
 	private ConstellationTemplateMatrix m_matrix = new ConstellationTemplateMatrix();
 	
