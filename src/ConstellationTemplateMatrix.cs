@@ -10,7 +10,7 @@ public class ConstellationTemplateMatrix
 	private byte[,] m_templateMatrix;
 	
 	private int xdim = GameDefines.MAX_X*2-1;
-	private int ydim = 17;
+	private int ydim = GameDefines.MAX_Y*2-1;
 	
 	public ConstellationTemplateMatrix ()
 	{
