@@ -425,17 +425,15 @@ public class IConstellationTracker : MonoBehaviour
 	public GameObject getVertexByPos(int x, int y)
 	{
 		// Returns null when no vertex sits at the given cell.
-		var vertex = m_vertexList.Where((GameObject v) => v.GetComponent<VertexExtra>().x == x &&
+		return m_vertexList.Where((GameObject v) => v.GetComponent<VertexExtra>().x == x &&
 		                                                 v.GetComponent<VertexExtra>().y == y).FirstOrDefault();
-		return vertex;
 	}
 	
 	public IEnumerable<GameObject> getRelatedEdgesByVertexPos(int x, int y)
 	{
-		var relatedEdges = m_edgeList.Where((GameObject edge) =>
+		return m_edgeList.Where((GameObject edge) =>
 		                                    edge.GetComponent<EdgeExtra>().x1 == x && edge.GetComponent<EdgeExtra>().y1 == y ||
 											edge.GetComponent<EdgeExtra>().x2 == x && edge.GetComponent<EdgeExtra>().y2 == y);
-		return relatedEdges;
 	}
 	
 	public bool checkEdgeExists(int x1, int y1, int x2, int y2)

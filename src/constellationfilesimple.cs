@@ -9,7 +9,7 @@ public class ConstellationFileSimple
 	/// </summary>
 	public static int[,] getTemplateByName(string name)
 	{
-		int[,] array = new int[,]
+		return new int[,]
 		                {
 			                {0, 1, 0, 1, 0, 0},
 			                {1, 0, 1, 0, 1, 0},
@@ -18,6 +18,5 @@ public class ConstellationFileSimple
 			                {0, 0, 0, 0, 0, 1},
 			                {0, 0, 0, 1, 1, 0}
 		                };
-		return array;
 	}
 }
