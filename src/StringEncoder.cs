@@ -5,18 +5,16 @@ public static class StringEncoder {
 	/// <summary>
 	/// Inverse of DecodeFrom64. Null input throws.
 	/// </summary>
-	public static string EncodeTo64UTF8(string m_enc) {
-		byte[] _buffer = System.Text.Encoding.UTF8.GetBytes(m_enc);
-		string enc = Convert.ToBase64String(_buffer);
-		return enc;
+	public static string EncodeTo64UTF8(string text) {
+		byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text);
+		return Convert.ToBase64String(bytes);
 	}
 
 	/// <summary>
 	/// Throws FormatException when the input is not valid Base64.
 	/// </summary>
-	public static string DecodeFrom64(string m_enc) {
-		byte[] _buffer = Convert.FromBase64String(m_enc);
-		string dec = System.Text.Encoding.UTF8.GetString(_buffer);
-		return dec;
+	public static string DecodeFrom64(string encoded) {
+		byte[] bytes = Convert.FromBase64String(encoded);
+		return System.Text.Encoding.UTF8.GetString(bytes);
 	}
 }
