@@ -35,7 +35,7 @@ public class GameCenterScoreTool
 		{
 			int gm = i / 3;
 			int diff = i % 3;
-			int score = GameSettings.GetHightScore(diff, gm);
+			int score = GameSettings.GetHighScore(diff, gm);
 			
 			if(gm == 0)
 			{

@@ -168,14 +168,14 @@ public static class GameSettings
 		return s_enableVibrate;
 	}
 	
-	public static int GetCurrentHightScore(int gamemode)
+	public static int GetCurrentHighScore(int gamemode)
 	{
 		checkInitLoad();
 		// Uses the current difficulty; gamemode must keep the index below HIGHSCORE_SLOT or this
 		// throws.
 		return s_highscores[s_difficulty + gamemode*3];
 	}
-	public static int GetHightScore(int difficulty, int gamemode)
+	public static int GetHighScore(int difficulty, int gamemode)
 	{
 		checkInitLoad();
 		return s_highscores[difficulty + gamemode*3];

@@ -17,7 +17,7 @@ public class HighScoreControl : MonoBehaviour {
 		for(int j = 0; j<3; ++j) {
 				for(int i = 0; i<3;++i) {
 					tk2dTextMesh txtmesh = transform.Find("highscore"+(j*3+i).ToString()).GetComponent<tk2dTextMesh>();
-					txtmesh.text = GameSettings.GetHightScore(i,j).ToString(); 
+					txtmesh.text = GameSettings.GetHighScore(i,j).ToString(); 
 					txtmesh.Commit();
 				}
 		}

@@ -14,7 +14,7 @@ public class HighScoreRetriever : MonoBehaviour {
 			tk2dTextMesh textmash = highscores[i].GetComponent<tk2dTextMesh>();
 			// i % 3 is the difficulty and i / 3 is the gamemode, so entry 4 is difficulty 1 of
 			// gamemode 1.
-			textmash.text = GameSettings.GetHightScore(i%3, i/3).ToString();
+			textmash.text = GameSettings.GetHighScore(i%3, i/3).ToString();
 			textmash.Commit();
 		}
 		tk2dTextMesh tmStarVal = starvalue.GetComponent<tk2dTextMesh>();

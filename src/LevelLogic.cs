@@ -211,7 +211,7 @@ public class LevelLogic : MonoBehaviour
 	
 	private void saveRecords()
 	{
-		if (m_score.getCurrentScore() > GameSettings.GetCurrentHightScore(GameMode)) {
+		if (m_score.getCurrentScore() > GameSettings.GetCurrentHighScore(GameMode)) {
 			GameSettings.SetCurrentHighScore(m_score.getCurrentScore(), GameMode);
 		}
 		if (m_score.getMaxCombo() > GameSettings.MaxCombo) {

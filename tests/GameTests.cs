@@ -262,14 +262,14 @@ public class GameTests
 	public void FailedRoundEndsInTheGameOverDialogAndStoresTheHighScore()
 	{
 		ScoreManager score = Game(0);
-		int high = GameSettings.GetCurrentHightScore(0);
+		int high = GameSettings.GetCurrentHighScore(0);
 		Tap(Largest());
 		AfterRound(25);
 		Play.Run("click 320 480", "wait 1");
 		Assert.Contains("ResultText: Game Over", Commands.Show(Commands.Find("Dialog2(Clone)")));
 		Assert.True(piece.isGameOver);
 		int best = Math.Max(high, score.getCurrentScore());
-		Assert.Equal(best, GameSettings.GetCurrentHightScore(0));
+		Assert.Equal(best, GameSettings.GetCurrentHighScore(0));
 		Assert.Contains("GameHighScore0:int:" + best, Play.Prefs());
 
 		// retry plays again; the dialog's other button goes back to the main menu

@@ -118,11 +118,11 @@ public class ScreensTests
 	{
 		Play.Start("screens");
 		GameSettings.SetDifficulty(1);
-		GameSettings.SetCurrentHighScore(GameSettings.GetHightScore(1, 2) + 1234, 2);
+		GameSettings.SetCurrentHighScore(GameSettings.GetHighScore(1, 2) + 1234, 2);
 		GameSettings.MaxCombo = GameSettings.MaxCombo + 7;
 		GameSettings.AddStarsRescued(5);
 		Load("highscore1");
-		Assert.Equal(GameSettings.GetHightScore(1, 2).ToString(), Commands.Find("highscore7").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(GameSettings.GetHighScore(1, 2).ToString(), Commands.Find("highscore7").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(GameSettings.MaxCombo.ToString(), Commands.Find("combovalue").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(GameSettings.StarsRescued.ToString(), Commands.Find("totalstarvalue").GetComponent<tk2dTextMesh>().text);
 	}

@@ -76,9 +76,9 @@ public class SharingTests
 		GameSettings.SetTutorialAllEnable(false);
 		PreviewLabs.PlayerPrefs.SetInt("GameMode", 0);
 		int difficulty = GameSettings.GetDifficulty();
-		GameSettings.SetCurrentHighScore(GameSettings.GetCurrentHightScore(0) + 1234, 0);
+		GameSettings.SetCurrentHighScore(GameSettings.GetCurrentHighScore(0) + 1234, 0);
 		Play.Run("wait 1", "load loading", "wait 120", "click 320 480", "wait 5");
-		Assert.Contains("score:ARCADE_DIFF" + (difficulty + 1) + "=" + GameSettings.GetHightScore(difficulty, 0), File.ReadAllLines(Path.Combine(dir, "gamecenter.txt")));
+		Assert.Contains("score:ARCADE_DIFF" + (difficulty + 1) + "=" + GameSettings.GetHighScore(difficulty, 0), File.ReadAllLines(Path.Combine(dir, "gamecenter.txt")));
 		// the high scores screen's button shows them
 		StringWriter shown = new StringWriter();
 		TextWriter console = System.Console.Out;
