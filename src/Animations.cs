@@ -382,7 +382,7 @@ public class AnimMenuShow : AsyncAnim
 			
 			ScreenshotLoader loader = (ScreenshotLoader) ctxt.extraParams["screenshotloader"];
 			loader.InvalidateScreencap();
-			bIsScreenLoaded = loader.IsSreenCapReady();
+			bIsScreenLoaded = loader.IsScreenCapReady();
 			if (!bIsScreenLoaded)
 			{
 				loadingSprite.active = true;

@@ -129,7 +129,7 @@ public class ScreenshotLoader : MonoBehaviour
 	/// True only once both a capture and a texture load have been marked. The region path sets both
 	/// flags together.
 	/// </summary>
-	public bool IsSreenCapReady ()
+	public bool IsScreenCapReady ()
 	{
 		return m_isScreenCapped && m_isTextureLoaded;
 	}
