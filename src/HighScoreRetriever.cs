@@ -11,11 +11,11 @@ public class HighScoreRetriever : MonoBehaviour {
 	void Start () {
 		for(int i = 0; i<highscores.Length; ++i)
 		{
-			tk2dTextMesh textmash = highscores[i].GetComponent<tk2dTextMesh>();
+			tk2dTextMesh textMesh = highscores[i].GetComponent<tk2dTextMesh>();
 			// i % 3 is the difficulty and i / 3 is the gamemode, so entry 4 is difficulty 1 of
 			// gamemode 1.
-			textmash.text = GameSettings.GetHighScore(i%3, i/3).ToString();
-			textmash.Commit();
+			textMesh.text = GameSettings.GetHighScore(i%3, i/3).ToString();
+			textMesh.Commit();
 		}
 		tk2dTextMesh tmStarVal = starvalue.GetComponent<tk2dTextMesh>();
 		

@@ -16,9 +16,9 @@ public class HighscoreSocialAgent : MonoBehaviour {
 	string getMessage()
 	{
 		// The message starts with a space because it is meant to follow the player's name.
-		string m0 = " has rescued " + GameSettings.StarsRescued.ToString() + " stars in Starry Melody, and been awarded " + GameSettings.TotalStarGained.ToString() + " star points for constellation discovery"; 
-		Logger.Log(m0); 
-		return m0; 
+		string message = " has rescued " + GameSettings.StarsRescued.ToString() + " stars in Starry Melody, and been awarded " + GameSettings.TotalStarGained.ToString() + " star points for constellation discovery"; 
+		Logger.Log(message); 
+		return message; 
 	
 	}
 	public void shareAchievementWithFB()

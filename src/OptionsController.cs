@@ -20,7 +20,7 @@ public class OptionsController : MonoBehaviour {
 	public GameObject[] speedButtons;
 	
 	private bool bIsMusicOn = true;
-	private bool bisVibrateOn = true;
+	private bool bIsVibrateOn = true;
 	
 	private int currSpeed;
 	private int currDifficulty =1;
@@ -29,8 +29,8 @@ public class OptionsController : MonoBehaviour {
 		bIsMusicOn = GameSettings.GetEnableAudio();
 		musicButton.GetComponent<ButtonStateChanger>().setState(bIsMusicOn);
 		
-		bisVibrateOn = GameSettings.GetEnableVibrate();
-		vibrateButton.GetComponent<ButtonStateChanger>().setState(bisVibrateOn);
+		bIsVibrateOn = GameSettings.GetEnableVibrate();
+		vibrateButton.GetComponent<ButtonStateChanger>().setState(bIsVibrateOn);
 		
 		currDifficulty = GameSettings.GetDifficulty();
 		// Showing the saved choice also writes it back to GameSettings.
@@ -87,14 +87,14 @@ public class OptionsController : MonoBehaviour {
 	
 	void handleVibrateButtonPress()
 	{
-		bisVibrateOn = !bisVibrateOn;
-		GameSettings.setEnableVibrate(bisVibrateOn);
-		if(bisVibrateOn)
+		bIsVibrateOn = !bIsVibrateOn;
+		GameSettings.setEnableVibrate(bIsVibrateOn);
+		if(bIsVibrateOn)
 		{
 			// Vibrates once when turned on so the player feels the choice.
 			Handheld.Vibrate();
 		}
-		vibrateButton.GetComponent<ButtonStateChanger>().setState(bisVibrateOn);
+		vibrateButton.GetComponent<ButtonStateChanger>().setState(bIsVibrateOn);
 	}
 	
 	void showMusicNotes(Vector3 pos)

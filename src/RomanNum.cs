@@ -45,84 +45,84 @@ public class RomanNum: MonoBehaviour
     private string convertroman(int number)
     {
         Logger.Log("roman numeral is "+number);
-        int num1=number/10;
+        int tens=number/10;
         string RomNum=string.Empty;
 
-        for(int i=0;i < num1;i++)
+        for(int i=0;i < tens;i++)
         {
-            if(num1==0)
+            if(tens==0)
                 break;
-            if(num1==5)
+            if(tens==5)
             {
                 RomNum+="L";
                 break;
             }
-            else if(num1==4)
+            else if(tens==4)
             {
                 RomNum+="XL";
                 break;
             }
-            else if(num1==9)
+            else if(tens==9)
             {
                 RomNum+="XC";
                 break;
             }
-            else if(num1==10)
+            else if(tens==10)
             {
                 RomNum+="C";
                 break;
             }
             else
             {
-                if(num1>5 && num1<9)
+                if(tens>5 && tens<9)
                 {
                     RomNum+="L";
-                    num1 -= 5;
+                    tens -= 5;
                     // Restarts the loop so the remaining tens are checked again, so 70 gives "L"
                     // then "XX".
                     i=-1;
                 }
-                else if(num1>10)
+                else if(tens>10)
                 {
                     RomNum+="C";
-                    num1 -= 10;
+                    tens -= 10;
                     i=-1;
                 }
                 else
                     RomNum+="X";
             }
         }
-        int num2=number%10;
-        for(int i=0;i < num2;i++)
+        int units=number%10;
+        for(int i=0;i < units;i++)
         {
-            if(num2==0)
+            if(units==0)
                 break;
-            if(num2==5)
+            if(units==5)
             {
                 RomNum+="V";
                 break;
             }
-            else if(num2==4)
+            else if(units==4)
             {
                 RomNum+="IV";
                 break;
             }
-            else if(num2==9)
+            else if(units==9)
             {
                 RomNum+="IX";
                 break;
             }
-            else if(num2==10)
+            else if(units==10)
             {
                 RomNum+="X";
                 break;
             }
             else
             {
-                if(num2>5 && num2<9)
+                if(units>5 && units<9)
                 {
                     RomNum+="V";
-                    num2 -= 5;
+                    units -= 5;
                     // Same restart for units, so 8 gives "V" then "III".
                     i=-1;
                 }
