@@ -10,7 +10,7 @@ public class AnimFacebookShare : AsyncAnim {
 	public GameObject msgLabel;
 	private bool isUploadComplete;
 	private string resultMsg = string.Empty;
-	private float timeout = 5;
+	private float timeout = GameDefines.FBShareTimeout;
 
 	//callback for FB.Feed() for providing feedback to the user
 	private void myFBCompletionHandler(string error, object result){

@@ -106,7 +106,7 @@ public class SFXManager : MonoBehaviour
 	            {
 	                // Play(ulong) takes a delay in samples, so each note in the batch starts 13230
 	                // samples after the one before.
-	                ulong offset = (ulong)(13230 * count);
+	                ulong offset = (ulong)(GameDefines.NoteDuration * count);
 					// Each note has up to DupLoop sources at stride MajorScaleNotes. Cycling
 					// playFlags lets a repeated note use another source, e.g. idx 2 twice uses
 					// sources 2 then 11.

@@ -70,10 +70,10 @@ public class ScreenShareAgent : MonoBehaviour {
 				Logger.Log("screenshot file created");
 				// Wider than 400 pixels is scaled to width 400 keeping aspect, e.g. 1280x720
 				// becomes 400x225.
-				if (tex.width>400)
+				if (tex.width>GameDefines.ImageScaleDownWidth)
 				{
-					var w = 400;
-					var h = tex.height*400/tex.width;
+					var w = GameDefines.ImageScaleDownWidth;
+					var h = tex.height*GameDefines.ImageScaleDownWidth/tex.width;
 					var ret = new Hashtable();
 					Logger.Log( Time.time + " Screen is scaled to " + w + " x " + h);
                     yield return StartCoroutine( TextureUtil.resizeTexture( tex, w, h, ret ) );
