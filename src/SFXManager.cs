@@ -41,7 +41,7 @@ public class SFXManager : MonoBehaviour
 	
     void Awake()
     {
-        m_audios = GetComponents<AudioSource>() as AudioSource[];
+        m_audios = GetComponents<AudioSource>();
         s_instance = GetComponent<SFXManager>();
 		
 		// Added after m_audios is collected, so the chime source is not part of the per-note

@@ -114,9 +114,7 @@ public class ScreenshotLoader : MonoBehaviour
 		bool second = false;
 		bool third = false;
 		bool fourth = false;
-		bool accept = first && second && third && fourth;
-		
-		return accept;
+		return first && second && third && fourth;
 	}
 
 	IEnumerator doActualFBShare (string message, Action<string,object> completionHandler)

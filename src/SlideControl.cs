@@ -100,9 +100,7 @@ public class SlideControl : MonoBehaviour {
 			posInWindow = new Vector3(pos.x, pos.y, 0);
 		}
 		
-		Vector3 worldPos = Camera.main.ScreenToWorldPoint (posInWindow);
-		
-		return worldPos;
+		return Camera.main.ScreenToWorldPoint (posInWindow);
 	}
 	
 	// Update is called once per frame
